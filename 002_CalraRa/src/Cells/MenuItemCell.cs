@@ -1,0 +1,14 @@
+using Xamarin.Forms.Xaml;
+
+namespace CalraRa.Cells
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public class MenuItemCell : Xamarin.Forms.ViewCell
+    {
+        public MenuItemCell()
+        {
+            // Each menu cell builds its own new GroupHeaderView2 as its entire content.
+            View = new GroupHeaderView2();
+        }
+    }
+}

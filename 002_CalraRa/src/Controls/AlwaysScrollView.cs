@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace CalraRa.Controls
+{
+    internal class AlwaysScrollView : ScrollView
+    {
+        public AlwaysScrollView()
+        {
+
+        }
+    }
+}

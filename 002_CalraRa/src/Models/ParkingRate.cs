@@ -1,0 +1,14 @@
+namespace CalraRa.Models
+{
+    /// <summary>
+    /// Parking rate as a decimal; zero until filled in.
+    /// </summary>
+    public class ParkingRate
+	{
+        public decimal rate { get; set; }
+        public ParkingRate()
+        {
+            rate = 0;
+        }
+    }
+}

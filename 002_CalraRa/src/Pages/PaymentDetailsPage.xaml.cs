@@ -1,0 +1,24 @@
+using CalraRa.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace CalraRa.Pages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PaymentDetailsPage : ContentPage
+    {
+        private PaymentViewModel vm;
+
+        public PaymentDetailsPage()
+        {
+            InitializeComponent();
+
+            vm = new PaymentViewModel(Navigation);
+            BindingContext = vm;
+
+            // Runs after BindingContext is set so the IsBusy-bound loading view shows during the
+            // fetch.
+            vm.GetStoredCardsCommand.Execute(false);
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Xamarin.Forms.PlatformConfiguration;
+using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
+
+namespace CalraRa.Pages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class TransactionTabsPage : TabbedPage
+    {
+
+        public TransactionTabsPage()
+        {
+            InitializeComponent();
+
+            // Add order sets tab order; the zone map goes first so it is the tab selected when the
+            // page opens.
+            Children.Add(new ZoneMapPage()
+            {
+                Title = "Normal",
+                IconImageSource = "tabs_map_white.png"
+            });
+
+            Children.Add(new CityListPage()
+            {
+                Title = "Roaming",
+                IconImageSource = "menu_white.png"
+            });
+        }
+    }
+}
