@@ -28,7 +28,7 @@ namespace CalraRa.Droid
             // now.
             Settings.PushToken = token;
 
-            if (!string.IsNullOrEmpty(Settings.UserToken))
+            if (!string.IsNullOrEmpty(Settings.UserAuthenticationToken))
             {
                 PushNotificationViewModel notificationViewModel = new PushNotificationViewModel();
                 await notificationViewModel.SendToken();

@@ -512,7 +512,7 @@ namespace CalraRa
         /// Update user account marketing preferences
         /// </summary>
         /// <returns>Returns response model</returns>
-        public async Task<RCResponse> Customer_UpdateMarketingPreferences(UpdateMarketingPreferencesRequest model)
+        public async Task<RCResponse> Customer_UpdateMarketingPreferences(Models.UpdateMarketingPreferencesRequest model)
         {
             var result = new RCResponse();
 
@@ -2932,6 +2932,35 @@ namespace CalraRa
             return result;
         }
 
+        public async Task<Shared.Models.AppClosure.Response.AppClosureNotificationResponse> Announcements_GetAppClosureContent()
+        {
+            var result = new Shared.Models.AppClosure.Response.AppClosureNotificationResponse();
+
+            if (!(await CheckAuthenticationTokensAreValid(false)).success)
+                return result;
+
+            try
+            {
+                using (var client = Client())
+                {
+                    var httpResult = await client.GetAsync("Announcements/AppClosure");
+                    if (httpResult.IsSuccessStatusCode)
+                    {
+                        result = JsonConvert.DeserializeObject<Shared.Models.AppClosure.Response.AppClosureNotificationResponse>(await httpResult.Content.ReadAsStringAsync());
+                    }
+                    else
+                    {
+                        result.status = FailedToConnectRCResponse(httpResult.StatusCode);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                result.status = ExceptionFailureResponse(ex);
+            }
+            return result;
+        }
+
         #endregion
 
         #region GOOGLE_MAPS
@@ -3766,7 +3795,7 @@ namespace CalraRa
         /// Clears the user token and both stored token responses. The next call after this has to
         /// log in to management again, and the user has to sign in again.
         /// </summary>
-        void Logout()
+        public void Logout()
         {
             // Clean the user authentication token, which will force them to login
             // This happens when the token has expired

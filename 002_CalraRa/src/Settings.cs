@@ -157,6 +157,24 @@ namespace CalraRa
             set => Preferences.Set(nameof(PushTokenNeedsUpdating), value);
         }
 
+        /// <summary>
+        /// When the app closure notice was last checked; never checked reads as DateTime.MinValue.
+        /// </summary>
+        public static DateTime LastChecked
+        {
+            get => Preferences.Get(nameof(LastChecked), DateTime.MinValue);
+            set => Preferences.Set(nameof(LastChecked), value);
+        }
+
+        /// <summary>
+        /// The area of the last confirmed booking; -1 means none yet.
+        /// </summary>
+        public static int AreaID
+        {
+            get => Preferences.Get(nameof(AreaID), -1);
+            set => Preferences.Set(nameof(AreaID), value);
+        }
+
         public static string UserAuthenticationToken
         {
             get => Preferences.Get(nameof(UserAuthenticationToken), string.Empty);

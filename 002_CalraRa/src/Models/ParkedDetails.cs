@@ -23,7 +23,7 @@ namespace CalraRa.Models
             expiryTime = "";
             merchantID = -1;
 
-            zoneName = "";
+            zoneID = 0;
         }
 
     }

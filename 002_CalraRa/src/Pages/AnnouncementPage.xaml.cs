@@ -30,7 +30,7 @@ namespace CalraRa.Pages
             base.OnAppearing();
             // forceRefresh runs on every appearance, so returning from a detail page reloads the
             // list.
-            await vm.GetAnnouncements(forceRefresh: true);
+            await vm.GetAnnouncements(isListView: true);
         }
 
         async void lvAnnouncements_ItemSelected(System.Object sender, SelectedItemChangedEventArgs e)

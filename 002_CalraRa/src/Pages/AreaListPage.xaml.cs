@@ -41,7 +41,7 @@ namespace CalraRa.Pages
 
             ((CollectionView)sender).SelectedItem = null;
 
-            await Navigation.PushAsync(new ReservationBookingPage1(selecteditem.area));
+            await Navigation.PushAsync(new ReservationBookingPageOne(selecteditem.area));
         }
 
         void MainSearchBar_TextChanged(object sender, Xamarin.Forms.TextChangedEventArgs e)

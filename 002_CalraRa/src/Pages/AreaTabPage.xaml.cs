@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 using CalraRa.Models.Reservation;
 using CalraRa.ViewModels;
-using CalraRa.ViewModels.Availability;
 
 namespace CalraRa.Pages
 {

@@ -37,10 +37,10 @@ namespace CalraRa.Pages
 
         void ShowMap()
         {
-            if (vm.zoneDetail != null)
+            if (vm.ZoneDetail != null)
             {
                 // Only the first location point is used; an empty list throws here.
-                var loc = vm.zoneDetail.zone.locationPointList[0];
+                var loc = vm.ZoneDetail.zone.locationPointList[0];
                 // The map is updated on the main thread because this may run after an await off
                 // it.
                 Device.BeginInvokeOnMainThread(() =>
@@ -52,7 +52,7 @@ namespace CalraRa.Pages
                     {
                         Position = pos,
                         Type = PinType.Place,
-                        Label = vm.zoneDetail.zone.zoneName
+                        Label = vm.ZoneDetail.zone.zoneName
                     };
 
                     // A 0.003-degree span gives a close street-level view, since zoom and scroll

@@ -7,13 +7,13 @@ namespace CalraRa.Pages
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PaymentDetailsPage : ContentPage
     {
-        private PaymentViewModel vm;
+        private PaymentDetailsViewModel vm;
 
         public PaymentDetailsPage()
         {
             InitializeComponent();
 
-            vm = new PaymentViewModel(Navigation);
+            vm = new PaymentDetailsViewModel(Navigation);
             BindingContext = vm;
 
             // Runs after BindingContext is set so the IsBusy-bound loading view shows during the

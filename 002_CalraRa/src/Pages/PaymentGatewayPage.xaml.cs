@@ -22,6 +22,14 @@ namespace CalraRa.Pages
         }
 
         /// <summary>
+        /// The same page for callers that also pass the id of what is being paid for (-1 for
+        /// none); the id is not used by the page itself.
+        /// </summary>
+        public PaymentGatewayPage(string url, long id, string title) : this(url, title)
+        {
+        }
+
+        /// <summary>
         /// Handle BackButtonPressed
         /// </summary>
         protected override bool OnBackButtonPressed()

@@ -1,5 +1,5 @@
 using CalraRa.Models;
-using CalraRa.Shared.ViewModels.Reservation;
+using CalraRa.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -3,6 +3,7 @@ using System.Linq;
 using Acr.UserDialogs;
 using CalraRa.Helpers;
 using CalraRa.ViewModels;
+using CalraRa.ViewModels.Reservation;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.Maps;

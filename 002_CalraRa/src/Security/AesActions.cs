@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Security.Cryptography;
 
-namespace CalraRa.Security
+namespace CalraRa.Helpers
 {
     public static class AesActions
     {

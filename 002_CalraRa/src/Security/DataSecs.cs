@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Security.Cryptography;
 
-namespace CalraRa.Security
+namespace CalraRa.Helpers
 {
     public static class DataSecs
     {

@@ -8,6 +8,7 @@ using CalraRa.Models;
 using CalraRa.Pages;
 using CalraRa.ResponseModels;
 using CalraRa.Services;
+using Microsoft.AppCenter.Crashes;
 using Xamarin.Forms;
 
 namespace CalraRa.ViewModels
@@ -166,6 +167,22 @@ namespace CalraRa.ViewModels
             finally
             {
                 UserDialogs.Instance.HideLoading();
+            }
+        }
+
+        /// <summary>
+        /// Saves ContactDetails without dialogs or navigation, for callers that build this view
+        /// model without a page.
+        /// </summary>
+        public async Task UpdateCustomerDetailsInBackground()
+        {
+            try
+            {
+                await RestService.Shared.Customer_UpdateAccountDetails(new UpdateAccountDetails(contactDetails));
+            }
+            catch (Exception ex)
+            {
+                Crashes.TrackError(ex);
             }
         }
 

@@ -9,6 +9,7 @@ using CalraRa.Pages;
 using CalraRa.Shared.Models.Payment;
 using CalraRa.Shared.Models.Reservation.Request;
 using Xamarin.Forms;
+using StoredCard = CalraRa.Models.StoredCard;
 
 namespace CalraRa.ViewModels
 {
@@ -115,6 +116,8 @@ namespace CalraRa.ViewModels
                 SetProperty(ref agreeTerms, value);
             }
         }
+
+        public string VehicleRegistration { get; set; }
 
         public bool ButtonEnabled
         {
@@ -280,7 +283,7 @@ namespace CalraRa.ViewModels
                 ReservationDetails details = new ReservationDetails(string.Empty, true, acceptsMarketing, confirmedReservationID, contactDetails);
                 ReturnURI pageReturnDetails = new ReturnURI()
                 {
-                    successURI = "https://payment/booking_success"
+                    successURI = "https://payment/reservationbooking_success"
                 };
                 ReservationPaymentNewCardRequest request = new ReservationPaymentNewCardRequest(Settings.UserAuthenticationToken, "00D10352RESV",
                                                             details, pageReturnDetails);

@@ -17,7 +17,12 @@ namespace CalraRa.ViewModels
     {
         public ObservableRangeCollection<HubMerchant> MerchantsCollection { get; set; } = new ObservableRangeCollection<HubMerchant>();
         public ObservableRangeCollection<HubZone> ZonesCollection { get; set; } = new ObservableRangeCollection<HubZone>();
-        public HubZoneDetail zoneDetail { get; set; }
+        private HubZoneDetail zoneDetail;
+        public HubZoneDetail ZoneDetail
+        {
+            get { return zoneDetail; }
+            set { SetProperty(ref zoneDetail, value); }
+        }
         public ParkHubStoredCreditRequest selectedHubStoredCreditInfo { get; set; }
 
         public HubViewModel(INavigation navigation) : base(navigation)
@@ -28,6 +33,7 @@ namespace CalraRa.ViewModels
         public ICommand GetMerchantsAllRefreshCommand => new Command(async () => { await GetMerchantsListAllRefresh(); });
         public ICommand GetZoneListForMerchantCommand => new Command(async () => { await GetZoneListForMerchant(); });
         public ICommand GetZoneListForMerchantRefreshCommand => new Command(async () => { await GetZoneListForMerchantRefresh(); });
+        public ICommand NavigateParkPageCommand => new Command(async () => { await Navigation.PushAsync(new Pages.HubParkPage(selectedHubStoredCreditInfo.hubMerchant, selectedHubStoredCreditInfo.hubZone)); });
 
         /// <summary>
         /// IsRefreshing drives the pull-to-refresh indicator, and it is cleared even on failure
@@ -123,6 +129,7 @@ namespace CalraRa.ViewModels
                 {
                     if (l.zoneDetails.Count > 0)
                     {
+                        ZoneDetail = l.zoneDetails[0];
                     }
                 }
                 else

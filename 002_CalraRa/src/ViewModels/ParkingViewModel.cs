@@ -286,7 +286,7 @@ namespace CalraRa.ViewModels
             IsBusy = false;
         }
 
-        public ICommand NextPageCommand => new Command(() =>
+        public ICommand NextPageCommand => new Xamarin.Forms.Command(() =>
         {
             NextPage();
         });

@@ -6,8 +6,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using CalraRa.Pages;
 using CalraRa.Shared.Models.Payment;
-using CalraRa.Shared.Models.Payment.Request;
-using CalraRa.Shared.Models.ResponseModels;
 using Acr.UserDialogs;
 using Xamarin.Forms;
 

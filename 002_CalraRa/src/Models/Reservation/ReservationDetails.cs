@@ -23,5 +23,14 @@ namespace CalraRa.Models.Reservation
             confirmedReservationID = 0;
             deliveryAddress = new ContactDetails();
         }
+
+        public ReservationDetails(string _agentID, bool _acceptsAreaTermsAndConditions, bool _acceptsMarketing, long _confirmedReservationID, ContactDetails _deliveryAddress)
+        {
+            agentID = _agentID;
+            acceptsAreaTermsAndConditions = _acceptsAreaTermsAndConditions;
+            acceptsMarketing = _acceptsMarketing;
+            confirmedReservationID = _confirmedReservationID;
+            deliveryAddress = _deliveryAddress;
+        }
     }
 }

@@ -18,5 +18,13 @@ namespace CalraRa.Models.Reservation
             reservationDetails = new ReservationDetails();
             returnURIs = new ReturnURI();
         }
+
+        public ReservationPaymentNewCardRequest(string _userReference, string _vrn, ReservationDetails _reservationDetails, ReturnURI _returnURIs)
+        {
+            userReference = _userReference;
+            vrn = _vrn;
+            reservationDetails = _reservationDetails;
+            returnURIs = _returnURIs;
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
@@ -133,6 +134,12 @@ namespace CalraRa.ViewModels.Reservation
             return new Position(latitude, longitude);
         }
 
+        public async Task NavigateToBookingPage(string areaName)
+        {
+            selectedArea = coordinates.FirstOrDefault(x => x.areaCoordinates.area.areaName == areaName);
+            await NavigateToBookingPage();
+        }
+
         async Task NavigateToBookingPage()
         {
             // selectedArea starts as an empty object, so this null check only stops navigation
@@ -140,7 +147,7 @@ namespace CalraRa.ViewModels.Reservation
             if (selectedArea == null)
                 return;
 
-            await Navigation.PushAsync(new ReservationBookingPage1(selectedArea.areaCoordinates.area));
+            await Navigation.PushAsync(new ReservationBookingPageOne(selectedArea.areaCoordinates.area));
         }
     }
 }

@@ -6,10 +6,10 @@ using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 namespace CalraRa.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class TransactionTabsPage : TabbedPage
+    public partial class ParkingTabsPage : Xamarin.Forms.TabbedPage
     {
 
-        public TransactionTabsPage()
+        public ParkingTabsPage()
         {
             InitializeComponent();
 

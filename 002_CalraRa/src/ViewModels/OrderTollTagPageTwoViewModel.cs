@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Acr.UserDialogs;
+using CalraRa.Models;
+using CalraRa.Pages;
+using Xamarin.Forms;
+
+namespace CalraRa.ViewModels
+{
+    /// <summary>
+    /// Step 2 of ordering a toll tag: the vehicle, car park access, the EV declaration and the
+    /// delivery address (prefilled from the account).
+    /// </summary>
+    public class OrderTollTagPageTwoViewModel : ViewModelBase
+    {
+        readonly string planName;
+        readonly int planID;
+        int accountPaymentTypeID;
+
+        string vehicleRegistration = "";
+        public string VehicleRegistration
+        {
+            get => vehicleRegistration;
+            set => SetProperty(ref vehicleRegistration, value);
+        }
+
+        List<TollingVehicleTypes> vehicleClasses = new List<TollingVehicleTypes>();
+        public List<TollingVehicleTypes> VehicleClasses
+        {
+            get => vehicleClasses;
+            set => SetProperty(ref vehicleClasses, value);
+        }
+
+        int selectedIndex = -1;
+        public int SelectedIndex
+        {
+            get => selectedIndex;
+            set => SetProperty(ref selectedIndex, value);
+        }
+
+        public bool ShowOffStreetParking { get; } = true;
+
+        bool isOffStreetParking;
+        public bool IsOffStreetParking
+        {
+            get => isOffStreetParking;
+            set => SetProperty(ref isOffStreetParking, value);
+        }
+
+        bool acceptEVTermsConditions;
+        public bool AcceptEVTermsConditions
+        {
+            get => acceptEVTermsConditions;
+            set => SetProperty(ref acceptEVTermsConditions, value);
+        }
+
+        ContactDetails contactDetails = new ContactDetails();
+        public ContactDetails ContactDetails
+        {
+            get => contactDetails;
+            set => SetProperty(ref contactDetails, value);
+        }
+
+        // The address form's marketing switch is not offered when ordering a tag.
+        public bool ShowMarketing { get; } = false;
+        public bool AcceptsMarketing { get; set; }
+        public string MarketingMsg { get; } = "";
+
+        public ICommand GetAccountDetailsCommand => new Command(async () => await GetAccountDetails());
+        public ICommand GetVehicleClassesCommand => new Command(async () => await GetVehicleClasses());
+        public ICommand ShowEVTermsConditionsCommand => new Command(async () => await ShowEVTermsConditions());
+        public ICommand NextPageCommand => new Command(async () => await NextPage());
+
+        public OrderTollTagPageTwoViewModel(INavigation navigation, string planName, int planID, bool offStreetParkingSelected) : base(navigation)
+        {
+            Title = "Order Tag";
+            this.planName = planName;
+            this.planID = planID;
+            IsOffStreetParking = offStreetParkingSelected;
+        }
+
+        async Task GetAccountDetails()
+        {
+            try
+            {
+                IsBusy = true;
+
+                var response = await RestService.Shared.Customer_GetAccountDetails();
+                if (response.status.success)
+                {
+                    ContactDetails = response.details.contactDetails;
+                    VehicleRegistration = response.details.vrn;
+                    accountPaymentTypeID = response.details.paymentInfo.paymentTypeID;
+                }
+                else
+                    UserDialogs.Instance.Alert(response.status.response);
+            }
+            catch (Exception ex)
+            {
+                CrashError(ex);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+
+        async Task GetVehicleClasses()
+        {
+            try
+            {
+                IsBusy = true;
+
+                var response = await RestService.Shared.Tolling_GetVehicleTypes();
+                if (response.status.success)
+                    VehicleClasses = response.classes;
+                else
+                    UserDialogs.Instance.Alert(response.status.response);
+            }
+            catch (Exception ex)
+            {
+                CrashError(ex);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+
+        /// <summary>
+        /// There is no separate EV terms route; the toll tag order terms are shown.
+        /// </summary>
+        async Task ShowEVTermsConditions()
+        {
+            try
+            {
+                UserDialogs.Instance.ShowLoading();
+                var response = await RestService.Shared.Tolling_GetTermsAndConditions();
+                if (response.status.success)
+                    await Navigation.PushModalAsync(new CustomNavigationPage(new TermsAndConditionsPage(response.text)));
+                else
+                    UserDialogs.Instance.Alert(response.status.response);
+            }
+            catch (Exception ex)
+            {
+                CrashError(ex);
+            }
+            finally
+            {
+                UserDialogs.Instance.HideLoading();
+            }
+        }
+
+        async Task NextPage()
+        {
+            if (!IsValid())
+                return;
+
+            var vehicleClass = VehicleClasses[SelectedIndex];
+            await Navigation.PushAsync(new OrderTollTagThreePage(planName, planID, ContactDetails, VehicleRegistration.Trim().ToUpper(),
+                vehicleClass.vehicleClassID, vehicleClass.vehicleDescription, IsOffStreetParking, AcceptEVTermsConditions, accountPaymentTypeID));
+        }
+
+        /// <summary>
+        /// Checks presence only; the first missing field is reported.
+        /// </summary>
+        bool IsValid()
+        {
+            if (string.IsNullOrWhiteSpace(VehicleRegistration))
+            {
+                ShowTimedPopupError("vehicle registration is required");
+                return false;
+            }
+            if (SelectedIndex < 0)
+            {
+                ShowTimedPopupError("vehicle class is required");
+                return false;
+            }
+            if (string.IsNullOrEmpty(ContactDetails.mobile))
+            {
+                ShowTimedPopupError("mobile number is required");
+                return false;
+            }
+            if (string.IsNullOrEmpty(ContactDetails.email))
+            {
+                ShowTimedPopupError("email address is required");
+                return false;
+            }
+            if (string.IsNullOrEmpty(ContactDetails.addressLine1))
+            {
+                ShowTimedPopupError("address is required");
+                return false;
+            }
+            return true;
+        }
+    }
+}

@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Acr.UserDialogs;
+using CalraRa.Models;
+using CalraRa.Pages;
+using CalraRa.RequestModels;
+using Xamarin.Forms;
+
+namespace CalraRa.ViewModels.Tolling
+{
+    /// <summary>
+    /// Adds a toll tag the user already holds to the account, with its vehicle and a note.
+    /// </summary>
+    public class ActivateTollTagViewModel : ViewModelBase
+    {
+        List<TollingVehicleTypes> vehicleClasses = new List<TollingVehicleTypes>();
+        public List<TollingVehicleTypes> VehicleClasses
+        {
+            get => vehicleClasses;
+            set => SetProperty(ref vehicleClasses, value);
+        }
+
+        int selectedIndex = -1;
+        public int SelectedIndex
+        {
+            get => selectedIndex;
+            set => SetProperty(ref selectedIndex, value);
+        }
+
+        public string SerialNumber { get; set; } = "";
+        public string VehicleRegistration { get; set; } = "";
+        public string TagNotes { get; set; } = "";
+
+        public ICommand GetVehicleClassesCommand => new Command(async () => await GetVehicleClasses());
+        public ICommand ActivateTagCommand => new Command(async () => await ActivateTag());
+
+        public ActivateTollTagViewModel(INavigation navigation) : base(navigation)
+        {
+            Title = "Activate Tag";
+        }
+
+        async Task GetVehicleClasses()
+        {
+            try
+            {
+                IsBusy = true;
+
+                var response = await RestService.Shared.Tolling_GetVehicleTypes();
+                if (response.status.success)
+                    VehicleClasses = response.classes;
+                else
+                    UserDialogs.Instance.Alert(response.status.response);
+            }
+            catch (Exception ex)
+            {
+                CrashError(ex);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+
+        async Task ActivateTag()
+        {
+            if (!IsValid())
+                return;
+
+            try
+            {
+                IsBusy = true;
+
+                var request = new ActivateTollTagRequest
+                {
+                    tollTagDetails = new TollTagDetails(SerialNumber.Trim(), VehicleClasses[SelectedIndex].vehicleClassID, VehicleRegistration.Trim().ToUpper(), TagNotes ?? "")
+                };
+                var response = await RestService.Shared.Tolling_ActivateTollTag(request);
+                if (response.success)
+                    await Navigation.PushAsync(new StatusPage(response.response));
+                else
+                    UserDialogs.Instance.Alert(response.response);
+            }
+            catch (Exception ex)
+            {
+                CrashError(ex);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+
+        /// <summary>
+        /// The serial must be 11 digits, as the page's label says.
+        /// </summary>
+        bool IsValid()
+        {
+            if (string.IsNullOrEmpty(SerialNumber) || SerialNumber.Trim().Length != 11 || !SerialNumber.Trim().All(char.IsDigit))
+            {
+                ShowTimedPopupError("serial number must be 11 digits");
+                return false;
+            }
+            if (string.IsNullOrWhiteSpace(VehicleRegistration))
+            {
+                ShowTimedPopupError("vehicle registration is required");
+                return false;
+            }
+            if (SelectedIndex < 0)
+            {
+                ShowTimedPopupError("vehicle class is required");
+                return false;
+            }
+            return true;
+        }
+    }
+}

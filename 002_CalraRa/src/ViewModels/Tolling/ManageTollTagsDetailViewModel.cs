@@ -1,0 +1,219 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Acr.UserDialogs;
+using CalraRa.Models;
+using CalraRa.Pages;
+using CalraRa.RequestModels;
+using CalraRa.ResponseModels;
+using CalraRa.Shared.Models.Tolling;
+using CalraRa.Shared.Models.Tolling.TollingRequest;
+using Xamarin.Forms;
+
+namespace CalraRa.ViewModels.Tolling
+{
+    /// <summary>
+    /// One toll tag: edit its vehicle and note, declare it as an EV, and add, deactivate or
+    /// reactivate its car park access.
+    /// </summary>
+    public class ManageTollTagsDetailViewModel : ViewModelBase
+    {
+        public CustomTollTagView TollTag { get; }
+
+        List<TollingVehicleTypes> vehicleClasses = new List<TollingVehicleTypes>();
+        public List<TollingVehicleTypes> VehicleClasses
+        {
+            get => vehicleClasses;
+            set => SetProperty(ref vehicleClasses, value);
+        }
+
+        int selectedIndex = -1;
+        public int SelectedIndex
+        {
+            get => selectedIndex;
+            set => SetProperty(ref selectedIndex, value);
+        }
+
+        bool evApproved;
+        public bool EVApproved
+        {
+            get => evApproved;
+            set => SetProperty(ref evApproved, value);
+        }
+
+        List<EVClassification> evClasses = new List<EVClassification>();
+        public List<EVClassification> EVClasses
+        {
+            get => evClasses;
+            set => SetProperty(ref evClasses, value);
+        }
+
+        int selectedEVClassIndex = -1;
+        public int SelectedEVClassIndex
+        {
+            get => selectedEVClassIndex;
+            set => SetProperty(ref selectedEVClassIndex, value);
+        }
+
+        // Car park access: not added, active or not active, from the tag passed in.
+        public string TagAccessStatusTxt => !TollTag.isAccessTag ? "Status: Not Added" : TollTag.accessTagActive ? "Status: Active" : "Status: Not Active";
+        public bool ShowAddAccess => !TollTag.isAccessTag;
+        public bool ShowDeactivate => TollTag.isAccessTag && TollTag.accessTagActive;
+        public bool ShowActivate => TollTag.isAccessTag && !TollTag.accessTagActive;
+
+        public ICommand GetVehicleClassesCommand => new Command(async () => await GetVehicleClasses());
+        public ICommand UpdateTagCommand => new Command(async () => await UpdateTag());
+        public ICommand UpdateEVCommand => new Command(async () => await UpdateEV());
+        public ICommand AddTagAccessCommand => new Command(async () => await ChangeTagAccess(RestService.Shared.Tolling_AddAccessTag));
+        public ICommand DeactivateTagAccessCommand => new Command(async () => await ChangeTagAccess(RestService.Shared.Tolling_DeactivateAccessTag));
+        public ICommand ActivateTagAccessCommand => new Command(async () => await ChangeTagAccess(RestService.Shared.Tolling_ReactivateAccessTag));
+
+        public ManageTollTagsDetailViewModel(INavigation navigation, CustomTollTagView tollTag) : base(navigation)
+        {
+            TollTag = tollTag;
+            Title = "Manage Tag";
+        }
+
+        async Task GetVehicleClasses()
+        {
+            try
+            {
+                IsBusy = true;
+
+                var response = await RestService.Shared.Tolling_GetVehicleTypes();
+                if (response.status.success)
+                {
+                    VehicleClasses = response.classes;
+                    SelectedIndex = VehicleClasses.FindIndex(x => x.vehicleClassID == TollTag.tollTag.tagDetails.vehicleClassID);
+                }
+                else
+                    UserDialogs.Instance.Alert(response.status.response);
+            }
+            catch (Exception ex)
+            {
+                CrashError(ex);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+
+        /// <summary>
+        /// EVApproved is whether this tag is among the user's approved EV tags.
+        /// </summary>
+        public async Task GetAssignedEVTags()
+        {
+            try
+            {
+                var assigned = await RestService.Shared.Tolling_EV_GetAssignedVehicles();
+                if (assigned.status.success)
+                    EVApproved = assigned.tags.Any(x => x.tagDetails.serialNumber == TollTag.tollTag.tagDetails.serialNumber);
+
+                var classes = await RestService.Shared.Tolling_EV_Classes();
+                if (classes.status.success)
+                    EVClasses = classes.classTypes;
+            }
+            catch (Exception ex)
+            {
+                CrashError(ex);
+            }
+        }
+
+        async Task UpdateTag()
+        {
+            if (SelectedIndex < 0)
+            {
+                ShowTimedPopupError("vehicle class is required");
+                return;
+            }
+            if (string.IsNullOrWhiteSpace(TollTag.tollTag.tagDetails.vrn))
+            {
+                ShowTimedPopupError("vehicle registration is required");
+                return;
+            }
+
+            try
+            {
+                UserDialogs.Instance.ShowLoading("Updating Tag...", MaskType.Black);
+
+                var details = TollTag.tollTag.tagDetails;
+                var request = new UpdateTollTagRequest
+                {
+                    tollTagDetails = new TollTagDetails(details.serialNumber, VehicleClasses[SelectedIndex].vehicleClassID, details.vrn.Trim().ToUpper(), details.thirdPartyReference)
+                };
+                var response = await RestService.Shared.Tolling_UpdateTollTag(request);
+                if (response.success)
+                    await Navigation.PushAsync(new StatusPage(response.response));
+                else
+                    UserDialogs.Instance.Alert(response.response);
+            }
+            catch (Exception ex)
+            {
+                CrashError(ex);
+            }
+            finally
+            {
+                UserDialogs.Instance.HideLoading();
+            }
+        }
+
+        async Task UpdateEV()
+        {
+            if (SelectedEVClassIndex < 0)
+            {
+                ShowTimedPopupError("EV class is required");
+                return;
+            }
+
+            try
+            {
+                UserDialogs.Instance.ShowLoading("Updating Tag...", MaskType.Black);
+
+                var request = new TollTagEVDeclarationRequest
+                {
+                    evClassID = EVClasses[SelectedEVClassIndex].evClassID,
+                    serialNumber = TollTag.tollTag.tagDetails.serialNumber,
+                    vrn = TollTag.tollTag.tagDetails.vrn
+                };
+                var response = await RestService.Shared.Tolling_EV_Update(request);
+                if (response.success)
+                    await Navigation.PushAsync(new StatusPage(response.response));
+                else
+                    UserDialogs.Instance.Alert(response.response);
+            }
+            catch (Exception ex)
+            {
+                CrashError(ex);
+            }
+            finally
+            {
+                UserDialogs.Instance.HideLoading();
+            }
+        }
+
+        async Task ChangeTagAccess(Func<AccessTagRequest, Task<RCResponse>> change)
+        {
+            try
+            {
+                UserDialogs.Instance.ShowLoading("Updating Car Park Access...", MaskType.Black);
+
+                var response = await change(new AccessTagRequest { serialNumber = TollTag.tollTag.tagDetails.serialNumber });
+                if (response.success)
+                    await Navigation.PushAsync(new StatusPage(response.response));
+                else
+                    UserDialogs.Instance.Alert(response.response);
+            }
+            catch (Exception ex)
+            {
+                CrashError(ex);
+            }
+            finally
+            {
+                UserDialogs.Instance.HideLoading();
+            }
+        }
+    }
+}

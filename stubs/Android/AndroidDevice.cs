@@ -1,0 +1,47 @@
+// Stand-in hooks for the Android device: starts activities as Android does and records the notifications posted.
+using Android.App;
+using Android.Content;
+using Android.OS;
+
+namespace StandIn
+{
+    public static class AndroidDevice
+    {
+        /// <summary>The process's one NotificationManager (Context.GetSystemService(NotificationService)).</summary>
+        internal static readonly NotificationManager NotificationManager = new NotificationManager();
+
+        /// <summary>Every NotificationManager.Notify call, in order (lock the list to read it while others post).</summary>
+        public static System.Collections.Generic.List<PostedNotification> Notifications { get; } = new System.Collections.Generic.List<PostedNotification>();
+
+        /// <summary>Starts the activity as Android does when the user opens it: runs its OnCreate.</summary>
+        public static T StartActivity<T>(T activity, Bundle savedInstanceState = null) where T : Activity
+        {
+            activity.PerformCreate(savedInstanceState);
+            return activity;
+        }
+    }
+
+    /// <summary>One notification posted: its id and what the builder set.</summary>
+    public sealed class PostedNotification
+    {
+        internal PostedNotification(int id, Notification notification)
+        {
+            Id = id;
+            Title = notification.Title;
+            Text = notification.Text;
+            BigText = notification.BigText;
+            ChannelId = notification.ChannelId;
+            SmallIcon = notification.SmallIcon;
+            Intent = notification.ContentIntent?.Intent;
+        }
+
+        public int Id { get; }
+        public string Title { get; }
+        public string Text { get; }
+        public string BigText { get; }
+        public string ChannelId { get; }
+        public int SmallIcon { get; }
+        /// <summary>The intent that tapping the notification starts (its content intent's).</summary>
+        public Intent Intent { get; }
+    }
+}

@@ -1,0 +1,75 @@
+// Stand-in for Xamarin.Firebase.Messaging's Firebase.Messaging: the service base and the messages handed to it.
+using System.Collections.Generic;
+using Android.OS;
+
+namespace Firebase.Messaging
+{
+    public class FirebaseMessagingService : Android.App.Service
+    {
+        public virtual void OnNewToken(string token)
+        {
+        }
+
+        public virtual void OnMessageReceived(RemoteMessage message)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Read from a bundle as the library reads the message intent: "gcm.notification.title" and
+    /// "gcm.notification.body" (or the "gcm.n." forms) make the notification part, and every key
+    /// that is not reserved ("google.", "gcm.", "from", "message_type", "collapse_key") is data.
+    /// </summary>
+    public sealed class RemoteMessage : Java.Lang.Object
+    {
+        readonly Bundle bundle;
+
+        public RemoteMessage(Bundle bundle)
+        {
+            this.bundle = new Bundle(bundle);
+        }
+
+        public IDictionary<string, string> Data
+        {
+            get
+            {
+                var data = new Dictionary<string, string>();
+                foreach (var pair in bundle.Values)
+                {
+                    if (pair.Key.StartsWith("google.") || pair.Key.StartsWith("gcm.") || pair.Key == "from"
+                        || pair.Key == "message_type" || pair.Key == "collapse_key")
+                        continue;
+                    data[pair.Key] = pair.Value;
+                }
+                return data;
+            }
+        }
+
+        /// <summary>Null for a data-only message.</summary>
+        public Notification GetNotification()
+        {
+            var title = Value("title");
+            var body = Value("body");
+            if (title == null && body == null)
+                return null;
+            return new Notification(title, body);
+        }
+
+        string Value(string name)
+        {
+            return bundle.GetString("gcm.n." + name) ?? bundle.GetString("gcm.notification." + name);
+        }
+
+        public class Notification : Java.Lang.Object
+        {
+            internal Notification(string title, string body)
+            {
+                Title = title;
+                Body = body;
+            }
+
+            public string Title { get; }
+            public string Body { get; }
+        }
+    }
+}

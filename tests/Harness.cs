@@ -1,0 +1,126 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using CalraRa.MenuItems;
+using CalraRa.Pages;
+using CalraRa.ViewModels;
+using CalraRaApi;
+using Xamarin.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace CalraRa.Tests
+{
+    /// <summary>
+    /// Runs the app as the example does, against CalraRaApi on a free loopback port, and drives it
+    /// through its own pages and view models.
+    /// </summary>
+    public static class Run
+    {
+        static readonly Lazy<string> api = new Lazy<string>(() =>
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            ApiHost.Start($"http://127.0.0.1:{port}");
+            return $"http://127.0.0.1:{port}/PRTAPI/";
+        });
+
+        public static Store Server => ApiHost.State;
+
+        public static Page Page => StandIn.Screen.Page;
+
+        /// <summary>A new phone: empty preferences and dialogs, provisioned, the app started.</summary>
+        public static Page Start(bool keepPreferences = false)
+        {
+            if (!keepPreferences)
+                StandIn.Phone.Reset();
+            StandIn.Dialogs.Reset();
+            StandIn.AndroidDevice.Notifications.Clear();
+            Example.Phone.Provision(api.Value);
+            return Example.Phone.Start();
+        }
+
+        /// <summary>Waits until f gives a value (not null, not false), or fails after 15 seconds.</summary>
+        public static T Until<T>(Func<T> f, string what = "the app to get there")
+        {
+            var end = DateTime.UtcNow.AddSeconds(15);
+            while (true)
+            {
+                var value = f();
+                if (value != null && !(value is bool b && !b))
+                    return value;
+                if (DateTime.UtcNow > end)
+                    throw new TimeoutException("Timed out waiting for " + what + "; the page is " + Page?.GetType().Name
+                        + "; alerts: " + string.Join(" | ", StandIn.Dialogs.Alerts) + "; toasts: " + string.Join(" | ", StandIn.Dialogs.Toasts));
+                Thread.Sleep(20);
+            }
+        }
+
+        public static T PageOf<T>() where T : Page => Until(() => Page as T, typeof(T).Name);
+
+        public static T ViewModel<T>(Page page = null) where T : class => Until(() => (page ?? Page)?.BindingContext as T, typeof(T).Name);
+
+        /// <summary>Taps what the command is bound to.</summary>
+        public static void Tap(ICommand command, object parameter = null) => command.Execute(parameter);
+
+        public static string Alert(int index = 0) => Until(() => StandIn.Dialogs.Alerts.Skip(index).FirstOrDefault(), "an alert");
+
+        public static string Toast() => Until(() => StandIn.Dialogs.Toasts.FirstOrDefault(), "a toast");
+
+        static int users;
+
+        /// <summary>Registers an account through RegisterPage, from the login page.</summary>
+        public static string Register(string password = "Secret|123")
+        {
+            string email = $"user{Interlocked.Increment(ref users)}.{Guid.NewGuid():N}@mail.example";
+            Start();
+            Tap(ViewModel<LoginViewModel>(PageOf<LoginPage>()).RegisterCommand);
+            var register = ViewModel<RegisterViewModel>(PageOf<RegisterPage>());
+            register.ContactDetails.firstName = "Ann";
+            register.ContactDetails.lastName = "Driver";
+            register.ContactDetails.email = email;
+            register.ContactDetails.mobile = "0870000000";
+            register.Password = password;
+            register.VehicleRegistration = "191D12345";
+            register.AgreeTerms = true;
+            Tap(register.RegisterCommand);
+            PageOf<LoginPage>();
+            return email;
+        }
+
+        /// <summary>Logs in through the login page and waits for MainPage.</summary>
+        public static MainPage Login(string email, string password = "Secret|123")
+        {
+            var login = ViewModel<LoginViewModel>(PageOf<LoginPage>());
+            login.Email = email;
+            login.Password = password;
+            Tap(login.LoginCommand);
+            return Until(() => StandIn.Screen.Application.MainPage as MainPage, "MainPage");
+        }
+
+        /// <summary>A new account, logged in, on MainPage.</summary>
+        public static string LoggedIn()
+        {
+            var email = Register();
+            Login(email);
+            return email;
+        }
+
+        /// <summary>Chooses a side-menu entry and returns the page it opens.</summary>
+        public static Page Menu(string title)
+        {
+            var main = (MainPage)StandIn.Screen.Application.MainPage;
+            var list = ((StackLayout)((ContentPage)main.Flyout).Content).Children.OfType<ListView>().Single();
+            var groups = (System.Collections.IEnumerable)list.ItemsSource;
+            list.SelectedItem = groups.Cast<System.Collections.IEnumerable>().SelectMany(g => g.Cast<MasterPageItem>()).Single(i => i.Title == title);
+            return ((NavigationPage)main.Detail).CurrentPage;
+        }
+    }
+}
