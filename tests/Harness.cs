@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -73,6 +75,28 @@ namespace CalraRa.Tests
         public static string Alert(int index = 0) => Until(() => StandIn.Dialogs.Alerts.Skip(index).FirstOrDefault(), "an alert");
 
         public static string Toast() => Until(() => StandIn.Dialogs.Toasts.FirstOrDefault(), "a toast");
+
+        /// <summary>
+        /// Does the web view's part on PaymentGatewayPage: opens the payment page it shows, submits
+        /// the card (or cancels), and reports the redirect as the web view's next navigation.
+        /// </summary>
+        public static StatusPage PayOnGateway(string card = "4242424242424242", bool cancel = false)
+        {
+            var page = PageOf<PaymentGatewayPage>();
+            var web = ((StackLayout)page.Content).Children.OfType<WebView>().Single();
+            var url = ((UrlWebViewSource)web.Source).Url;
+            using (var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }))
+            {
+                Assert.True(http.GetAsync(url).Result.IsSuccessStatusCode);
+                var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["cardNumber"] = card, ["action"] = cancel ? "cancel" : "pay" });
+                var next = http.PostAsync(url, form).Result.Headers.Location.ToString();
+                ((IWebViewController)web).SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource { Url = next }, next));
+            }
+            return PageOf<StatusPage>();
+        }
+
+        /// <summary>The title a StatusPage shows.</summary>
+        public static string StatusText(StatusPage page) => ((Label)page.FindByName("lblTitle")).Text;
 
         static int users;
 

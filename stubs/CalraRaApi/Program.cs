@@ -56,6 +56,7 @@ namespace CalraRaApi
 
             // Each area maps its own routes (Routes/<Area>.cs).
             Routes.Account.Map(api, store);
+            Routes.PaymentPage.Map(api, store);
 
             return app;
         }
