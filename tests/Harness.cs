@@ -126,7 +126,10 @@ namespace CalraRa.Tests
             login.Email = email;
             login.Password = password;
             Tap(login.LoginCommand);
-            return Until(() => StandIn.Screen.Application.MainPage as MainPage, "MainPage");
+            var main = Until(() => StandIn.Screen.Application.MainPage as MainPage, "MainPage");
+            // Waits for the quick links page's loads, so none is left running into the next Start (a late one logs out).
+            Until(() => ((NavigationPage)main.Detail).RootPage.BindingContext is BalanceViewModel b && b.AnnouncementCountMsg != "", "the quick links");
+            return main;
         }
 
         /// <summary>A new account, logged in, on MainPage.</summary>

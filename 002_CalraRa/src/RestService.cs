@@ -1445,9 +1445,7 @@ namespace CalraRa
             {
                 using (var client = Client())
                 {
-                    // Only the user reference string is serialized as the body, not the whole
-                    // model. The other fields of the request do not reach the server.
-                    var httpResult = await client.PostAsync("History/Transactions/EmailStatement", JsonString(model.userReference));
+                    var httpResult = await client.PostAsync("History/Transactions/EmailStatement", JsonString(model));
 
                     if (httpResult.IsSuccessStatusCode)
                     {

@@ -33,6 +33,7 @@ namespace StandIn
             ChannelId = notification.ChannelId;
             SmallIcon = notification.SmallIcon;
             Intent = notification.ContentIntent?.Intent;
+            Activity = Intent?.ActivityType;
         }
 
         public int Id { get; }
@@ -43,5 +44,7 @@ namespace StandIn
         public int SmallIcon { get; }
         /// <summary>The intent that tapping the notification starts (its content intent's).</summary>
         public Intent Intent { get; }
+        /// <summary>The activity that tapping the notification opens.</summary>
+        public System.Type Activity { get; }
     }
 }

@@ -31,7 +31,11 @@ namespace Android.Content
 
         public Intent(Context packageContext, Type type)
         {
+            ActivityType = type;
         }
+
+        /// <summary>The activity class the intent starts.</summary>
+        internal Type ActivityType { get; }
 
         public virtual ActivityFlags Flags { get; private set; }
 

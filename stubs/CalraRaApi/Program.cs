@@ -57,6 +57,12 @@ namespace CalraRaApi
             // Each area maps its own routes (Routes/<Area>.cs).
             Routes.Account.Map(api, store);
             Routes.PaymentPage.Map(api, store);
+            Routes.Reservations.Map(api, store);
+            Routes.AccessTags.Map(api, store);
+            Routes.Parking.Map(api, store);
+            Routes.Payments.Map(api, store);
+            Routes.Tolling.Map(api, store);
+            Routes.Hub.Map(api, store);
 
             return app;
         }

@@ -28,7 +28,7 @@ namespace CalraRa.Pages
         protected override async void OnAppearing()
         {
             base.OnAppearing();
-            // forceRefresh runs on every appearance, so returning from a detail page reloads the
+            // The list load runs on every appearance, so returning from a detail page reloads the
             // list.
             await vm.GetAnnouncements(isListView: true);
         }

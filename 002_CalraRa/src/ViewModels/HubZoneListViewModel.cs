@@ -3,7 +3,7 @@ using Xamarin.Forms;
 using System.Threading.Tasks;
 using MvvmHelpers;
 using CalraRa.Shared.HubModels;
-using CalraRa.Shared.HubModels.Requests;
+using CalraRa.Shared.HubModels.Request;
 using CalraRa.Shared.HubModels.Response;
 using CalraRa.Pages;
 using CalraRa.Shared.Pages;
@@ -89,7 +89,7 @@ namespace CalraRa.ViewModels
         public async Task NavigateZoneDetailPage(HubZone selectedHubZone)
         {
             // The zone page gets both the merchant this list was built for and the chosen zone.
-            await Navigation.PushAsync(new HubParkPage(HubMerchant, selectedHubZone));
+            await Navigation.PushAsync(new HubZoneDetailPage(new ParkHubStoredCreditRequest { hubMerchant = HubMerchant, hubZone = selectedHubZone }));
         }
         #endregion
     }

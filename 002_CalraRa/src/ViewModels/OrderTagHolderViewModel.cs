@@ -14,7 +14,7 @@ namespace CalraRa.ViewModels
     /// Orders a tag holder for one of the user's toll tags: page 1 picks the holder type and the
     /// tag, page 2 takes the delivery address and pays from the wallet.
     /// </summary>
-    public class OrderTagHolderViewModel : ViewModelBase
+    public class OrderTagHolderViewModel : OrderAddressViewModel
     {
         readonly int orderItemID;
         readonly string additionalInfo;
@@ -71,21 +71,9 @@ namespace CalraRa.ViewModels
             set => SetProperty(ref price, value);
         }
 
-        ContactDetails contactDetails = new ContactDetails();
-        public ContactDetails ContactDetails
-        {
-            get => contactDetails;
-            set => SetProperty(ref contactDetails, value);
-        }
-
-        // The address form's marketing switch is not offered when ordering.
-        public bool ShowMarketing { get; } = false;
-        public bool AcceptsMarketing { get; set; }
-        public string MarketingMsg { get; } = "";
-
         public ICommand GetOrderItemsCommand => new Command(async () => await GetOrderItems());
         public ICommand NextPageCommand => new Command(async () => await NextPage());
-        public ICommand GetAddressDetailsCommand => new Command(async () => await GetAddressDetails());
+        public ICommand GetAddressDetailsCommand => new Command(async () => await GetAccountDetails());
         public ICommand ProcessOrderCommand => new Command(async () => await ProcessOrder());
 
         public OrderTagHolderViewModel(INavigation navigation) : base(navigation)
@@ -146,28 +134,6 @@ namespace CalraRa.ViewModels
 
             // The holder is ordered for the chosen tag, named by its serial number.
             await Navigation.PushAsync(new OrderTagHolderTwoPage(ContactDetails, OrderItems[SelectedIndex].orderItemID, TagsList[SelectedTollTagIndex].tagDetails.serialNumber));
-        }
-
-        async Task GetAddressDetails()
-        {
-            try
-            {
-                IsBusy = true;
-
-                var response = await RestService.Shared.Customer_GetAccountDetails();
-                if (response.status.success)
-                    ContactDetails = response.details.contactDetails;
-                else
-                    UserDialogs.Instance.Alert(response.status.response);
-            }
-            catch (Exception ex)
-            {
-                CrashError(ex);
-            }
-            finally
-            {
-                IsBusy = false;
-            }
         }
 
         async Task ProcessOrder()

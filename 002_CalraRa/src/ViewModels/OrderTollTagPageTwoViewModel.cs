@@ -13,7 +13,7 @@ namespace CalraRa.ViewModels
     /// Step 2 of ordering a toll tag: the vehicle, car park access, the EV declaration and the
     /// delivery address (prefilled from the account).
     /// </summary>
-    public class OrderTollTagPageTwoViewModel : ViewModelBase
+    public class OrderTollTagPageTwoViewModel : OrderAddressViewModel
     {
         readonly string planName;
         readonly int planID;
@@ -56,19 +56,11 @@ namespace CalraRa.ViewModels
             set => SetProperty(ref acceptEVTermsConditions, value);
         }
 
-        ContactDetails contactDetails = new ContactDetails();
-        public ContactDetails ContactDetails
+        public ICommand GetAccountDetailsCommand => new Command(async () => await GetAccountDetails(details =>
         {
-            get => contactDetails;
-            set => SetProperty(ref contactDetails, value);
-        }
-
-        // The address form's marketing switch is not offered when ordering a tag.
-        public bool ShowMarketing { get; } = false;
-        public bool AcceptsMarketing { get; set; }
-        public string MarketingMsg { get; } = "";
-
-        public ICommand GetAccountDetailsCommand => new Command(async () => await GetAccountDetails());
+            VehicleRegistration = details.vrn;
+            accountPaymentTypeID = details.paymentInfo.paymentTypeID;
+        }));
         public ICommand GetVehicleClassesCommand => new Command(async () => await GetVehicleClasses());
         public ICommand ShowEVTermsConditionsCommand => new Command(async () => await ShowEVTermsConditions());
         public ICommand NextPageCommand => new Command(async () => await NextPage());
@@ -79,32 +71,6 @@ namespace CalraRa.ViewModels
             this.planName = planName;
             this.planID = planID;
             IsOffStreetParking = offStreetParkingSelected;
-        }
-
-        async Task GetAccountDetails()
-        {
-            try
-            {
-                IsBusy = true;
-
-                var response = await RestService.Shared.Customer_GetAccountDetails();
-                if (response.status.success)
-                {
-                    ContactDetails = response.details.contactDetails;
-                    VehicleRegistration = response.details.vrn;
-                    accountPaymentTypeID = response.details.paymentInfo.paymentTypeID;
-                }
-                else
-                    UserDialogs.Instance.Alert(response.status.response);
-            }
-            catch (Exception ex)
-            {
-                CrashError(ex);
-            }
-            finally
-            {
-                IsBusy = false;
-            }
         }
 
         async Task GetVehicleClasses()

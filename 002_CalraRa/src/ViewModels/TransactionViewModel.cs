@@ -55,9 +55,9 @@ namespace CalraRa.ViewModels
                 if (response.status.success)
                 {
                     transactions = response.transactions;
-                    // Grouped by the day of each transaction, in the order the server sends them.
+                    // Grouped by the day of each transaction (read in the app's culture), in the order the server sends them.
                     transactionsGrouped.ReplaceRange(transactions
-                        .GroupBy(t => DateTime.TryParse(t.transactionDateTime, out DateTime d) ? d.ToString("dd MMMM yyyy") : t.transactionDateTime)
+                        .GroupBy(t => DateTime.TryParse(t.transactionDateTime, Helpers.CurrencyFormatter.currentCulture, System.Globalization.DateTimeStyles.None, out DateTime d) ? d.ToString("dd MMMM yyyy") : t.transactionDateTime)
                         .Select(g => new Grouping<string, Transaction>(g.Key, g)));
                     NoTransactionsFound = transactions.Count == 0;
                 }

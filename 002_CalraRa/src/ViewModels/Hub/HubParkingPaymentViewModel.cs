@@ -132,7 +132,7 @@ namespace CalraRa.ViewModels.Hub
                 // same message field in an alert and leaves the user on this page.
                 if (response.status.success)
                 {
-                    var page = new StatusPage(response.status.response, "");
+                    var page = new HubParkingSuccessPage(response.status.response, "");
                     await Navigation.PushModalAsync(page);
                 }
                 else

@@ -14,54 +14,17 @@ namespace CalraRa.ViewModels.Tolling
     /// <summary>
     /// Adds a toll tag the user already holds to the account, with its vehicle and a note.
     /// </summary>
-    public class ActivateTollTagViewModel : ViewModelBase
+    public class ActivateTollTagViewModel : VehicleClassViewModel
     {
-        List<TollingVehicleTypes> vehicleClasses = new List<TollingVehicleTypes>();
-        public List<TollingVehicleTypes> VehicleClasses
-        {
-            get => vehicleClasses;
-            set => SetProperty(ref vehicleClasses, value);
-        }
-
-        int selectedIndex = -1;
-        public int SelectedIndex
-        {
-            get => selectedIndex;
-            set => SetProperty(ref selectedIndex, value);
-        }
-
         public string SerialNumber { get; set; } = "";
         public string VehicleRegistration { get; set; } = "";
         public string TagNotes { get; set; } = "";
 
-        public ICommand GetVehicleClassesCommand => new Command(async () => await GetVehicleClasses());
         public ICommand ActivateTagCommand => new Command(async () => await ActivateTag());
 
         public ActivateTollTagViewModel(INavigation navigation) : base(navigation)
         {
             Title = "Activate Tag";
-        }
-
-        async Task GetVehicleClasses()
-        {
-            try
-            {
-                IsBusy = true;
-
-                var response = await RestService.Shared.Tolling_GetVehicleTypes();
-                if (response.status.success)
-                    VehicleClasses = response.classes;
-                else
-                    UserDialogs.Instance.Alert(response.status.response);
-            }
-            catch (Exception ex)
-            {
-                CrashError(ex);
-            }
-            finally
-            {
-                IsBusy = false;
-            }
         }
 
         async Task ActivateTag()

@@ -18,23 +18,9 @@ namespace CalraRa.ViewModels.Tolling
     /// One toll tag: edit its vehicle and note, declare it as an EV, and add, deactivate or
     /// reactivate its car park access.
     /// </summary>
-    public class ManageTollTagsDetailViewModel : ViewModelBase
+    public class ManageTollTagsDetailViewModel : VehicleClassViewModel
     {
         public CustomTollTagView TollTag { get; }
-
-        List<TollingVehicleTypes> vehicleClasses = new List<TollingVehicleTypes>();
-        public List<TollingVehicleTypes> VehicleClasses
-        {
-            get => vehicleClasses;
-            set => SetProperty(ref vehicleClasses, value);
-        }
-
-        int selectedIndex = -1;
-        public int SelectedIndex
-        {
-            get => selectedIndex;
-            set => SetProperty(ref selectedIndex, value);
-        }
 
         bool evApproved;
         public bool EVApproved
@@ -63,7 +49,6 @@ namespace CalraRa.ViewModels.Tolling
         public bool ShowDeactivate => TollTag.isAccessTag && TollTag.accessTagActive;
         public bool ShowActivate => TollTag.isAccessTag && !TollTag.accessTagActive;
 
-        public ICommand GetVehicleClassesCommand => new Command(async () => await GetVehicleClasses());
         public ICommand UpdateTagCommand => new Command(async () => await UpdateTag());
         public ICommand UpdateEVCommand => new Command(async () => await UpdateEV());
         public ICommand AddTagAccessCommand => new Command(async () => await ChangeTagAccess(RestService.Shared.Tolling_AddAccessTag));
@@ -76,30 +61,11 @@ namespace CalraRa.ViewModels.Tolling
             Title = "Manage Tag";
         }
 
-        async Task GetVehicleClasses()
-        {
-            try
-            {
-                IsBusy = true;
-
-                var response = await RestService.Shared.Tolling_GetVehicleTypes();
-                if (response.status.success)
-                {
-                    VehicleClasses = response.classes;
-                    SelectedIndex = VehicleClasses.FindIndex(x => x.vehicleClassID == TollTag.tollTag.tagDetails.vehicleClassID);
-                }
-                else
-                    UserDialogs.Instance.Alert(response.status.response);
-            }
-            catch (Exception ex)
-            {
-                CrashError(ex);
-            }
-            finally
-            {
-                IsBusy = false;
-            }
-        }
+        /// <summary>
+        /// The tag's own class is chosen.
+        /// </summary>
+        protected override void OnVehicleClassesLoaded() =>
+            SelectedIndex = VehicleClasses.FindIndex(x => x.vehicleClassID == TollTag.tollTag.tagDetails.vehicleClassID);
 
         /// <summary>
         /// EVApproved is whether this tag is among the user's approved EV tags.

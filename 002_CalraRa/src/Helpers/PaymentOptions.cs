@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using CalraRa.Shared.Models.Payment;
+
+namespace CalraRa.Helpers
+{
+    /// <summary>
+    /// The card options that the payment pages offer.
+    /// </summary>
+    public static class PaymentOptions
+    {
+        /// <summary>
+        /// Adds the stored card, if any, then a new card with this subtitle. Only the first stored
+        /// card is offered, as on the payment details page; returns its ID, 0 when there is none.
+        /// </summary>
+        public static async Task<int> AddCardOptions(List<CustomPaymentOption> items, string newCardSubtitle)
+        {
+            int storedCardID = 0;
+            var cards = await RestService.Shared.Payment_GetStoredCards();
+            if (cards.status.success && cards.storedCards.Count > 0)
+            {
+                storedCardID = cards.storedCards[0].storedCardID;
+                items.Add(new CustomPaymentOption { title = "Stored Card", subtitle = cards.storedCards[0].cardMask, paymentTypeID = 2, image = "card", type = CustomPaymentOptionType.StoredCard });
+            }
+
+            items.Add(new CustomPaymentOption { title = "New Card", subtitle = newCardSubtitle, paymentTypeID = 3, image = "card", type = CustomPaymentOptionType.NewCard });
+            return storedCardID;
+        }
+    }
+}
