@@ -21,7 +21,7 @@ namespace CalraRa.Tests
                 return f(Server.FindByEmail(email));
         }
 
-        static void Type(Page page, string name, string text) => ((Entry)page.FindByName(name)).Text = text;
+        static void Type(Page page, string name, string text) => OnMain(() => ((Entry)page.FindByName(name)).Text = text);
 
         static LoginViewModel LoginWith(string email, string password)
         {
@@ -216,7 +216,7 @@ namespace CalraRa.Tests
             Assert.Equal(new[] { 3, 2, 1 }, vm.Announcements.Select(a => a.recordID));
             Assert.IsType<Cells.AnnouncementUnOpenedTemplate>(((DataTemplateSelector)list.ItemTemplate).SelectTemplate(vm.Announcements[1], list).CreateContent());
 
-            list.SelectedItem = vm.Announcements[1];
+            OnMain(() => list.SelectedItem = vm.Announcements[1]);
             var detail = PageOf<AnnouncementDetailPage>();
             Assert.Equal("New payment options", ViewModel<AnnouncementViewModel>(detail).Announcement.title);
             Until(() => OnServer(email, u => u.OpenedAnnouncements.Contains(2)), "the opened mark");
@@ -269,8 +269,8 @@ namespace CalraRa.Tests
             var settings = Menu("App Settings");
             var switches = ((Grid)((ScrollView)((ContentPage)settings).Content).Content).Children.OfType<Switch>().ToList();
             Assert.Equal(new[] { false, true }, switches.Select(s => s.IsToggled));
-            switches[0].IsToggled = true;
-            switches[1].IsToggled = false;
+            OnMain(() => switches[0].IsToggled = true);
+            OnMain(() => switches[1].IsToggled = false);
             Assert.True(Settings.ShowMap);
             Assert.False(Settings.ShowAds);
             var again = ViewModel<AppSettingsViewModel>(Menu("App Settings"));

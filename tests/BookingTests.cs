@@ -27,7 +27,7 @@ namespace CalraRa.Tests
         {
             var map = (Map)Menu("Pre Book Location").FindByName("map");
             Until(() => map.Pins.Count == 3, "the area pins");
-            map.Pins.Single(p => p.Label == areaName).SendMarkerClick();
+            OnMain(() => map.Pins.Single(p => p.Label == areaName).SendMarkerClick());
             var one = ViewModel<BookingViewModel1>(PageOf<ReservationBookingPageOne>());
             Until(() => one.Products.Count > 0 && one.IsNotBusy, "the products");
             return one;
@@ -39,7 +39,7 @@ namespace CalraRa.Tests
             StandIn.Dialogs.ActionAnswers.Enqueue(DateTime.Today.AddDays(days).ToString("ddd, MMM d, yyyy"));
             Tap(one.ShowDatePickerCommand);
             one.Promocode = promocode;
-            one.SelectedIndex = product;
+            OnMain(() => one.SelectedIndex = product);
             Tap(one.NextPageCommand);
             return ViewModel<BookingViewModel2>(PageOf<ReservationBookingPage2>());
         }
@@ -99,7 +99,7 @@ namespace CalraRa.Tests
             history = ViewModel<ReservationHistoryViewModel>(page);
             var row = Until(() => history.reservations.SingleOrDefault(), "the booking");
             Assert.Equal(("Grand Canal Car Park", "Day (24 hours)", DateTime.Today.AddDays(2)), (row.areaName, row.productName, row.from));
-            ((ListView)page.FindByName("lvReservations")).SelectedItem = row;
+            OnMain(() => ((ListView)page.FindByName("lvReservations")).SelectedItem = row);
             var detail = (WebView)PageOf<ReservationDetailPage>().FindByName("Browser");
             Assert.Contains("completedReservationID=" + row.confirmedReservationID + "&", ((UrlWebViewSource)detail.Source).Url);
         }
@@ -115,10 +115,10 @@ namespace CalraRa.Tests
                 var list = Menu("Book Bike Locker");
                 var areas = ViewModel<AreaSelectionViewModel>(list);
                 var area = Until(() => areas.AreasList.SingleOrDefault(a => a.locationName == "Heuston Bike Lockers"), "the locker area");
-                ((CollectionView)list.FindByName("cvAreas")).SelectedItem = area;
+                OnMain(() => ((CollectionView)list.FindByName("cvAreas")).SelectedItem = area);
                 var one = ViewModel<BikeParkingViewModel1>(PageOf<BikeParkingPage1>());
                 Until(() => one.Products.Count > 0 && one.IsNotBusy, "the lockers");
-                one.SelectedIndex = 0;
+                OnMain(() => one.SelectedIndex = 0);
                 Tap(one.NextPageCommand);
                 return ViewModel<BikeParkingViewModel2>(PageOf<BikeParkingPage2>());
             }
@@ -164,11 +164,11 @@ namespace CalraRa.Tests
             };
             foreach (var (command, said, status) in steps)
             {
-                ((CollectionView)page.FindByName("cvTollTags")).SelectedItem = manage.TagsCollection[0];
+                OnMain(() => ((CollectionView)page.FindByName("cvTollTags")).SelectedItem = manage.TagsCollection[0]);
                 Tap(command(ViewModel<ManageTollTagsDetailViewModel>(PageOf<ManageTollTagsDetailPage>())));
                 var done = PageOf<StatusPage>();
                 Assert.Contains(said, StatusText(done));
-                ((IButtonController)done.FindByName("btnHome")).SendClicked();
+                OnMain(() => ((IButtonController)done.FindByName("btnHome")).SendClicked());
                 manage = Manage();
                 Assert.Equal((status, "Car Park Access(1)"), (manage.TagsCollection[0].statusText, manage.Title));
             }

@@ -41,6 +41,12 @@ namespace CalraRa.Tests
         /// <summary>A new phone: empty preferences and dialogs, provisioned, the app started.</summary>
         public static Page Start(bool keepPreferences = false)
         {
+            lock (StandIn.AndroidDevice.Crashes)
+            {
+                var crashes = string.Join(" | ", StandIn.AndroidDevice.Crashes);
+                StandIn.AndroidDevice.Crashes.Clear();
+                Assert.True(crashes == "", "The app crashed before this test: " + crashes);
+            }
             if (!keepPreferences)
                 StandIn.Phone.Reset();
             StandIn.Dialogs.Reset();
@@ -55,12 +61,21 @@ namespace CalraRa.Tests
             var end = DateTime.UtcNow.AddSeconds(15);
             while (true)
             {
-                var value = f();
+                T value = default;
+                try
+                {
+                    value = f();
+                }
+                catch (InvalidOperationException)
+                {
+                    // A list read while the main thread changes it; read again.
+                }
                 if (value != null && !(value is bool b && !b))
                     return value;
                 if (DateTime.UtcNow > end)
                     throw new TimeoutException("Timed out waiting for " + what + "; the page is " + Page?.GetType().Name
-                        + "; alerts: " + string.Join(" | ", StandIn.Dialogs.Alerts) + "; toasts: " + string.Join(" | ", StandIn.Dialogs.Toasts));
+                        + "; alerts: " + string.Join(" | ", StandIn.Dialogs.Alerts) + "; toasts: " + string.Join(" | ", StandIn.Dialogs.Toasts)
+                        + "; crashes: " + string.Join(" | ", StandIn.AndroidDevice.Crashes));
                 Thread.Sleep(20);
             }
         }
@@ -70,7 +85,10 @@ namespace CalraRa.Tests
         public static T ViewModel<T>(Page page = null) where T : class => Until(() => (page ?? Page)?.BindingContext as T, typeof(T).Name);
 
         /// <summary>Taps what the command is bound to.</summary>
-        public static void Tap(ICommand command, object parameter = null) => command.Execute(parameter);
+        public static void Tap(ICommand command, object parameter = null) => OnMain(() => command.Execute(parameter));
+
+        /// <summary>Does what the user does (a tap, a choice) on the app's main thread.</summary>
+        public static void OnMain(Action action) => StandIn.AndroidDevice.OnMainThread(action);
 
         public static string Alert(int index = 0) => Until(() => StandIn.Dialogs.Alerts.Skip(index).FirstOrDefault(), "an alert");
 
@@ -90,7 +108,7 @@ namespace CalraRa.Tests
                 Assert.True(http.GetAsync(url).Result.IsSuccessStatusCode);
                 var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["cardNumber"] = card, ["action"] = cancel ? "cancel" : "pay" });
                 var next = http.PostAsync(url, form).Result.Headers.Location.ToString();
-                ((IWebViewController)web).SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource { Url = next }, next));
+                OnMain(() => ((IWebViewController)web).SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource { Url = next }, next)));
             }
             return PageOf<StatusPage>();
         }
@@ -146,7 +164,7 @@ namespace CalraRa.Tests
             var main = (MainPage)StandIn.Screen.Application.MainPage;
             var list = ((StackLayout)((ContentPage)main.Flyout).Content).Children.OfType<ListView>().Single();
             var groups = (System.Collections.IEnumerable)list.ItemsSource;
-            list.SelectedItem = groups.Cast<System.Collections.IEnumerable>().SelectMany(g => g.Cast<MasterPageItem>()).Single(i => i.Title == title);
+            OnMain(() => list.SelectedItem = groups.Cast<System.Collections.IEnumerable>().SelectMany(g => g.Cast<MasterPageItem>()).Single(i => i.Title == title));
             return ((NavigationPage)main.Detail).CurrentPage;
         }
     }

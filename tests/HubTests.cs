@@ -33,8 +33,11 @@ namespace CalraRa.Tests
         }
 
         /// <summary>Chooses an item of the page's list as the user's tap does.</summary>
-        static void Choose<T>(CollectionView list, Func<T, bool> which) =>
-            list.SelectedItem = Until(() => ((IEnumerable)list.ItemsSource).OfType<T>().FirstOrDefault(which), "the item to choose");
+        static void Choose<T>(CollectionView list, Func<T, bool> which)
+        {
+            var chosen = Until(() => ((IEnumerable)list.ItemsSource).OfType<T>().FirstOrDefault(which), "the item to choose");
+            OnMain(() => list.SelectedItem = chosen);
+        }
 
         /// <summary>The Roaming tab of Park Vehicle, opened on the city or merchant named.</summary>
         static void Roaming(string name)
@@ -64,7 +67,8 @@ namespace CalraRa.Tests
         static void Wallet(HubParkPaymentPage page, bool confirm)
         {
             StandIn.Dialogs.ConfirmAnswers.Enqueue(confirm);
-            ((CollectionView)page.FindByName("cvPaymentOptions")).SelectedItem = ViewModel<HubParkingPaymentViewModel>(page).CustomPaymentOptionsCollection[0];
+            var options = ViewModel<HubParkingPaymentViewModel>(page).CustomPaymentOptionsCollection;
+            OnMain(() => ((CollectionView)page.FindByName("cvPaymentOptions")).SelectedItem = options[0]);
         }
 
         [Fact]
@@ -75,12 +79,13 @@ namespace CalraRa.Tests
             var map = (Map)PageOf<ZoneMapPage>().FindByName("map");
             Until(() => map.MapElements.OfType<Polygon>().Any(p => p.StrokeColor == Color.FromHex("#1565C0") && p.Geopath.Count == 4), "the outline from the zone's settings");
             Until(() => map.Pins.FirstOrDefault(p => p.StyleId == "902" && p.Position.Longitude == -6.23125), "the outline's pin");
-            Until(() => map.Pins.FirstOrDefault(p => p.StyleId == "901"), "the car park's pin").SendInfoWindowClick();
+            var pin = Until(() => map.Pins.FirstOrDefault(p => p.StyleId == "901"), "the car park's pin");
+            OnMain(() => pin.SendInfoWindowClick());
             var vm = Park(1.70m);
             Assert.Equal("Harbour Retail Park Multi-Storey", vm.ZoneDetail.zone.zoneName);
             var slider = (Slider)PageOf<HubParkPage>().FindByName("slider");
-            slider.Value = 4;
-            ((ISliderController)slider).SendDragCompleted();
+            OnMain(() => slider.Value = 4);
+            OnMain(() => ((ISliderController)slider).SendDragCompleted());
             Until(() => vm.SelectedParkingPrice.price == 5.20m, "the price capped at the tariff, plus the extra charge");
             Pay(vm);
             var title = ((Label)PageOf<HubParkingSuccessPage>().FindByName("lblTitle")).Text;

@@ -52,7 +52,8 @@ namespace CalraRa.Tests
         {
             Assert.IsType<ParkingTabsPage>(Menu("Park Vehicle"));
             var map = (Map)PageOf<ZoneMapPage>().FindByName("map");
-            Until(() => map.Pins.FirstOrDefault(p => p.StyleId == zoneID.ToString()), "the zone's pin").SendInfoWindowClick();
+            var pin = Until(() => map.Pins.FirstOrDefault(p => p.StyleId == zoneID.ToString()), "the zone's pin");
+            OnMain(() => pin.SendInfoWindowClick());
             return Zone();
         }
 
@@ -69,7 +70,7 @@ namespace CalraRa.Tests
             var page = PageOf<ParkingPaymentOptionPage>();
             var vm = ViewModel<ParkingPaymentOptionViewModel>(page);
             Until(() => vm.CustomPaymentOptionsCollection.Count > 0 && vm.IsNotBusy, "the payment options");
-            All<RadioButton>(page).Single(r => (int)r.Value == option).IsChecked = true;
+            OnMain(() => All<RadioButton>(page).Single(r => (int)r.Value == option).IsChecked = true);
             Until(() => vm.TotalPrice == total && vm.IsNotBusy, "the total " + total);
             Tap(vm.NextPageCommand);
             return ViewModel<ParkVehicleTwoViewModel>(PageOf<ParkVehiclePage2>());
@@ -94,12 +95,14 @@ namespace CalraRa.Tests
             StandIn.Dialogs.ActionAnswers.Enqueue("Satellite");
             ((IMenuItemController)page.ToolbarItems[0]).Activate();
             Assert.Equal(MapType.Satellite, map.MapType);
-            Until(() => map.Pins.FirstOrDefault(p => p.Label == "Merrion Square"), "the zone's pin").SendInfoWindowClick();
+            var pin = Until(() => map.Pins.FirstOrDefault(p => p.Label == "Merrion Square"), "the zone's pin");
+            OnMain(() => pin.SendInfoWindowClick());
             var vm = Zone();
             Assert.Equal(3.20m / 2, vm.ParkingRate);
-            vm.SelectedIndex = 2;
+            var zonePage = PageOf<ParkVehiclePage1>();
+            OnMain(() => ((Picker)zonePage.FindByName("ddlDuration")).SelectedIndex = 2);
             Until(() => vm.ParkingRate == 6.40m, "the 2 hour rate");
-            vm.SMSExpiryReminder = true;
+            OnMain(() => ((Switch)zonePage.FindByName("smsSwitch")).IsToggled = true);
             Until(() => vm.MobileNumber == "0870000000", "the mobile number");
             Assert.Equal(6.60m, vm.ParkingRate);
             Tap(vm.NextPageCommand);
@@ -108,7 +111,7 @@ namespace CalraRa.Tests
             Assert.Equal(13.40m, Balance(email));
             Assert.Equal(120, (int)Math.Round((Sessions(email).Single().Expiry - DateTime.UtcNow).TotalMinutes));
         }
-    
+
         [Fact]
         public void ParkFromTheRoamingTab()
         {
@@ -117,10 +120,12 @@ namespace CalraRa.Tests
             tabs.CurrentPage = tabs.Children[1];
             var cities = ViewModel<CityListViewModel>(PageOf<CityListPage>());
             var list = List(PageOf<CityListPage>());
-            list.SelectedItem = Until(() => cities.AreasCollection.FirstOrDefault(c => c.city.city == "Dublin"), "Dublin");
+            var city = Until(() => cities.AreasCollection.FirstOrDefault(c => c.city.city == "Dublin"), "Dublin");
+            OnMain(() => list.SelectedItem = city);
             var zones = ViewModel<ZoneListViewModel>(PageOf<ZoneListPage>());
-            Until(() => zones.Title == "Select Zone (2)" && zones.IsNotBusy && !zones.IsRefreshing, "the city's zones");
-            ((CollectionView)PageOf<ZoneListPage>().FindByName("cvZones")).SelectedItem = zones.Zones.First(z => z.zone.zoneName == "Temple Bar");
+            Until(() => zones.Zones.Any(z => z.zone.zoneName == "Temple Bar") && zones.IsNotBusy && !zones.IsRefreshing, "the city's zones");
+            var zoneList = (CollectionView)PageOf<ZoneListPage>().FindByName("cvZones");
+            OnMain(() => zoneList.SelectedItem = zones.Zones.First(z => z.zone.zoneName == "Temple Bar"));
             var vm = Zone();
             Assert.Equal(4.00m, vm.ParkingRate);
             Tap(vm.NextPageCommand);
@@ -128,7 +133,7 @@ namespace CalraRa.Tests
             Assert.Contains("191D12345 is parked in Temple Bar", StatusText(PageOf<StatusPage>()));
             Assert.Equal(16m, Balance(email));
         }
-    
+
         [Fact]
         public void ParkingStatusListsTheSessionsUntilTheyEnd()
         {
@@ -187,13 +192,14 @@ namespace CalraRa.Tests
             Assert.Equal("201C5678 is already one of your vehicles.", Alert());
             PageOf<AdditionalVehicleAddPage>().Navigation.PopAsync();
 
-            List(page).SelectedItem = Until(() => vm.vehicleList.FirstOrDefault(v => v.vrn == "201C5678"), "the vehicle");
+            var vehicle = Until(() => vm.vehicleList.FirstOrDefault(v => v.vrn == "201C5678"), "the vehicle");
+            OnMain(() => List(page).SelectedItem = vehicle);
             var edit = ViewModel<AdditionalVehicleVM>(PageOf<AdditionalVehicleEditPage>());
             edit.AdditionalVehicle.label = "Work van";
             Tap(edit.UpdateVehicleCommand);
             Until(() => StandIn.Screen.Page == page && vm.IsNotBusy && vm.vehicleList.Any(v => v.label == "Work van"), "the edited vehicle");
 
-            List(page).SelectedItem = vm.vehicleList.Single(v => v.vrn == "201C5678");
+            OnMain(() => List(page).SelectedItem = vm.vehicleList.Single(v => v.vrn == "201C5678"));
             StandIn.Dialogs.ConfirmAnswers.Enqueue(true);
             Tap(ViewModel<AdditionalVehicleVM>(PageOf<AdditionalVehicleEditPage>()).DeleteVehicleCommand);
             Until(() => StandIn.Screen.Page == page && vm.IsNotBusy && vm.Title == "My Vehicles (1)", "the vehicle removed");
@@ -209,7 +215,9 @@ namespace CalraRa.Tests
             var vm = FromMap(101);
             Tap(vm.ChangeVehicleCommand);
             var picker = ViewModel<AdditionalVehicleVM>(PageOf<AdditionalVehiclePage>());
-            List(PageOf<AdditionalVehiclePage>()).SelectedItem = Until(() => picker.vehicleList.FirstOrDefault(v => v.vrn == "201C5678"), "the vehicle");
+            var vehicle = Until(() => picker.vehicleList.FirstOrDefault(v => v.vrn == "201C5678"), "the vehicle");
+            var vehicles = List(PageOf<AdditionalVehiclePage>());
+            OnMain(() => vehicles.SelectedItem = vehicle);
             PageOf<ParkVehiclePage1>();
             Assert.Equal("201C5678 - Van", vm.VehicleSelection.displayText);
             Tap(vm.NextPageCommand);

@@ -21,14 +21,14 @@ namespace CalraRa.Tests
         }
 
         /// <summary>Taps the payment option of this type on the Topup page.</summary>
-        static void Choose(TopupPage page, CustomPaymentOptionType type) =>
+        static void Choose(TopupPage page, CustomPaymentOptionType type) => OnMain(() =>
             ((CollectionView)page.FindByName("cvPaymentOptions")).SelectedItem =
-                ((TopupViewModel)page.BindingContext).CustomPaymentOptionsCollection.Single(o => o.type == type);
+                ((TopupViewModel)page.BindingContext).CustomPaymentOptionsCollection.Single(o => o.type == type));
 
         /// <summary>Taps Home on the status page and reads the balance on the quick links page.</summary>
         static string HomeBalance(StatusPage status)
         {
-            ((IButtonController)status.FindByName("btnHome")).SendClicked();
+            OnMain(() => ((IButtonController)status.FindByName("btnHome")).SendClicked());
             var vm = ViewModel<BalanceViewModel>(PageOf<BalancePage>());
             return Until(() => vm.Balance != "" ? vm.Balance : null, "the balance");
         }
@@ -118,7 +118,7 @@ namespace CalraRa.Tests
             Assert.Equal("Current amount €0.00, threshold €5.00", vm.AmountAndThreshold);
             Tap(vm.SaveCommand);
             Assert.Equal("please choose an amount", Toast());
-            vm.AmountsSelectedIndex = 3;
+            OnMain(() => vm.AmountsSelectedIndex = 3);
             Tap(vm.SaveCommand);
             Assert.Equal("Your auto topup amount is now €50.00.", StatusText(PageOf<StatusPage>()));
             vm = ViewModel<AutoTopupPreferenceViewModel>(Menu("Auto Topup Preference"));
@@ -193,7 +193,7 @@ namespace CalraRa.Tests
             Until(() => vm.transactions.Count == 3, "the older transaction");
             Assert.Equal(2, vm.transactionsGrouped.Count);
 
-            list.SelectedItem = vm.transactions[0];
+            OnMain(() => list.SelectedItem = vm.transactions[0]);
             var detail = ViewModel<TransactionDetailViewModel>(PageOf<TransactionDetailPage>());
             Assert.Equal("P-1", detail.Transaction.reference);
             Assert.Equal(2.5m, detail.Transaction.debit);

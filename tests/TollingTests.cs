@@ -35,12 +35,12 @@ namespace CalraRa.Tests
         {
             var one = ViewModel<OrderTollTagViewModel>(Menu("Order Tag"));
             Until(() => one.AccountTypesList.Count > 0, "the tag plans");
-            one.SelectedIndex = 0;
+            OnMain(() => one.SelectedIndex = 0);
             Tap(one.NextPageCommand);
             var two = ViewModel<OrderTollTagPageTwoViewModel>(PageOf<OrderTollTagTwoPage>());
             Until(() => two.VehicleClasses.Count > 0 && two.ContactDetails.email != "" && two.IsNotBusy, "the vehicle classes and the address");
             Assert.Equal("191D12345", two.VehicleRegistration);
-            two.SelectedIndex = 0;
+            OnMain(() => two.SelectedIndex = 0);
             two.ContactDetails.addressLine1 = "1 Main Street";
             Tap(two.NextPageCommand);
             var three = ViewModel<OrderTollTagPageThreeViewModel>(PageOf<OrderTollTagThreePage>());
@@ -50,9 +50,11 @@ namespace CalraRa.Tests
         }
 
         /// <summary>Taps the payment option of this type on step 3.</summary>
-        static void Pay(OrderTollTagPageThreeViewModel vm, CustomPaymentOptionType type) =>
-            ((CollectionView)PageOf<OrderTollTagThreePage>().FindByName("cvPaymentOptions")).SelectedItem =
-                vm.CustomPaymentOptionsCollection.Single(o => o.type == type);
+        static void Pay(OrderTollTagPageThreeViewModel vm, CustomPaymentOptionType type)
+        {
+            var list = (CollectionView)PageOf<OrderTollTagThreePage>().FindByName("cvPaymentOptions");
+            OnMain(() => list.SelectedItem = vm.CustomPaymentOptionsCollection.Single(o => o.type == type));
+        }
 
         /// <summary>Orders a tag paid from the wallet; returns its serial number.</summary>
         static string OrderedTag(User user)
@@ -69,7 +71,7 @@ namespace CalraRa.Tests
             Until(() => vm.VehicleClasses.Count > 0 && vm.IsNotBusy, "the vehicle classes");
             vm.SerialNumber = serial;
             vm.VehicleRegistration = vrn;
-            vm.SelectedIndex = 0;
+            OnMain(() => vm.SelectedIndex = 0);
             Tap(vm.ActivateTagCommand);
         }
 
@@ -162,7 +164,7 @@ namespace CalraRa.Tests
             var serial = OrderedTag(user);
             var one = ViewModel<OrderTagHolderViewModel>(Menu("Order Tag Holder"));
             Until(() => one.OrderItems.Count > 0 && one.TagsList.Count > 0 && one.IsNotBusy, "the holders and the tags");
-            one.SelectedIndex = 1;
+            OnMain(() => one.SelectedIndex = 1);
             Assert.Equal((4.00m, "Suction-cup holder, easy to move the tag between vehicles."), (one.Price, one.Description));
             one.SelectedTollTagIndex = 0;
             Tap(one.NextPageCommand);
@@ -195,7 +197,7 @@ namespace CalraRa.Tests
             Assert.False(detail.EVApproved);
             detail.TollTag.tollTag.tagDetails.vrn = "203-D-1";
             detail.TollTag.tollTag.tagDetails.thirdPartyReference = "rental";
-            detail.SelectedIndex = 2;
+            OnMain(() => detail.SelectedIndex = 2);
             Tap(detail.UpdateTagCommand);
             Assert.Equal($"Tag {serial} has been updated.", StatusText(PageOf<StatusPage>()));
             detail.SelectedEVClassIndex = 1;
@@ -216,7 +218,7 @@ namespace CalraRa.Tests
             var page = PageOf<ManageTollTagsPage>();
             var vm = ViewModel<ManageTollTagsViewModel>(page);
             Until(() => vm.TagsCollection.Count == 1 && vm.IsNotBusy, "the tag");
-            ((CollectionView)page.FindByName("cvTollTags")).SelectedItem = vm.TagsCollection[0];
+            OnMain(() => ((CollectionView)page.FindByName("cvTollTags")).SelectedItem = vm.TagsCollection[0]);
             var detail = ViewModel<ManageTollTagsDetailViewModel>(PageOf<ManageTollTagsDetailPage>());
             Until(() => detail.VehicleClasses.Count > 0 && detail.IsNotBusy, "the vehicle classes");
             return detail;

@@ -8,5 +8,4 @@ namespace CalraRa.Shared.Managers { }
 namespace CalraRa.Shared.Alerts { }
 namespace CalraRa.Shared.Services.HelperServices { }
 namespace CalraRa.Shared.Models.Auth { }
-namespace CalraRa.Shared.HubModels.Requests { }
 namespace CalraRa.Models.Parking.Response { }

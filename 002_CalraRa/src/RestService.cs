@@ -3529,10 +3529,10 @@ namespace CalraRa
         public void SwapApiAddress(string currentBaseAddress)
         {
             // if connection error then swap
-            if (currentBaseAddress.ToLowerInvariant().Equals("https://bookings.parking-api.example/PRTAPI/".ToLowerInvariant()))
-                Settings.APIAddress = "https://backup.parking-api.example/PRTAPI/";
+            if (currentBaseAddress.ToLowerInvariant().Equals(Settings.primaryAPIAddress.ToLowerInvariant()))
+                Settings.APIAddress = Settings.secondaryAPIAddress;
             else
-                Settings.APIAddress = "https://bookings.parking-api.example/PRTAPI/";
+                Settings.APIAddress = Settings.primaryAPIAddress;
         }
 
         #region AUTHENTICATION_TOKEN_PROCESS

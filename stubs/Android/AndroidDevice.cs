@@ -13,12 +13,18 @@ namespace StandIn
         /// <summary>Every NotificationManager.Notify call, in order (lock the list to read it while others post).</summary>
         public static System.Collections.Generic.List<PostedNotification> Notifications { get; } = new System.Collections.Generic.List<PostedNotification>();
 
-        /// <summary>Starts the activity as Android does when the user opens it: runs its OnCreate.</summary>
+        /// <summary>Exceptions that escaped work on the main thread (each would end the app on a phone).</summary>
+        public static System.Collections.Generic.List<System.Exception> Crashes { get; } = new System.Collections.Generic.List<System.Exception>();
+
+        /// <summary>Starts the activity as Android does when the user opens it: runs its OnCreate on the main thread.</summary>
         public static T StartActivity<T>(T activity, Bundle savedInstanceState = null) where T : Activity
         {
-            activity.PerformCreate(savedInstanceState);
+            OnMainThread(() => activity.PerformCreate(savedInstanceState));
             return activity;
         }
+
+        /// <summary>Runs what the user does (a tap, a text typed) on the main thread, and returns once it has run.</summary>
+        public static void OnMainThread(System.Action action) => new Handler(Looper.MainLooper).RunAndWait(action);
     }
 
     /// <summary>One notification posted: its id and what the builder set.</summary>

@@ -32,10 +32,6 @@ namespace CalraRaApi
         public string Label { get; set; } = "";
         public int ZoneID { get; set; }
         public string ZoneName { get; set; } = "";
-        public DateTime Start { get; set; }
         public DateTime Expiry { get; set; }
-        public decimal Price { get; set; }
-        /// <summary>"Account Credit", or the card's mask.</summary>
-        public string PaidBy { get; set; } = "";
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Forms.Platform.Android's platform services: Device's timers, sizes and main thread without a looper.
+// Stand-in for Xamarin.Forms.Platform.Android's platform services: Device's timers, sizes and main thread (the Android stand-in's main looper).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,16 +18,16 @@ namespace Xamarin.Forms
         // Running timers are kept here so the garbage collector does not stop them.
         static readonly HashSet<Timer> timers = new HashSet<Timer>();
 
-        public bool IsInvokeRequired => false;
+        public bool IsInvokeRequired => global::Android.OS.Looper.MyLooper() != global::Android.OS.Looper.MainLooper;
 
         public string RuntimePlatform => Device.Android;
 
         public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
-        /// <summary>There is no main looper: the action runs at once on the calling thread.</summary>
+        /// <summary>Posts the action to the main looper, as the Android platform does.</summary>
         public void BeginInvokeOnMainThread(Action action)
         {
-            action();
+            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(action);
         }
 
         public Ticker CreateTicker()
@@ -110,11 +110,11 @@ namespace Xamarin.Forms
                 StandIn.Screen.OpenedUris.Add(uri);
         }
 
-        /// <summary>Calls back on a pool thread after each interval until the callback returns false.</summary>
+        /// <summary>Calls back on the main thread after each interval until the callback returns false.</summary>
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
             Timer timer = null;
-            timer = new Timer(_ =>
+            timer = new Timer(_ => BeginInvokeOnMainThread(() =>
             {
                 if (callback())
                 {
@@ -124,7 +124,7 @@ namespace Xamarin.Forms
                 lock (timers)
                     timers.Remove(timer);
                 timer.Dispose();
-            });
+            }));
             lock (timers)
                 timers.Add(timer);
             timer.Change(interval, Timeout.InfiniteTimeSpan);

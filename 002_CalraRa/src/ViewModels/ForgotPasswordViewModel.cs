@@ -49,7 +49,7 @@ namespace CalraRa.ViewModels
                 var request = new ResetPasswordRequest()
                 {
                     email = email.Trim(),
-                    returnURI = "https://bookings.example/MyAccount/Home/Information?s=reset_success"
+                    returnURI = Settings.resetPasswordReturnURI
 				};
                 var dataResult = await RestService.Shared.Customer_ResetAccountPassword(request);
 

@@ -45,7 +45,7 @@ namespace CalraRa.ViewModels
         /// </summary>
         async Task OffStreetParkingInformationPage()
         {
-            var url = "https://bookings.operator.example/ui/Home/OffStreetParkingApp";
+            var url = Settings.offStreetParkingInfoUri;
 
             var options = new Xamarin.Essentials.BrowserLaunchOptions
             {

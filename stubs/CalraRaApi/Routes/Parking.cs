@@ -26,9 +26,9 @@ namespace CalraRaApi.Routes
                 cities = store.Data.parkingCities.Where(c => c.countryID == countryID).Select(c => new { c.cityID, c.city, c.display }).ToList()
             }));
 
-            api.MapGet("Parking/Zones/ExtendedProperties", () => Api.Locked(store, () => Zones(store, 0)));
+            api.MapGet("Parking/Zones/ExtendedProperties", () => Api.Locked(store, () => Zones(store, z => true)));
 
-            api.MapGet("Parking/Zones/ExtendedProperties/{cityID}", (int cityID) => Api.Locked(store, () => Zones(store, cityID)));
+            api.MapGet("Parking/Zones/ExtendedProperties/{cityID}", (int cityID) => Api.Locked(store, () => Zones(store, z => z.cityID == cityID)));
 
             api.MapGet("Parking/Rate/{zoneID}/{duration}", (int zoneID, int duration) => Api.Locked(store, () =>
             {
@@ -164,11 +164,11 @@ namespace CalraRaApi.Routes
                 new { status = Api.Ok("Vehicle details"), isAlreadyConfirmed = store.ConfirmedVehicles.Contains((u.UserID, Vrn(r.vrn))) }));
         }
 
-        /// <summary>The zones of a city (every zone for 0), as the app's ZoneExtendedDetails.</summary>
-        static object Zones(Store store, int cityID) => new
+        /// <summary>The zones chosen, as the app's ZoneExtendedDetails.</summary>
+        static object Zones(Store store, Func<ParkingZone, bool> which) => new
         {
             status = Api.Ok("Parking zones"),
-            zones = store.Data.parkingZones.Where(z => cityID == 0 || z.cityID == cityID).Select(z => new
+            zones = store.Data.parkingZones.Where(which).Select(z => new
             {
                 zone = new { z.zoneID, z.zoneName },
                 paymentOptions = new { z.card, z.accountCredit },
@@ -212,11 +212,10 @@ namespace CalraRaApi.Routes
         {
             var text = $"Parking {vehicle.vrn} in {zone.zoneName}";
             store.AddTransaction(u, paidBy == Credit ? 0 : price, price, paidBy == Credit ? text : text + ", paid by " + paidBy, zone.zoneName, zone.zoneID, 0, vehicle.vrn);
-            var now = DateTime.UtcNow;
             var session = new ParkingSession
             {
                 User = u, Vrn = vehicle.vrn, Label = vehicle.label, ZoneID = zone.zoneID, ZoneName = zone.zoneName,
-                Start = now, Expiry = now.AddMinutes(r.duration), Price = price, PaidBy = paidBy
+                Expiry = DateTime.UtcNow.AddMinutes(r.duration)
             };
             store.ParkingSessions.Add(session);
             return $"{vehicle.vrn} is parked in {zone.zoneName} until {session.Expiry.ToLocalTime():HH:mm}. {Money(price)} was paid by {paidBy}.";
