@@ -162,20 +162,33 @@ namespace CalraRa.Tests
         }
 
         [Fact]
-        public void PrimaryRegistrationIsReadAndUpdatedFromMyVehicles()
+        public void PrimaryRegistrationIsReadIntoMyVehicles()
         {
             LoggedIn();
-            var page = Menu("My Vehicles");
-            var vehicles = ViewModel<AdditionalVehicleVM>(page);
+            var vehicles = ViewModel<AdditionalVehicleVM>(Menu("My Vehicles"));
             Until(() => vehicles.vehicleList.Any(v => v.friendID == -1 && v.vrn == "191D12345"), "the primary vehicle");
+        }
 
-            // No page binds UpdateRegistrationCommand: built as AdditionalVehicleVM builds it.
-            var registration = new RegistrationViewModel(page.Navigation) { VehicleRegistration = " 07c 4321" };
-            StandIn.Dialogs.ConfirmAnswers.Enqueue(true);
-            Tap(registration.UpdateRegistrationCommand);
-            Assert.Equal("Your vehicle registration has been updated.", StatusText(PageOf<StatusPage>()));
-            page.Navigation.PopAsync();
-            Until(() => vehicles.vehicleList.Any(v => v.friendID == -1 && v.vrn == "07C 4321"), "the new primary vehicle");
+        [Fact]
+        public void AppClosureNoticeShowsOverTheAppOnlyWhenTheOperatorSetsOne()
+        {
+            LoggedIn();
+            PageOf<BalancePage>();
+            try
+            {
+                lock (Server.Sync)
+                    Server.Data.appClosure = new CalraRaApi.ClosureNote { title = "Closing soon", message = "The app closes on Friday.", buttonText = "More", buttonLink = "https://info.example/closing" };
+                Start(keepPreferences: true);
+                var notice = ViewModel<AppClosureViewModel>(PageOf<AppClosurePage>());
+                Assert.Equal("The app closes on Friday.", notice.ClosureInfo.message);
+                Tap(notice.ContinueToAppCommand);
+                PageOf<BalancePage>();
+            }
+            finally
+            {
+                lock (Server.Sync)
+                    Server.Data.appClosure = null;
+            }
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Net.Http;
 using System.Net;
@@ -36,11 +37,51 @@ namespace CalraRa.Tests
 
         public static Store Server => ApiHost.State;
 
+        static int requests;
+
+        /// <summary>Counts the app's requests in flight, from the HTTP client's own diagnostics.</summary>
+        sealed class RequestCounter : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+        {
+            public void OnNext(DiagnosticListener listener)
+            {
+                if (listener.Name == "HttpHandlerDiagnosticListener")
+                    listener.Subscribe(this);
+            }
+
+            public void OnNext(KeyValuePair<string, object> e)
+            {
+                if (e.Key == "System.Net.Http.HttpRequestOut.Start")
+                    Interlocked.Increment(ref requests);
+                else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
+                    Interlocked.Decrement(ref requests);
+            }
+
+            public void OnCompleted() { }
+
+            public void OnError(Exception error) { }
+        }
+
+        static readonly IDisposable counter = DiagnosticListener.AllListeners.Subscribe(new RequestCounter());
+
+        /// <summary>
+        /// Waits until the last test's app has no request in flight and nothing left to run on the
+        /// main thread, so none of its work reaches the next start.
+        /// </summary>
+        static void Settle()
+        {
+            for (int quiet = 0; quiet < 3; Thread.Sleep(20))
+            {
+                OnMain(() => { });
+                quiet = Volatile.Read(ref requests) == 0 ? quiet + 1 : 0;
+            }
+        }
+
         public static Page Page => StandIn.Screen.Page;
 
         /// <summary>A new phone: empty preferences and dialogs, provisioned, the app started.</summary>
         public static Page Start(bool keepPreferences = false)
         {
+            Settle();
             lock (StandIn.AndroidDevice.Crashes)
             {
                 var crashes = string.Join(" | ", StandIn.AndroidDevice.Crashes);

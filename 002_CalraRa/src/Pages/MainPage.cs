@@ -38,6 +38,13 @@ namespace CalraRa.Pages
             Detail = new CustomNavigationPage(new BalancePage());
         }
 
+        protected override async void OnAppearing()
+        {
+            base.OnAppearing();
+            // The operator's app closure notice, if there is one, over the app.
+            await new AppClosureViewModel(Navigation).ShowAppClosureHelper();
+        }
+
         void Open(MasterPageItem item)
         {
             // The Logout entry names MainPage as its target.
