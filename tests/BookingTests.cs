@@ -13,15 +13,6 @@ namespace CalraRa.Tests
 {
     public class BookingTests
     {
-        /// <summary>A new logged-in account holding this balance.</summary>
-        static string WithBalance(decimal balance)
-        {
-            var email = LoggedIn();
-            lock (Server.Sync)
-                Server.FindByEmail(email).Balance = balance;
-            return email;
-        }
-
         /// <summary>Taps the area's pin on the Pre Book Location map; returns page one with its products.</summary>
         static BookingViewModel1 Pin(string areaName)
         {
@@ -60,7 +51,7 @@ namespace CalraRa.Tests
         [Fact]
         public void PreBookAtACardOnlyAreaPaidByNewCard()
         {
-            var email = WithBalance(0);
+            var email = LoggedIn(0);
             var one = Pin("Airport Long Stay");
             var two = Select(one, 0, 1);
             Assert.Equal("€ 12.00", one.Price);
@@ -82,7 +73,7 @@ namespace CalraRa.Tests
         [Fact]
         public void PreBookWithAServiceByStoredCreditIsListedInHistory()
         {
-            var email = WithBalance(50);
+            var email = LoggedIn(50);
             var history = ViewModel<ReservationHistoryViewModel>(Menu("Pre Booking History"));
             Until(() => history.NoReservationsFound, "no bookings yet");
             var two = Select(Pin("Grand Canal Car Park"), 0, 2);
@@ -177,7 +168,7 @@ namespace CalraRa.Tests
         [Fact]
         public void SelectionAndPaymentRefusalsShowTheServersReason()
         {
-            var email = WithBalance(50);
+            var email = LoggedIn(50);
             var one = Pin("Grand Canal Car Park");
             var two = Select(one, 1, 3, "BOGUS");
             Assert.False(two.SelectionResponse.validSelection);

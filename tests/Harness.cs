@@ -199,6 +199,22 @@ namespace CalraRa.Tests
             return email;
         }
 
+        /// <summary>A new account, logged in, that the operator gave this balance.</summary>
+        public static string LoggedIn(decimal balance)
+        {
+            var email = LoggedIn();
+            lock (Server.Sync)
+                Server.FindByEmail(email).Balance = balance;
+            return email;
+        }
+
+        /// <summary>The user's balance on the server.</summary>
+        public static decimal Balance(string email)
+        {
+            lock (Server.Sync)
+                return Server.FindByEmail(email).Balance;
+        }
+
         /// <summary>Chooses a side-menu entry and returns the page it opens.</summary>
         public static Page Menu(string title)
         {

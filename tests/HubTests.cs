@@ -17,21 +17,6 @@ namespace CalraRa.Tests
 {
     public class HubTests
     {
-        /// <summary>A logged-in user that the operator gave this balance.</summary>
-        static string UserWith(decimal balance)
-        {
-            var email = LoggedIn();
-            lock (Server.Sync)
-                Server.FindByEmail(email).Balance = balance;
-            return email;
-        }
-
-        static decimal Balance(string email)
-        {
-            lock (Server.Sync)
-                return Server.FindByEmail(email).Balance;
-        }
-
         /// <summary>Chooses an item of the page's list as the user's tap does.</summary>
         static void Choose<T>(CollectionView list, Func<T, bool> which)
         {
@@ -74,7 +59,7 @@ namespace CalraRa.Tests
         [Fact]
         public void ParkInAHubZoneFromTheMap()
         {
-            var email = UserWith(20m);
+            var email = LoggedIn(20m);
             Menu("Park Vehicle");
             var map = (Map)PageOf<ZoneMapPage>().FindByName("map");
             Until(() => map.MapElements.OfType<Polygon>().Any(p => p.StrokeColor == Color.FromHex("#1565C0") && p.Geopath.Count == 4), "the outline from the zone's settings");
@@ -98,7 +83,7 @@ namespace CalraRa.Tests
         [Fact]
         public void ParkFromTheZoneListAndSeeItInParkingStatus()
         {
-            var email = UserWith(20m);
+            var email = LoggedIn(20m);
             Roaming("Galway");
             var zones = PageOf<ZoneListPage>();
             Choose<Models.ZoneExtendedDetails>((CollectionView)zones.FindByName("cvZones"), z => z.hubZone.zoneID == 903);
@@ -114,7 +99,7 @@ namespace CalraRa.Tests
         [Fact]
         public void MerchantZonesAndZoneDetailsLeadToParking()
         {
-            UserWith(20m);
+            LoggedIn(20m);
             Roaming("Harbour Retail Park");
             var list = (CollectionView)PageOf<HubZoneListPage>().FindByName("cvZones");
             var vm = ViewModel<HubZoneListViewModel>();
@@ -138,7 +123,7 @@ namespace CalraRa.Tests
         [Fact]
         public void DecliningOrALowBalanceChargesNothing()
         {
-            var email = UserWith(1m);
+            var email = LoggedIn(1m);
             Roaming("Galway");
             Choose<Models.ZoneExtendedDetails>((CollectionView)PageOf<ZoneListPage>().FindByName("cvZones"), z => z.hubZone.zoneID == 903);
             var page = Pay(Park(2.30m), confirm: false);

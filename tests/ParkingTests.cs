@@ -30,12 +30,6 @@ namespace CalraRa.Tests
             return email;
         }
 
-        static decimal Balance(string email)
-        {
-            lock (Server.Sync)
-                return Server.FindByEmail(email).Balance;
-        }
-
         static List<CalraRaApi.ParkingSession> Sessions(string email)
         {
             lock (Server.Sync)

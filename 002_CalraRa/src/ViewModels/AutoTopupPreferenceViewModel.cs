@@ -4,7 +4,6 @@ using System.Windows.Input;
 using Acr.UserDialogs;
 using CalraRa.Helpers;
 using CalraRa.Models;
-using CalraRa.Pages;
 using Xamarin.Forms;
 
 namespace CalraRa.ViewModels
@@ -98,11 +97,7 @@ namespace CalraRa.ViewModels
                 IsBusy = true;
 
                 var request = new UpdateAutoTopupAmount { amount = Amounts.topUpAmounts[AmountsSelectedIndex] };
-                var response = await RestService.Shared.Topup_ChangeAutoTopupAmount(request);
-                if (response.success)
-                    await Navigation.PushAsync(new StatusPage(response.response));
-                else
-                    UserDialogs.Instance.Alert(response.response);
+                await ShowStatus(await RestService.Shared.Topup_ChangeAutoTopupAmount(request));
             }
             catch (Exception ex)
             {

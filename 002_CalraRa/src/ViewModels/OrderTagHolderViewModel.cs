@@ -148,11 +148,7 @@ namespace CalraRa.ViewModels
                 var request = new OrderItemRequest { deliveryAddress = ContactDetails };
                 request.items.Add(item);
 
-                var response = await RestService.Shared.Tolling_OrderItemPayment(request);
-                if (response.success)
-                    await Navigation.PushAsync(new StatusPage(response.response));
-                else
-                    UserDialogs.Instance.Alert(response.response);
+                await ShowStatus(await RestService.Shared.Tolling_OrderItemPayment(request));
             }
             catch (Exception ex)
             {

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Acr.UserDialogs;
 using CalraRa.Helpers;
 using CalraRa.Models;
-using CalraRa.Pages;
 using CalraRa.RequestModels;
 using CalraRa.Shared.Models.Payment;
 using MvvmHelpers;
@@ -40,7 +39,7 @@ namespace CalraRa.ViewModels
         public ObservableRangeCollection<CustomPaymentOption> CustomPaymentOptionsCollection { get; set; } = new ObservableRangeCollection<CustomPaymentOption>();
 
         public ICommand OnPageLoadCommand => new Command(async () => await OnPageLoad());
-        public ICommand TermsAndConditionsCommand => new Command(async () => await ShowTermsAndConditions());
+        public ICommand TermsAndConditionsCommand => new Command(async () => await ShowTerms(() => RestService.Shared.Tolling_GetTermsAndConditions()));
         public ICommand PayNewCardCommand => new Command(async () => await PayNewCard());
         public ICommand PayStoredCardCommand => new Command(async () => await PayStoredCard());
         public ICommand PayStoredCreditCommand => new Command(async () => await PayStoredCredit());
@@ -84,27 +83,6 @@ namespace CalraRa.ViewModels
             }
         }
 
-        async Task ShowTermsAndConditions()
-        {
-            try
-            {
-                UserDialogs.Instance.ShowLoading();
-                var response = await RestService.Shared.Tolling_GetTermsAndConditions();
-                if (response.status.success)
-                    await Navigation.PushModalAsync(new CustomNavigationPage(new TermsAndConditionsPage(response.text)));
-                else
-                    UserDialogs.Instance.Alert(response.status.response);
-            }
-            catch (Exception ex)
-            {
-                CrashError(ex);
-            }
-            finally
-            {
-                UserDialogs.Instance.HideLoading();
-            }
-        }
-
         /// <summary>
         /// One tag for the vehicle given, delivered to the address from step 2. False (with a
         /// popup) while the terms are not agreed.
@@ -128,30 +106,12 @@ namespace CalraRa.ViewModels
             if (!TryBuildOrder(out TollTagOrderRequest order))
                 return;
 
-            try
+            await SendToPaymentGateway(() => RestService.Shared.Tolling_OrderTag_PayNewCard(new OrderTollTagPayNewCardRequest
             {
-                UserDialogs.Instance.ShowLoading("Re-directing to secure payment", MaskType.Clear);
-
-                var request = new OrderTollTagPayNewCardRequest
-                {
-                    agreeToTermsAndConditions = AgreeTerms,
-                    order = order,
-                    returnURIs = new ReturnURI { successURI = Settings.orderTollTagNewCardReturnURI }
-                };
-                var response = await RestService.Shared.Tolling_OrderTag_PayNewCard(request);
-                if (response.status.success)
-                    await Navigation.PushAsync(new PaymentGatewayPage(response.paymentHandlingRedirectURI, "Secure Payment"));
-                else
-                    UserDialogs.Instance.Alert(response.status.response);
-            }
-            catch (Exception ex)
-            {
-                CrashError(ex);
-            }
-            finally
-            {
-                UserDialogs.Instance.HideLoading();
-            }
+                agreeToTermsAndConditions = AgreeTerms,
+                order = order,
+                returnURIs = new ReturnURI { successURI = Settings.orderTollTagNewCardReturnURI }
+            }));
         }
 
         async Task PayStoredCard()
@@ -159,25 +119,8 @@ namespace CalraRa.ViewModels
             if (!TryBuildOrder(out TollTagOrderRequest order))
                 return;
 
-            try
-            {
-                UserDialogs.Instance.ShowLoading("Processing Payment", MaskType.Gradient);
-
-                var request = new OrderTollTagPayStoredCard { agreeToTermsAndConditions = AgreeTerms, storedCardID = storedCardID, order = order };
-                var response = await RestService.Shared.Tolling_OrderTag_PayStoredCard(request);
-                if (response.success)
-                    await Navigation.PushAsync(new StatusPage(response.response));
-                else
-                    UserDialogs.Instance.Alert(response.response);
-            }
-            catch (Exception ex)
-            {
-                CrashError(ex);
-            }
-            finally
-            {
-                UserDialogs.Instance.HideLoading();
-            }
+            await SendAndShowStatus("Processing Payment", MaskType.Gradient,
+                () => RestService.Shared.Tolling_OrderTag_PayStoredCard(new OrderTollTagPayStoredCard { agreeToTermsAndConditions = AgreeTerms, storedCardID = storedCardID, order = order }));
         }
 
         async Task PayStoredCredit()
@@ -185,25 +128,8 @@ namespace CalraRa.ViewModels
             if (!TryBuildOrder(out TollTagOrderRequest order))
                 return;
 
-            try
-            {
-                UserDialogs.Instance.ShowLoading("Processing Payment", MaskType.Gradient);
-
-                var request = new OrderTollTagPayStoredCredit { agreeToTermsAndConditions = AgreeTerms, order = order };
-                var response = await RestService.Shared.Tolling_OrderTag_PayStoredCredit(request);
-                if (response.success)
-                    await Navigation.PushAsync(new StatusPage(response.response));
-                else
-                    UserDialogs.Instance.Alert(response.response);
-            }
-            catch (Exception ex)
-            {
-                CrashError(ex);
-            }
-            finally
-            {
-                UserDialogs.Instance.HideLoading();
-            }
+            await SendAndShowStatus("Processing Payment", MaskType.Gradient,
+                () => RestService.Shared.Tolling_OrderTag_PayStoredCredit(new OrderTollTagPayStoredCredit { agreeToTermsAndConditions = AgreeTerms, order = order }));
         }
     }
 }

@@ -62,7 +62,10 @@ namespace CalraRa.ViewModels
             accountPaymentTypeID = details.paymentInfo.paymentTypeID;
         }));
         public ICommand GetVehicleClassesCommand => new Command(async () => await GetVehicleClasses());
-        public ICommand ShowEVTermsConditionsCommand => new Command(async () => await ShowEVTermsConditions());
+        /// <summary>
+        /// There is no separate EV terms route; the toll tag order terms are shown.
+        /// </summary>
+        public ICommand ShowEVTermsConditionsCommand => new Command(async () => await ShowTerms(() => RestService.Shared.Tolling_GetTermsAndConditions()));
         public ICommand NextPageCommand => new Command(async () => await NextPage());
 
         public OrderTollTagPageTwoViewModel(INavigation navigation, string planName, int planID, bool offStreetParkingSelected) : base(navigation)
@@ -92,30 +95,6 @@ namespace CalraRa.ViewModels
             finally
             {
                 IsBusy = false;
-            }
-        }
-
-        /// <summary>
-        /// There is no separate EV terms route; the toll tag order terms are shown.
-        /// </summary>
-        async Task ShowEVTermsConditions()
-        {
-            try
-            {
-                UserDialogs.Instance.ShowLoading();
-                var response = await RestService.Shared.Tolling_GetTermsAndConditions();
-                if (response.status.success)
-                    await Navigation.PushModalAsync(new CustomNavigationPage(new TermsAndConditionsPage(response.text)));
-                else
-                    UserDialogs.Instance.Alert(response.status.response);
-            }
-            catch (Exception ex)
-            {
-                CrashError(ex);
-            }
-            finally
-            {
-                UserDialogs.Instance.HideLoading();
             }
         }
 

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Acr.UserDialogs;
 using CalraRa.Models;
-using CalraRa.Pages;
 using Xamarin.Forms;
 
 namespace CalraRa.ViewModels
@@ -49,24 +48,8 @@ namespace CalraRa.ViewModels
             set => SetProperty(ref agreeTerms, value);
         }
 
-        public ICommand TermsAndConditionsCommand => new Command(async () => await ShowTermsAndConditions());
+        public ICommand TermsAndConditionsCommand => new Command(async () => await ShowTerms(() => RestService.Shared.Customer_GetRegisterTermsAndConditions()));
         public ICommand RegisterCommand => new Command(async () => await Register());
-
-        async Task ShowTermsAndConditions()
-        {
-            try
-            {
-                var response = await RestService.Shared.Customer_GetRegisterTermsAndConditions();
-                if (response.status.success)
-                    await Navigation.PushModalAsync(new CustomNavigationPage(new TermsAndConditionsPage(response.text)));
-                else
-                    UserDialogs.Instance.Alert(response.status.response);
-            }
-            catch (Exception ex)
-            {
-                CrashError(ex);
-            }
-        }
 
         public async Task Register()
         {

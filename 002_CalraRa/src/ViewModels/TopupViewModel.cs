@@ -7,7 +7,6 @@ using CalraRa.Helpers;
 using CalraRa.Interfaces;
 using CalraRa.Models;
 using CalraRa.Models.GooglePayApplePay;
-using CalraRa.Pages;
 using CalraRa.RequestModels;
 using CalraRa.Shared.Models.GooglePayApplePay.Request;
 using CalraRa.Shared.Models.Payment;
@@ -43,7 +42,7 @@ namespace CalraRa.ViewModels
 
         public ICommand NewCardCommand => new Command(async () => await TopupNewCard());
         public ICommand StoredCardCommand => new Command(async () => await TopupStoredCard());
-        public ICommand TermsConditionsCommand => new Command(async () => await ShowTermsAndConditions());
+        public ICommand TermsConditionsCommand => new Command(async () => await ShowTerms(() => RestService.Shared.Customer_GetRegisterTermsAndConditions()));
 
         public TopupViewModel(INavigation navigation) : base(navigation)
         {
@@ -67,15 +66,7 @@ namespace CalraRa.ViewModels
 
                 List<CustomPaymentOption> items = new List<CustomPaymentOption>();
 
-                // Only the first stored card is offered, as on the payment details page.
-                var cards = await RestService.Shared.Payment_GetStoredCards();
-                if (cards.status.success && cards.storedCards.Count > 0)
-                {
-                    storedCardID = cards.storedCards[0].storedCardID;
-                    items.Add(new CustomPaymentOption { title = "Stored Card", subtitle = cards.storedCards[0].cardMask, paymentTypeID = 2, image = "card", type = CustomPaymentOptionType.StoredCard });
-                }
-
-                items.Add(new CustomPaymentOption { title = "New Card", subtitle = "Topup with a new card", paymentTypeID = 3, image = "card", type = CustomPaymentOptionType.NewCard });
+                storedCardID = await PaymentOptions.AddCardOptions(items, "Topup with a new card");
 
                 if (Device.RuntimePlatform == Device.Android)
                     items.Add(new CustomPaymentOption { title = "Google Pay", subtitle = "Topup using Google Pay", paymentTypeID = 4, image = "googlepay", type = CustomPaymentOptionType.GooglePay });
@@ -117,31 +108,16 @@ namespace CalraRa.ViewModels
             if (!IsValidAmount(out decimal amount))
                 return;
 
-            try
+            await SendToPaymentGateway(() =>
             {
-                UserDialogs.Instance.ShowLoading("Re-directing to secure payment", MaskType.Clear);
-
                 var returnURIs = new ReturnURI { successURI = Settings.topupNewCardReturnUri };
                 var request = new TopupNewCardRequest
                 {
                     paymentRequestDetails = new PaymentRequestDetails(amount, returnURIs),
                     returnURIs = returnURIs
                 };
-
-                var response = await RestService.Shared.Topup_TopupNewCard(request);
-                if (response.status.success)
-                    await Navigation.PushAsync(new PaymentGatewayPage(response.paymentHandlingRedirectURI, "Secure Payment"));
-                else
-                    UserDialogs.Instance.Alert(response.status.response);
-            }
-            catch (Exception ex)
-            {
-                CrashError(ex);
-            }
-            finally
-            {
-                UserDialogs.Instance.HideLoading();
-            }
+                return RestService.Shared.Topup_TopupNewCard(request);
+            });
         }
 
         async Task TopupStoredCard()
@@ -149,24 +125,7 @@ namespace CalraRa.ViewModels
             if (!IsValidAmount(out decimal amount))
                 return;
 
-            try
-            {
-                UserDialogs.Instance.ShowLoading("Processing Payment", MaskType.Gradient);
-
-                var response = await RestService.Shared.Topup_TopupStoredCard(new TopupStoredCardRequest("", storedCardID, amount));
-                if (response.success)
-                    await Navigation.PushAsync(new StatusPage(response.response));
-                else
-                    UserDialogs.Instance.Alert(response.response);
-            }
-            catch (Exception ex)
-            {
-                CrashError(ex);
-            }
-            finally
-            {
-                UserDialogs.Instance.HideLoading();
-            }
+            await SendAndShowStatus("Processing Payment", MaskType.Gradient, () => RestService.Shared.Topup_TopupStoredCard(new TopupStoredCardRequest("", storedCardID, amount)));
         }
 
         /// <summary>
@@ -214,46 +173,8 @@ namespace CalraRa.ViewModels
                 return;
             }
 
-            try
-            {
-                UserDialogs.Instance.ShowLoading("Processing Payment", MaskType.Gradient);
-
-                var request = new TopupAccountGoogleApplePaymentRequest { paymentToken = paymentToken, amount = amount };
-                var response = await RestService.Shared.Topup_GooglePayApplePay(request);
-                if (response.success)
-                    await Navigation.PushAsync(new StatusPage(response.response));
-                else
-                    UserDialogs.Instance.Alert(response.response);
-            }
-            catch (Exception ex)
-            {
-                CrashError(ex);
-            }
-            finally
-            {
-                UserDialogs.Instance.HideLoading();
-            }
-        }
-
-        async Task ShowTermsAndConditions()
-        {
-            try
-            {
-                UserDialogs.Instance.ShowLoading();
-                var response = await RestService.Shared.Customer_GetRegisterTermsAndConditions();
-                if (response.status.success)
-                    await Navigation.PushModalAsync(new CustomNavigationPage(new TermsAndConditionsPage(response.text)));
-                else
-                    UserDialogs.Instance.Alert(response.status.response);
-            }
-            catch (Exception ex)
-            {
-                CrashError(ex);
-            }
-            finally
-            {
-                UserDialogs.Instance.HideLoading();
-            }
+            await SendAndShowStatus("Processing Payment", MaskType.Gradient,
+                () => RestService.Shared.Topup_GooglePayApplePay(new TopupAccountGoogleApplePaymentRequest { paymentToken = paymentToken, amount = amount }));
         }
     }
 }

@@ -76,15 +76,7 @@ namespace CalraRa.ViewModels.Parking
                     items.Add(new CustomPaymentOption { title = "Wallet", subtitle = "Pay using funds from wallet", paymentTypeID = 1, image = "wallet", type = CustomPaymentOptionType.StoredCredit });
                 }
 
-                // Only the first stored card is offered, as on the payment details page.
-                var cards = await RestService.Shared.Payment_GetStoredCards();
-                if (cards.status.success && cards.storedCards.Count > 0)
-                {
-                    storedCardID = cards.storedCards[0].storedCardID;
-                    items.Add(new CustomPaymentOption { title = "Stored Card", subtitle = cards.storedCards[0].cardMask, paymentTypeID = 2, image = "card", type = CustomPaymentOptionType.StoredCard });
-                }
-
-                items.Add(new CustomPaymentOption { title = "New Card", subtitle = "Pay once with a new card", paymentTypeID = 3, image = "card", type = CustomPaymentOptionType.NewCard });
+                storedCardID = await PaymentOptions.AddCardOptions(items, "Pay once with a new card");
 
                 if (Device.RuntimePlatform == Device.Android)
                     items.Add(new CustomPaymentOption { title = "Google Pay", subtitle = "Pay using Google Pay", paymentTypeID = 4, image = "googlepay", type = CustomPaymentOptionType.GooglePay });

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Acr.UserDialogs;
 using CalraRa.Models;
-using CalraRa.Pages;
 using CalraRa.RequestModels;
 using Xamarin.Forms;
 
@@ -40,11 +38,7 @@ namespace CalraRa.ViewModels.Tolling
                 {
                     tollTagDetails = new TollTagDetails(SerialNumber.Trim(), VehicleClasses[SelectedIndex].vehicleClassID, VehicleRegistration.Trim().ToUpper(), TagNotes ?? "")
                 };
-                var response = await RestService.Shared.Tolling_ActivateTollTag(request);
-                if (response.success)
-                    await Navigation.PushAsync(new StatusPage(response.response));
-                else
-                    UserDialogs.Instance.Alert(response.response);
+                await ShowStatus(await RestService.Shared.Tolling_ActivateTollTag(request));
             }
             catch (Exception ex)
             {

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Acr.UserDialogs;
 using CalraRa.Models;
-using CalraRa.Pages;
 using CalraRa.RequestModels;
 using CalraRa.ResponseModels;
 using CalraRa.Shared.Models.Tolling;
@@ -101,29 +100,15 @@ namespace CalraRa.ViewModels.Tolling
                 return;
             }
 
-            try
+            await SendAndShowStatus("Updating Tag...", MaskType.Black, () =>
             {
-                UserDialogs.Instance.ShowLoading("Updating Tag...", MaskType.Black);
-
                 var details = TollTag.tollTag.tagDetails;
                 var request = new UpdateTollTagRequest
                 {
                     tollTagDetails = new TollTagDetails(details.serialNumber, VehicleClasses[SelectedIndex].vehicleClassID, details.vrn.Trim().ToUpper(), details.thirdPartyReference)
                 };
-                var response = await RestService.Shared.Tolling_UpdateTollTag(request);
-                if (response.success)
-                    await Navigation.PushAsync(new StatusPage(response.response));
-                else
-                    UserDialogs.Instance.Alert(response.response);
-            }
-            catch (Exception ex)
-            {
-                CrashError(ex);
-            }
-            finally
-            {
-                UserDialogs.Instance.HideLoading();
-            }
+                return RestService.Shared.Tolling_UpdateTollTag(request);
+            });
         }
 
         async Task UpdateEV()
@@ -134,52 +119,15 @@ namespace CalraRa.ViewModels.Tolling
                 return;
             }
 
-            try
+            await SendAndShowStatus("Updating Tag...", MaskType.Black, () => RestService.Shared.Tolling_EV_Update(new TollTagEVDeclarationRequest
             {
-                UserDialogs.Instance.ShowLoading("Updating Tag...", MaskType.Black);
-
-                var request = new TollTagEVDeclarationRequest
-                {
-                    evClassID = EVClasses[SelectedEVClassIndex].evClassID,
-                    serialNumber = TollTag.tollTag.tagDetails.serialNumber,
-                    vrn = TollTag.tollTag.tagDetails.vrn
-                };
-                var response = await RestService.Shared.Tolling_EV_Update(request);
-                if (response.success)
-                    await Navigation.PushAsync(new StatusPage(response.response));
-                else
-                    UserDialogs.Instance.Alert(response.response);
-            }
-            catch (Exception ex)
-            {
-                CrashError(ex);
-            }
-            finally
-            {
-                UserDialogs.Instance.HideLoading();
-            }
+                evClassID = EVClasses[SelectedEVClassIndex].evClassID,
+                serialNumber = TollTag.tollTag.tagDetails.serialNumber,
+                vrn = TollTag.tollTag.tagDetails.vrn
+            }));
         }
 
-        async Task ChangeTagAccess(Func<AccessTagRequest, Task<RCResponse>> change)
-        {
-            try
-            {
-                UserDialogs.Instance.ShowLoading("Updating Car Park Access...", MaskType.Black);
-
-                var response = await change(new AccessTagRequest { serialNumber = TollTag.tollTag.tagDetails.serialNumber });
-                if (response.success)
-                    await Navigation.PushAsync(new StatusPage(response.response));
-                else
-                    UserDialogs.Instance.Alert(response.response);
-            }
-            catch (Exception ex)
-            {
-                CrashError(ex);
-            }
-            finally
-            {
-                UserDialogs.Instance.HideLoading();
-            }
-        }
+        Task ChangeTagAccess(Func<AccessTagRequest, Task<RCResponse>> change) =>
+            SendAndShowStatus("Updating Car Park Access...", MaskType.Black, () => change(new AccessTagRequest { serialNumber = TollTag.tollTag.tagDetails.serialNumber }));
     }
 }
