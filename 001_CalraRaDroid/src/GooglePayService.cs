@@ -1,3 +1,4 @@
+// Stand-in for the Android side of Google Pay (a billing service): answers unpaid unless a test's own call set a payment token.
 using System.Threading;
 using CalraRa.Droid;
 using CalraRa.Interfaces;
