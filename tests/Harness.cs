@@ -186,7 +186,7 @@ namespace CalraRa.Tests
             login.Password = password;
             Tap(login.LoginCommand);
             var main = Until(() => StandIn.Screen.Application.MainPage as MainPage, "MainPage");
-            // Waits for the quick links page's loads, so none is left running into the next Start (a late one logs out).
+            // Waits for the quick links page's loads, so its urgent-announcement confirm does not take an answer a test queues next.
             Until(() => ((NavigationPage)main.Detail).RootPage.BindingContext is BalanceViewModel b && b.AnnouncementCountMsg != "", "the quick links");
             return main;
         }

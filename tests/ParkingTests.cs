@@ -21,12 +21,8 @@ namespace CalraRa.Tests
         /// </summary>
         static string UserWith(decimal balance)
         {
-            var email = LoggedIn();
-            var quickLinks = ViewModel<BalanceViewModel>(PageOf<BalancePage>());
-            Until(() => quickLinks.AnnouncementCountMsg != "", "the quick links");
+            var email = LoggedIn(balance);
             StandIn.Dialogs.Reset();
-            lock (Server.Sync)
-                Server.FindByEmail(email).Balance = balance;
             return email;
         }
 
