@@ -279,6 +279,9 @@ namespace CalraRa.Tests
             Assert.Equal(new[] { "tel:+00000000000", "mailto:support@company.example" }, StandIn.Phone.Launched.Select(u => u.ToString()));
             Assert.Equal(52.663169, StandIn.Phone.MapsOpened.Single().Location.Latitude);
 
+            // Park Vehicle opens on the tab that "Parking - Default To Map" names: Roaming while it is off.
+            Menu("Park Vehicle");
+            PageOf<CityListPage>();
             var settings = Menu("App Settings");
             var switches = ((Grid)((ScrollView)((ContentPage)settings).Content).Content).Children.OfType<Switch>().ToList();
             Assert.Equal(new[] { false, true }, switches.Select(s => s.IsToggled));
@@ -288,6 +291,8 @@ namespace CalraRa.Tests
             Assert.False(Settings.ShowAds);
             var again = ViewModel<AppSettingsViewModel>(Menu("App Settings"));
             Assert.True(again.ShowMap && !again.ShowAds);
+            Menu("Park Vehicle");
+            PageOf<ZoneMapPage>();
         }
 
         [Fact]

@@ -42,6 +42,7 @@ namespace CalraRa.Tests
             var three = ViewModel<BookingViewModel3>(PageOf<ReservationBookingPageThree>());
             Until(() => three.IsNotBusy && three.ContactDetails.email != "", "the contact details");
             three.AgreeTerms = true;
+            three.VehicleRegistration = "241D7777";
             return three;
         }
 
@@ -65,7 +66,8 @@ namespace CalraRa.Tests
             lock (Server.Sync)
             {
                 var user = Server.FindByEmail(email);
-                Assert.True(Server.Bookings.Single(b => b.User == user).Paid);
+                var booking = Server.Bookings.Single(b => b.User == user);
+                Assert.Equal((true, "241D7777"), (booking.Paid, booking.Vrn));
                 Assert.Equal((12m, 12m, 0m), (user.Transactions.Single().credit, user.Transactions.Single().debit, user.Balance));
             }
         }
@@ -84,7 +86,7 @@ namespace CalraRa.Tests
             Tap(three.StoredCreditCommand);
             Done();
             lock (Server.Sync)
-                Assert.Equal(22.50m, Server.FindByEmail(email).Balance);
+                Assert.Equal((22.50m, "241D7777"), (Server.FindByEmail(email).Balance, Server.Bookings.Single(b => b.User?.ContactDetails.email == email).Vrn));
 
             var page = Menu("Pre Booking History");
             history = ViewModel<ReservationHistoryViewModel>(page);
@@ -134,16 +136,19 @@ namespace CalraRa.Tests
         {
             var email = LoggedIn();
             lock (Server.Sync)
+            {
                 Server.ShipTollTag(Server.FindByEmail(email), 1, "191D12345", 1, "Van", null);
+                Server.ShipTollTag(Server.FindByEmail(email), 1, "192D54321", 1, "Car", null);
+            }
             Page page = null;
             OffStreetParkingViewModel Manage()
             {
                 var vm = ViewModel<OffStreetParkingViewModel>(page = Menu("Manage"));
-                Until(() => vm.TagsCollection.Count == 1 && vm.IsNotBusy, "the tag");
+                Until(() => vm.TagsCollection.Count == 2 && vm.IsNotBusy, "the tags");
                 return vm;
             }
             var manage = Manage();
-            Assert.Equal(("Not Added", "Car Park Access(0)"), (manage.TagsCollection[0].statusText, manage.Title));
+            Assert.Equal(("Not Added", "Not Added", "Car Park Access(0)"), (manage.TagsCollection[0].statusText, manage.TagsCollection[1].statusText, manage.Title));
             Tap(manage.TagAccessInformationCommand);
             Assert.EndsWith("/OffStreetParkingApp", StandIn.Phone.Browsed.Single().Uri);
 
@@ -161,7 +166,8 @@ namespace CalraRa.Tests
                 Assert.Contains(said, StatusText(done));
                 OnMain(() => ((IButtonController)done.FindByName("btnHome")).SendClicked());
                 manage = Manage();
-                Assert.Equal((status, "Car Park Access(1)"), (manage.TagsCollection[0].statusText, manage.Title));
+                // The other tag, with no access record, stays "Not Added".
+                Assert.Equal((status, "Not Added", "Car Park Access(1)"), (manage.TagsCollection[0].statusText, manage.TagsCollection[1].statusText, manage.Title));
             }
         }
 

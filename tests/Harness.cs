@@ -215,6 +215,14 @@ namespace CalraRa.Tests
                 return Server.FindByEmail(email).Balance;
         }
 
+        /// <summary>Park Vehicle from the side menu, then the user's tap on its map tab (Normal).</summary>
+        public static ZoneMapPage MapTab()
+        {
+            var tabs = Assert.IsType<ParkingTabsPage>(Menu("Park Vehicle"));
+            OnMain(() => tabs.CurrentPage = tabs.Children[0]);
+            return PageOf<ZoneMapPage>();
+        }
+
         /// <summary>Chooses a side-menu entry and returns the page it opens.</summary>
         public static Page Menu(string title)
         {

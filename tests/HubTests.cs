@@ -51,17 +51,19 @@ namespace CalraRa.Tests
 
         static void Wallet(HubParkPaymentPage page, bool confirm)
         {
+            var list = (CollectionView)page.FindByName("cvPaymentOptions");
+            // A user's tap reaches only a list that takes taps; a confirm asked before has had its answer.
+            Until(() => list.IsEnabled && StandIn.Dialogs.ConfirmAnswers.Count == 0, "the payment options to take a tap");
             StandIn.Dialogs.ConfirmAnswers.Enqueue(confirm);
             var options = ViewModel<HubParkingPaymentViewModel>(page).CustomPaymentOptionsCollection;
-            OnMain(() => ((CollectionView)page.FindByName("cvPaymentOptions")).SelectedItem = options[0]);
+            OnMain(() => list.SelectedItem = options[0]);
         }
 
         [Fact]
         public void ParkInAHubZoneFromTheMap()
         {
             var email = LoggedIn(20m);
-            Menu("Park Vehicle");
-            var map = (Map)PageOf<ZoneMapPage>().FindByName("map");
+            var map = (Map)MapTab().FindByName("map");
             Until(() => map.MapElements.OfType<Polygon>().Any(p => p.StrokeColor == Color.FromHex("#1565C0") && p.Geopath.Count == 4), "the outline from the zone's settings");
             Until(() => map.Pins.FirstOrDefault(p => p.StyleId == "902" && p.Position.Longitude == -6.23125), "the outline's pin");
             var pin = Until(() => map.Pins.FirstOrDefault(p => p.StyleId == "901"), "the car park's pin");
@@ -72,7 +74,8 @@ namespace CalraRa.Tests
             OnMain(() => slider.Value = 4);
             OnMain(() => ((ISliderController)slider).SendDragCompleted());
             Until(() => vm.SelectedParkingPrice.price == 5.20m, "the price capped at the tariff, plus the extra charge");
-            Pay(vm);
+            // No at the confirm first; the wallet option then takes the second tap, which pays.
+            Wallet(Pay(vm, confirm: false), true);
             var title = ((Label)PageOf<HubParkingSuccessPage>().FindByName("lblTitle")).Text;
             Assert.StartsWith("191D12345 is parked in Harbour Retail Park Multi-Storey until", title);
             Assert.Equal(14.80m, Balance(email));
@@ -127,10 +130,10 @@ namespace CalraRa.Tests
             Roaming("Galway");
             Choose<Models.ZoneExtendedDetails>((CollectionView)PageOf<ZoneListPage>().FindByName("cvZones"), z => z.hubZone.zoneID == 903);
             var page = Pay(Park(2.30m), confirm: false);
-            Until(() => StandIn.Dialogs.ConfirmAnswers.Count == 0, "the confirm");
             Wallet(page, true);
             Until(() => StandIn.Dialogs.Alerts.Contains("Your balance is too low for this parking (2.30 EUR). Please top up."), "the server's refusal");
             Assert.Same(page, Run.Page);
+            Until(() => ((CollectionView)page.FindByName("cvPaymentOptions")).IsEnabled, "the payment options to take a tap again");
             Assert.Equal(1, StandIn.Dialogs.Loadings.Count(l => l == "Processing..."));
             Assert.Equal(1m, Balance(email));
             lock (Server.Sync)

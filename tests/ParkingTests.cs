@@ -40,8 +40,7 @@ namespace CalraRa.Tests
         /// <summary>From the menu, the zone's pin on the map tab, to ParkVehiclePage1 with its first rate in.</summary>
         static ParkingViewModel FromMap(int zoneID)
         {
-            Assert.IsType<ParkingTabsPage>(Menu("Park Vehicle"));
-            var map = (Map)PageOf<ZoneMapPage>().FindByName("map");
+            var map = (Map)MapTab().FindByName("map");
             var pin = Until(() => map.Pins.FirstOrDefault(p => p.StyleId == zoneID.ToString()), "the zone's pin");
             OnMain(() => pin.SendInfoWindowClick());
             return Zone();
@@ -78,8 +77,7 @@ namespace CalraRa.Tests
         {
             var email = UserWith(20m);
             StandIn.Phone.SetLocation(53.34, -6.25);
-            Assert.IsType<ParkingTabsPage>(Menu("Park Vehicle"));
-            var page = PageOf<ZoneMapPage>();
+            var page = MapTab();
             var map = (Map)page.FindByName("map");
             Until(() => map.VisibleRegion.Center.Latitude == 53.34 && map.VisibleRegion.Center.Longitude == -6.25, "the map at the phone's position");
             StandIn.Dialogs.ActionAnswers.Enqueue("Satellite");
@@ -90,11 +88,12 @@ namespace CalraRa.Tests
             var vm = Zone();
             Assert.Equal(3.20m / 2, vm.ParkingRate);
             var zonePage = PageOf<ParkVehiclePage1>();
-            OnMain(() => ((Picker)zonePage.FindByName("ddlDuration")).SelectedIndex = 2);
-            Until(() => vm.ParkingRate == 6.40m, "the 2 hour rate");
             OnMain(() => ((Switch)zonePage.FindByName("smsSwitch")).IsToggled = true);
             Until(() => vm.MobileNumber == "0870000000", "the mobile number");
-            Assert.Equal(6.60m, vm.ParkingRate);
+            Assert.Equal(1.80m, vm.ParkingRate);
+            // A duration chosen with the reminder on keeps the SMS cost in the price shown.
+            OnMain(() => ((Picker)zonePage.FindByName("ddlDuration")).SelectedIndex = 2);
+            Until(() => vm.ParkingRate == 6.60m && vm.IsNotBusy, "the 2 hour rate with the SMS cost");
             Tap(vm.NextPageCommand);
             Pay(Choose(1, 6.60m));
             Assert.Contains("191D12345 is parked in Merrion Square", StatusText(PageOf<StatusPage>()));

@@ -26,16 +26,15 @@ namespace CalraRa.Hub
 
         private void cvPaymentOptions_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            ((CollectionView)sender).IsEnabled = false;
-            ((CollectionView)sender).SelectedItem = null;
-
             // Clearing SelectedItem re-fires SelectionChanged with an empty selection; this check
-            // makes that second call return without paying. On that early return the list is not
-            // re-enabled here.
+            // makes that second call return without paying or touching the list.
             if (!(e.CurrentSelection.FirstOrDefault() is CustomPaymentOption))
             {
                 return;
             }
+
+            ((CollectionView)sender).IsEnabled = false;
+            ((CollectionView)sender).SelectedItem = null;
 
             // The list stays disabled while the command runs, so a second tap cannot start another
             // payment.

@@ -13,8 +13,8 @@ namespace CalraRa.Pages
         {
             InitializeComponent();
 
-            // Add order sets tab order; the zone map goes first so it is the tab selected when the
-            // page opens.
+            // Add order sets tab order; the App Settings choice "Parking - Default To Map" picks the
+            // tab selected when the page opens.
             Children.Add(new ZoneMapPage()
             {
                 Title = "Normal",
@@ -26,6 +26,8 @@ namespace CalraRa.Pages
                 Title = "Roaming",
                 IconImageSource = "menu_white.png"
             });
+
+            CurrentPage = Settings.ShowMap ? Children[0] : Children[1];
         }
     }
 }

@@ -285,7 +285,7 @@ namespace CalraRa.ViewModels
                 {
                     successURI = "https://payment/reservationbooking_success"
                 };
-                ReservationPaymentNewCardRequest request = new ReservationPaymentNewCardRequest(Settings.UserAuthenticationToken, "00D10352RESV",
+                ReservationPaymentNewCardRequest request = new ReservationPaymentNewCardRequest(Settings.UserAuthenticationToken, VehicleRegistration,
                                                             details, pageReturnDetails);
                 var response = await RestService.Shared.Reservation_Payment_NewCard(request);
                 if (response.status.success)
@@ -344,7 +344,7 @@ namespace CalraRa.ViewModels
             {
                 UserDialogs.Instance.ShowLoading("Please wait..Processing Payment");
                 ReservationDetails details = new ReservationDetails(string.Empty, true, acceptsMarketing, confirmedReservationID, contactDetails);
-                ReservationPaymentStoredCardRequest req = new ReservationPaymentStoredCardRequest(Settings.UserAuthenticationToken, "00D10352RESV",
+                ReservationPaymentStoredCardRequest req = new ReservationPaymentStoredCardRequest(Settings.UserAuthenticationToken, VehicleRegistration,
                                                                                                     storedCard.storedCardID, details);
                 var response = await RestService.Shared.Reservation_Payment_StoredCard(req);
                 // This response exposes success and response directly, unlike the new-card
@@ -412,7 +412,7 @@ namespace CalraRa.ViewModels
                 {
                     reservationDetails = details,
                     userReference = Settings.UserAuthenticationToken,
-                    vrn = "00D10352RESV",
+                    vrn = VehicleRegistration,
                 };
                 var response = await RestService.Shared.Reservation_Payment_StoredCredit(req);
                 if (response.success)

@@ -126,7 +126,7 @@ namespace CalraRa.ViewModels
                         CustomTollTagView customView = new CustomTollTagView();
                         customView.tollTag = item;
                         // Matched by serial number; with duplicate serials only the first access
-                        // tag counts, and a tag with no match keeps the default status fields.
+                        // tag counts, and a tag with no match is "Not Added".
                         AccessTag temp = accessTagsListResponse.list.Where(x => x.tag.tagDetails.serialNumber.Equals(item.tagDetails.serialNumber)).FirstOrDefault();
                         if (temp != null)
                         {
@@ -140,6 +140,10 @@ namespace CalraRa.ViewModels
                             {
                                 customView.statusText = "Not Active";
                             }
+                        }
+                        else
+                        {
+                            customView.statusText = "Not Added";
                         }
 
                         tagsList.Add(customView);

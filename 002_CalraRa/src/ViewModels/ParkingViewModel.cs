@@ -162,8 +162,8 @@ namespace CalraRa.ViewModels
                     // list; -1 or an index past the end throws.
                     selectedDurationValue = Zone.availability.durations[selectedIndex].duration;
                     selectedDurationText = Zone.availability.durations[selectedIndex].description;
-                    // Not awaited; ParkingRate is replaced when the lookup returns, and that
-                    // replacement drops any SMS cost added before.
+                    // Not awaited; ParkingRate is replaced when the lookup returns, with the SMS
+                    // cost added again while the reminder is on.
                     GetParkingRateCommand.ExecuteAsync();
                 }
             }
@@ -187,7 +187,8 @@ namespace CalraRa.ViewModels
 
         /// <summary>
         /// Adjusts the displayed rate relative to its current value rather than recomputing from
-        /// the fetched rate, so each call must match one real change of the reminder flag.
+        /// the fetched rate, so each call must match one real change of the reminder flag or
+        /// follow a newly fetched rate while the reminder is on.
         /// </summary>
         private void UpdatePrice(bool isSmsIncluded)
         {
@@ -247,6 +248,10 @@ namespace CalraRa.ViewModels
                 if (response.status.success)
                 {
                     ParkingRate = response.rate.rate;
+                    if (SMSExpiryReminder)
+                    {
+                        UpdatePrice(true);
+                    }
                 }
                 else
                 {
