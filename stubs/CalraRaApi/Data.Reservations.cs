@@ -1,4 +1,4 @@
-// Stand-in for the app's backend: the pre-booking operator's data (providers, areas, products, services, currencies, car parks).
+// Stand-in for the app's backend: the pre-booking operator's data (providers, areas, products, services, currencies).
 using System.Collections.Generic;
 
 namespace CalraRaApi
@@ -9,7 +9,6 @@ namespace CalraRaApi
         public List<CurrencyType> reservationCurrencies { get; set; } = new List<CurrencyType>();
         /// <summary>Promotion code -> percent off the product prices.</summary>
         public Dictionary<string, decimal> reservationPromoCodes { get; set; } = new Dictionary<string, decimal>();
-        public List<OffStreetLocation> offStreetLocations { get; set; } = new List<OffStreetLocation>();
     }
 
     public class ReservationProvider
@@ -67,15 +66,5 @@ namespace CalraRaApi
     {
         public int typeID { get; set; }
         public string type { get; set; } = "";
-    }
-
-    public class OffStreetLocation
-    {
-        public int OffStreetID { get; set; }
-        public string OffStreetName { get; set; } = "";
-        public string notes { get; set; } = "";
-        public bool isOnline { get; set; }
-        public Dictionary<string, double> gpsPosition { get; set; } = new Dictionary<string, double>();
-        public Dictionary<string, object> locationType { get; set; } = new Dictionary<string, object>();
     }
 }

@@ -20,8 +20,6 @@ namespace CalraRaApi
         public ClosureNote appClosure { get; set; }
         public string registerTerms { get; set; } = "";
         public List<Country> countries { get; set; } = new List<Country>();
-        /// <summary>Accounts that exist from the start (RegisterRequest shape plus balance); none by default.</summary>
-        public List<SeedUser> users { get; set; } = new List<SeedUser>();
 
         public static Data Load(string path)
         {
@@ -60,10 +58,5 @@ namespace CalraRaApi
         public int countryID { get; set; }
         public string longName { get; set; } = "";
         public string shortName { get; set; } = "";
-    }
-
-    public class SeedUser : RegisterRequest
-    {
-        public decimal balance { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the app's backend: starts the server that answers the routes RestService calls under /PRTAPI/.
 using System;
+using System.Globalization;
 using System.IO;
 using CalraRaApi;
 using Microsoft.AspNetCore.Authorization;
@@ -22,21 +23,21 @@ namespace CalraRaApi
         public static Store State { get; private set; }
 
         /// <summary>Builds, maps and starts the server on url (e.g. http://127.0.0.1:5080); the caller stops it.</summary>
-        public static WebApplication Start(string url, string dataFile = null)
+        public static WebApplication Start(string url)
         {
-            var app = Build(new[] { "--urls", url }, dataFile);
+            var app = Build(new[] { "--urls", url });
             app.StartAsync().GetAwaiter().GetResult();
             return app;
         }
 
-        /// <summary>The data file is dataFile, else the --data argument, else data.json beside this assembly.</summary>
-        public static WebApplication Build(string[] args, string dataFile = null)
+        /// <summary>The data file is the --data argument, else data.json beside this assembly.</summary>
+        public static WebApplication Build(string[] args)
         {
             var builder = WebApplication.CreateBuilder(args);
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
             // The JSON names are the client models' own names, as declared.
             builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.PropertyNamingPolicy = null);
-            var store = new Store(Data.Load(dataFile ?? builder.Configuration["data"]
+            var store = new Store(Data.Load(builder.Configuration["data"]
                 ?? Path.Combine(Path.GetDirectoryName(typeof(ApiHost).Assembly.Location), "data.json")));
             builder.Services.AddSingleton(store);
             var app = builder.Build();
@@ -77,6 +78,9 @@ namespace CalraRaApi
         public static object Ok(string response) => Status(0, response);
 
         public static object Fail(string response) => Status(1, response);
+
+        /// <summary>An amount as the answers show it, e.g. €2.50.</summary>
+        public static string Euro(decimal amount) => "€" + amount.ToString("0.00", CultureInfo.InvariantCulture);
 
         /// <summary>Answers f(user) under the store's lock; 401 when the user token is missing, unknown or expired.</summary>
         public static IResult ForUser(Store store, string userToken, Func<User, object> f)

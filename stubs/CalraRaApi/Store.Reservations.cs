@@ -38,12 +38,10 @@ namespace CalraRaApi
     {
         public long ID { get; set; }
         public List<BookingLine> Lines { get; set; } = new List<BookingLine>();
-        public List<AncillaryService> Services { get; set; } = new List<AncillaryService>();
         public decimal Total { get; set; }
         public bool Paid { get; set; }
         public User User { get; set; }
         public string Vrn { get; set; } = "";
-        public ContactDetails Contact { get; set; }
         public DateTime DateCreated { get; set; }
         public ReservationArea Area => Lines[0].Area;
     }

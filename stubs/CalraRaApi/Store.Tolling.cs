@@ -20,7 +20,6 @@ namespace CalraRaApi
             {
                 Owner = user,
                 serialNumber = (Data.tollTagFirstSerial + TollTags.Count).ToString(),
-                AccountTypeID = accountTypeID,
                 vrn = vrn,
                 vehicleClassID = vehicleClassID,
                 thirdPartyReference = thirdPartyReference ?? "",
@@ -38,7 +37,6 @@ namespace CalraRaApi
         public string vrn { get; set; } = "";
         public int vehicleClassID { get; set; }
         public string thirdPartyReference { get; set; } = "";
-        public int AccountTypeID { get; set; }
         public ContactDetails DeliveryAddress { get; set; }
         /// <summary>Set by activation: an active tag is on the white list.</summary>
         public bool Active { get; set; }

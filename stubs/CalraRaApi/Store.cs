@@ -13,8 +13,8 @@ namespace CalraRaApi
     public partial class Store
     {
         public readonly object Sync = new object();
-        public TimeSpan ManagementTokenLifetime { get; set; } = TimeSpan.FromHours(1);
-        public TimeSpan UserTokenLifetime { get; set; } = TimeSpan.FromHours(1);
+        static readonly TimeSpan ManagementTokenLifetime = TimeSpan.FromHours(1);
+        static readonly TimeSpan UserTokenLifetime = TimeSpan.FromHours(1);
 
         public Data Data { get; }
         public List<User> Users { get; } = new List<User>();
@@ -27,8 +27,6 @@ namespace CalraRaApi
         public Store(Data data)
         {
             Data = data;
-            foreach (var seed in data.users)
-                Register(seed).Balance = seed.balance;
         }
 
         public bool IsManagementToken(string token, string accessID)

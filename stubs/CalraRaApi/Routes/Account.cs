@@ -27,8 +27,6 @@ namespace CalraRaApi.Routes
                 return new { status = Api.Ok("Access granted."), token, dateCreated = created, expiryDate = expiry };
             })).AllowAnonymous();
 
-            api.MapGet("Account/Status/IsAlive", () => Api.Ok("The service is running.")).AllowAnonymous();
-
             // loginPass is "<password>|<encrypted device data>": the password is what comes before the last '|'.
             api.MapPost("Subscriber/Login", (LoginRequest r) => Api.Locked(store, () =>
             {

@@ -90,12 +90,6 @@ namespace CalraRaApi.Routes
                 };
             }));
 
-            api.MapPost("HubTransaction/All", (TransactionRequest r) => Api.ForUser(store, r.userReference, u => new
-            {
-                status = Api.Ok("Hub transactions"),
-                transactions = store.HubParkings.Where(p => p.User == u && p.Start >= r.from && p.Start <= r.to).OrderByDescending(p => p.Start).Select(p => Transaction(store, p)).ToList()
-            }));
-
             // The user's hub parkings that have not ended.
             api.MapGet("Parking/Status/{userToken}", (string userToken) => Api.ForUser(store, userToken, u => new
             {
@@ -155,6 +149,5 @@ namespace CalraRaApi.Routes
         public record PriceRequest(int zoneID, decimal duration);
         public record ParkInfo(string vrn, string eventPriceReference, string externalEventReference);
         public record StoredCreditRequest(ParkInfo hubParkingInfo, string userReference);
-        public record TransactionRequest(string userReference, DateTime from, DateTime to);
     }
 }

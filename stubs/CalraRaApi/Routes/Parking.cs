@@ -61,21 +61,12 @@ namespace CalraRaApi.Routes
                 }).ToList()
             }));
 
-            api.MapPost("Park/Friend/StoredCredit", (ParkRequest r) => Api.ForUser(store, r.userReference, u =>
-            {
-                var refusal = Check(store, u, r, false, out var vehicle, out var zone, out var price);
-                if (refusal == null && u.Balance < price)
-                    refusal = $"Your balance of {Money(u.Balance)} is too low for this parking ({Money(price)}). Please top up or pay by card.";
-                return refusal != null ? Api.Fail(refusal) : Api.Ok(PayAndPark(store, u, r, vehicle, zone, price, Credit));
-            }));
+            api.MapPost("Park/Friend/StoredCredit", (ParkRequest r) => Api.ForUser(store, r.userReference, u => Park(store, u, r, Credit, null)));
 
             api.MapPost("Park/Friend/StoredCard", (ParkStoredCardRequest r) => Api.ForUser(store, r.details?.userReference, u =>
             {
                 var card = store.StoredCardOf(u, r.storedCardID);
-                var refusal = Check(store, u, r.details, true, out var vehicle, out var zone, out var price);
-                if (card == null)
-                    refusal = "This card is not stored on your account.";
-                return refusal != null ? Api.Fail(refusal) : Api.Ok(PayAndPark(store, u, r.details, vehicle, zone, price, "card " + card.cardMask));
+                return Park(store, u, r.details, "card " + card?.cardMask, card == null ? "This card is not stored on your account." : null);
             }));
 
             api.MapPost("Park/Friend/NewCard", (ParkNewCardRequest r, HttpRequest request) => Api.ForUser(store, r.details?.userReference, u =>
@@ -83,18 +74,13 @@ namespace CalraRaApi.Routes
                 var refusal = Check(store, u, r.details, true, out var vehicle, out var zone, out var price);
                 if (refusal != null)
                     return new { status = Api.Fail(refusal) };
-                var url = store.NewCardPayment(request, $"Parking {vehicle.vrn} in {zone.zoneName}: {Money(price)}", r.returnURIs,
+                var url = store.NewCardPayment(request, $"Parking {vehicle.vrn} in {zone.zoneName}: {Api.Euro(price)}", r.returnURIs,
                     cardMask => PayAndPark(store, u, r.details, vehicle, zone, price, "card " + cardMask));
                 return new { status = Api.Ok("Please enter your card details."), paymentHandlingRedirectURI = url };
             }));
 
             api.MapPost("Park/GooglePay", (GooglePayParkRequest r) => Api.ForUser(store, r.details?.userReference, u =>
-            {
-                var refusal = Check(store, u, r.details, true, out var vehicle, out var zone, out var price);
-                if (string.IsNullOrEmpty(r.paymentToken))
-                    refusal = "The Google Pay payment was not completed.";
-                return refusal != null ? Api.Fail(refusal) : Api.Ok(PayAndPark(store, u, r.details, vehicle, zone, price, "Google Pay"));
-            }));
+                Park(store, u, r.details, "Google Pay", string.IsNullOrEmpty(r.paymentToken) ? "The Google Pay payment was not completed." : null)));
 
             api.MapGet("Park/Friend/List/{userToken}", (string userToken) => Api.ForUser(store, userToken, u => new
             {
@@ -205,6 +191,19 @@ namespace CalraRaApi.Routes
         }
 
         /// <summary>
+        /// Parks the request paid by paidBy (account credit must cover the price), or answers why not:
+        /// a refused payment (paymentRefusal, else null) comes before the reasons of Check.
+        /// </summary>
+        static object Park(Store store, User u, ParkRequest r, string paidBy, string paymentRefusal)
+        {
+            var refusal = Check(store, u, r, paidBy != Credit, out var vehicle, out var zone, out var price);
+            if (refusal == null && paidBy == Credit && u.Balance < price)
+                refusal = $"Your balance of {Api.Euro(u.Balance)} is too low for this parking ({Api.Euro(price)}). Please top up or pay by card.";
+            refusal = paymentRefusal ?? refusal;
+            return refusal != null ? Api.Fail(refusal) : Api.Ok(PayAndPark(store, u, r, vehicle, zone, price, paidBy));
+        }
+
+        /// <summary>
         /// Takes the payment (from the balance, or a card that pays the parking in the same row) and
         /// starts the session.
         /// </summary>
@@ -218,7 +217,7 @@ namespace CalraRaApi.Routes
                 Expiry = DateTime.UtcNow.AddMinutes(r.duration)
             };
             store.ParkingSessions.Add(session);
-            return $"{vehicle.vrn} is parked in {zone.zoneName} until {session.Expiry.ToLocalTime():HH:mm}. {Money(price)} was paid by {paidBy}.";
+            return $"{vehicle.vrn} is parked in {zone.zoneName} until {session.Expiry.ToLocalTime():HH:mm}. {Api.Euro(price)} was paid by {paidBy}.";
         }
 
         static string ExpiryText(DateTime expiry)
@@ -226,8 +225,6 @@ namespace CalraRaApi.Routes
             var left = (int)Math.Ceiling((expiry - DateTime.UtcNow).TotalMinutes);
             return $"{expiry.ToLocalTime():dd/MM/yyyy HH:mm} ({(left >= 60 ? $"{left / 60} h {left % 60} min" : $"{left} min")} left)";
         }
-
-        static string Money(decimal amount) => "€" + amount.ToString("0.00", CultureInfo.InvariantCulture);
 
         static string Vrn(string vrn) => (vrn ?? "").Trim().ToUpperInvariant();
 

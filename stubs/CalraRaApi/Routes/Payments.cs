@@ -1,7 +1,6 @@
 // Stand-in for the app's backend: the stored card, topup, auto topup and transaction history routes.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
@@ -53,7 +52,7 @@ namespace CalraRaApi.Routes
                 if (!store.Data.autoTopUpAmounts.topUpAmounts.Contains(r.amount))
                     return Api.Fail("Please choose one of the auto topup amounts offered.");
                 store.AutoTopupAmounts[u] = r.amount;
-                return Api.Ok("Your auto topup amount is now " + Euro(r.amount) + ".");
+                return Api.Ok("Your auto topup amount is now " + Api.Euro(r.amount) + ".");
             }));
 
             api.MapPost("Account/TopUp/Card/New", (TopupNewCardRequest r, HttpRequest request) => Api.ForUser(store, r.userReference, u =>
@@ -65,7 +64,7 @@ namespace CalraRaApi.Routes
                 return new
                 {
                     status = Api.Ok("Redirecting to secure payment."),
-                    paymentHandlingRedirectURI = store.NewCardPayment(request, "Topup " + Euro(amount), r.returnURIs,
+                    paymentHandlingRedirectURI = store.NewCardPayment(request, "Topup " + Api.Euro(amount), r.returnURIs,
                         mask => store.AddTransaction(u, amount, 0, "Topup - Card", reference: mask))
                 };
             }));
@@ -75,22 +74,14 @@ namespace CalraRaApi.Routes
                 var card = store.StoredCardOf(u, r.storedCardID);
                 if (card == null)
                     return Api.Fail("This card is not stored on your account.");
-                var refused = Refused(store, r.amount);
-                if (refused != null)
-                    return refused;
-                store.AddTransaction(u, r.amount, 0, "Topup - Stored Card", reference: card.cardMask);
-                return Api.Ok("Your account has been topped up by " + Euro(r.amount) + ".");
+                return TopUp(store, u, r.amount, "Topup - Stored Card", card.cardMask);
             }));
 
             api.MapPost("Account/TopUp/GooglePay", (TopupGooglePayRequest r) => Api.ForUser(store, r.userReference, u =>
             {
                 if (string.IsNullOrEmpty(r.paymentToken))
                     return Api.Fail("The Google Pay payment was not authorised.");
-                var refused = Refused(store, r.amount);
-                if (refused != null)
-                    return refused;
-                store.AddTransaction(u, r.amount, 0, "Topup - Google Pay", reference: "Google Pay");
-                return Api.Ok("Your account has been topped up by " + Euro(r.amount) + ".");
+                return TopUp(store, u, r.amount, "Topup - Google Pay", "Google Pay");
             }));
 
             api.MapPost("History/Transactions/BetweenDates", (TransactionHistoryRequest r) => Api.ForUser(store, r.userReference, u =>
@@ -113,10 +104,18 @@ namespace CalraRaApi.Routes
         {
             var range = store.Data.topUpAmounts;
             return amount < range.minimum || amount > range.maximum
-                ? Api.Fail("The topup amount must be between " + Euro(range.minimum) + " and " + Euro(range.maximum) + ".") : null;
+                ? Api.Fail("The topup amount must be between " + Api.Euro(range.minimum) + " and " + Api.Euro(range.maximum) + ".") : null;
         }
 
-        static string Euro(decimal amount) => "€" + amount.ToString("0.00", CultureInfo.InvariantCulture);
+        /// <summary>Raises the balance by amount, paid as text and reference say, unless the amount is refused.</summary>
+        static object TopUp(Store store, User u, decimal amount, string text, string reference)
+        {
+            var refused = Refused(store, amount);
+            if (refused != null)
+                return refused;
+            store.AddTransaction(u, amount, 0, text, reference: reference);
+            return Api.Ok("Your account has been topped up by " + Api.Euro(amount) + ".");
+        }
     }
 }
 

@@ -1,4 +1,4 @@
-// Stand-in for the app's backend: the pre-booking routes (areas, products, selection, payment, history) and car park locations.
+// Stand-in for the app's backend: the pre-booking routes (areas, products, selection, payment, history).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -110,7 +110,7 @@ namespace CalraRaApi.Routes
                 }
                 if (refusal != null)
                     return new { status = Api.Fail(refusal), confirmedReservationID = 0L, totalPrice = 0.0 };
-                var booking = new Booking { ID = 500001 + store.Bookings.Count, Lines = lines, Services = services, Total = lines.Sum(l => l.Price) + services.Sum(s => s.servicePrice) };
+                var booking = new Booking { ID = 500001 + store.Bookings.Count, Lines = lines, Total = lines.Sum(l => l.Price) + services.Sum(s => s.servicePrice) };
                 store.Bookings.Add(booking);
                 return new { status = Api.Ok("Your selection is held; please pay to complete the booking."), confirmedReservationID = booking.ID, totalPrice = (double)booking.Total };
             }));
@@ -175,9 +175,6 @@ namespace CalraRaApi.Routes
                     dateCreated = b.DateCreated, confirmedReservationID = b.ID, productName = l.Product.productName, areaName = l.Area.areaName
                 })).ToList()
             }));
-
-            api.MapGet("OffStreetParking/Location/Information", () => Api.Locked(store, () =>
-                new { status = Api.Ok("Car parks"), locationData = store.Data.offStreetLocations }));
         }
 
         static object Area(ReservationArea a) => new { a.areaID, a.areaName };
@@ -216,7 +213,6 @@ namespace CalraRaApi.Routes
             booking.Paid = true;
             booking.User = u;
             booking.Vrn = r.vrn ?? "";
-            booking.Contact = r.reservationDetails.deliveryAddress;
             booking.DateCreated = DateTime.Now;
         }
     }

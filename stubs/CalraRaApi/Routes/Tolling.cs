@@ -1,6 +1,5 @@
 // Stand-in for the app's backend: the toll tag routes (plans, orders, activation, updates, tag holders, EV declarations).
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
@@ -35,12 +34,8 @@ namespace CalraRaApi.Routes
 
             api.MapPost("User/TollTags/Order/StoredCredit", (OrderStoredCreditRequest r) => Api.ForUser(store, r.userReference, u =>
             {
-                var refused = Refused(store, r.agreeToTermsAndConditions, r.order, out var price);
-                if (refused != null)
-                    return Api.Fail(refused);
-                if (u.Balance < price)
-                    return Api.Fail("Your account credit (" + Euro(u.Balance) + ") does not cover the order (" + Euro(price) + "). Please top up first.");
-                return Api.Ok(Ship(store, u, r.order, price, "", ""));
+                var refused = Refused(store, r.agreeToTermsAndConditions, r.order, out var price) ?? CreditRefused(u, price);
+                return refused != null ? Api.Fail(refused) : Api.Ok(Ship(store, u, r.order, price, "", ""));
             }));
 
             api.MapPost("User/TollTags/Order/StoredCard", (OrderStoredCardRequest r) => Api.ForUser(store, r.userReference, u =>
@@ -61,7 +56,7 @@ namespace CalraRaApi.Routes
                 return new
                 {
                     status = Api.Ok("Redirecting to secure payment."),
-                    paymentHandlingRedirectURI = store.NewCardPayment(request, "Toll tag order " + Euro(price), r.returnURIs,
+                    paymentHandlingRedirectURI = store.NewCardPayment(request, "Toll tag order " + Api.Euro(price), r.returnURIs,
                         mask => Ship(store, u, r.order, price, ", paid by card", mask))
                 };
             }));
@@ -105,16 +100,14 @@ namespace CalraRaApi.Routes
                     return Api.Fail("Please choose an item to order.");
                 if (lines.Any(l => l.line.quantity < 1))
                     return Api.Fail("Please order at least one of each item.");
-                var refused = AddressRefused(store, r.deliveryAddress);
+                var total = lines.Sum(l => l.item.orderItemPrice * l.line.quantity);
+                var refused = AddressRefused(store, r.deliveryAddress) ?? CreditRefused(u, total);
                 if (refused != null)
                     return Api.Fail(refused);
-                var total = lines.Sum(l => l.item.orderItemPrice * l.line.quantity);
-                if (u.Balance < total)
-                    return Api.Fail("Your account credit (" + Euro(u.Balance) + ") does not cover the order (" + Euro(total) + "). Please top up first.");
                 var text = string.Join(", ", lines.Select(l => l.item.orderItem + " x" + l.line.quantity
                     + (l.line.additionalInformation?.Count > 0 ? " (" + string.Join(", ", l.line.additionalInformation) + ")" : "")));
                 store.AddTransaction(u, 0, total, "Order: " + text, "Tolling");
-                return Api.Ok("Thank you! Your order (" + Euro(total) + ") will ship to " + r.deliveryAddress.addressLine1 + " within 2 business days.");
+                return Api.Ok("Thank you! Your order (" + Api.Euro(total) + ") will ship to " + r.deliveryAddress.addressLine1 + " within 2 business days.");
             }));
 
             api.MapGet("User/TollTags/EV/AssignedVehicles/List/{userToken}", (string userToken) => Api.ForUser(store, userToken, u =>
@@ -177,6 +170,10 @@ namespace CalraRaApi.Routes
             string.IsNullOrWhiteSpace(a?.addressLine1) ? "Please enter a delivery address."
             : !store.Data.countries.Any(c => c.countryID == a.countryID) ? "We do not deliver to the country given." : null;
 
+        /// <summary>Why the account credit can't pay price, or null.</summary>
+        static string CreditRefused(User u, decimal price) =>
+            u.Balance < price ? "Your account credit (" + Api.Euro(u.Balance) + ") does not cover the order (" + Api.Euro(price) + "). Please top up first." : null;
+
         /// <summary>Ships one tag for each vehicle of the order, paid as said; returns the answer.</summary>
         static string Ship(Store store, User u, TollTagOrder order, decimal price, string paidBy, string reference)
         {
@@ -192,8 +189,6 @@ namespace CalraRaApi.Routes
             tag.vehicleClassID = d.vehicleClassID;
             tag.thirdPartyReference = d.thirdPartyReference ?? "";
         }
-
-        static string Euro(decimal amount) => "€" + amount.ToString("0.00", CultureInfo.InvariantCulture);
 
         // The tolling request bodies, with the client models' names.
         public record VehicleInfo(string vrn, string thirdPartyReference, int vehicleClassID);
