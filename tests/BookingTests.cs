@@ -137,8 +137,8 @@ namespace CalraRa.Tests
             var email = LoggedIn();
             lock (Server.Sync)
             {
-                Server.ShipTollTag(Server.FindByEmail(email), 1, "191D12345", 1, "Van", null);
-                Server.ShipTollTag(Server.FindByEmail(email), 1, "192D54321", 1, "Car", null);
+                Server.ShipTollTag(Server.FindByEmail(email), "191D12345", 1, "Van", null);
+                Server.ShipTollTag(Server.FindByEmail(email), "192D54321", 1, "Car", null);
             }
             Page page = null;
             OffStreetParkingViewModel Manage()

@@ -14,7 +14,7 @@ namespace CalraRaApi
             TollTags.FirstOrDefault(t => t.Owner == user && t.serialNumber == (serialNumber ?? "").Trim());
 
         /// <summary>Ships a new, not yet active tag to the user, with the next serial number (call under lock).</summary>
-        public TollTagRecord ShipTollTag(User user, int accountTypeID, string vrn, int vehicleClassID, string thirdPartyReference, ContactDetails deliveryAddress)
+        public TollTagRecord ShipTollTag(User user, string vrn, int vehicleClassID, string thirdPartyReference, ContactDetails deliveryAddress)
         {
             var tag = new TollTagRecord
             {

@@ -20,7 +20,7 @@ namespace CalraRa.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            throw new NotSupportedException();
+            return value;
         }
     }
 
@@ -50,7 +50,7 @@ namespace CalraRa.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            throw new NotSupportedException();
+            return value;
         }
     }
 
@@ -63,7 +63,7 @@ namespace CalraRa.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return (value as string) == "Yes";
+            return value;
         }
     }
 
@@ -76,7 +76,7 @@ namespace CalraRa.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return !(value is bool b && b);
+            return value;
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Windows.Input;
 using Acr.UserDialogs;
 using CalraRa.Models;
 using CalraRa.Pages;
+using CalraRa.ViewModels.Tolling;
 using Xamarin.Forms;
 
 namespace CalraRa.ViewModels
@@ -13,7 +14,7 @@ namespace CalraRa.ViewModels
     /// Step 2 of ordering a toll tag: the vehicle, car park access, the EV declaration and the
     /// delivery address (prefilled from the account).
     /// </summary>
-    public class OrderTollTagPageTwoViewModel : OrderAddressViewModel
+    public class OrderTollTagPageTwoViewModel : VehicleClassViewModel
     {
         readonly string planName;
         readonly int planID;
@@ -24,20 +25,6 @@ namespace CalraRa.ViewModels
         {
             get => vehicleRegistration;
             set => SetProperty(ref vehicleRegistration, value);
-        }
-
-        List<TollingVehicleTypes> vehicleClasses = new List<TollingVehicleTypes>();
-        public List<TollingVehicleTypes> VehicleClasses
-        {
-            get => vehicleClasses;
-            set => SetProperty(ref vehicleClasses, value);
-        }
-
-        int selectedIndex = -1;
-        public int SelectedIndex
-        {
-            get => selectedIndex;
-            set => SetProperty(ref selectedIndex, value);
         }
 
         public bool ShowOffStreetParking { get; } = true;
@@ -61,7 +48,6 @@ namespace CalraRa.ViewModels
             VehicleRegistration = details.vrn;
             accountPaymentTypeID = details.paymentInfo.paymentTypeID;
         }));
-        public ICommand GetVehicleClassesCommand => new Command(async () => await GetVehicleClasses());
         /// <summary>
         /// There is no separate EV terms route; the toll tag order terms are shown.
         /// </summary>
@@ -74,28 +60,6 @@ namespace CalraRa.ViewModels
             this.planName = planName;
             this.planID = planID;
             IsOffStreetParking = offStreetParkingSelected;
-        }
-
-        async Task GetVehicleClasses()
-        {
-            try
-            {
-                IsBusy = true;
-
-                var response = await RestService.Shared.Tolling_GetVehicleTypes();
-                if (response.status.success)
-                    VehicleClasses = response.classes;
-                else
-                    UserDialogs.Instance.Alert(response.status.response);
-            }
-            catch (Exception ex)
-            {
-                CrashError(ex);
-            }
-            finally
-            {
-                IsBusy = false;
-            }
         }
 
         async Task NextPage()

@@ -177,7 +177,7 @@ namespace CalraRaApi.Routes
         /// <summary>Ships one tag for each vehicle of the order, paid as said; returns the answer.</summary>
         static string Ship(Store store, User u, TollTagOrder order, decimal price, string paidBy, string reference)
         {
-            var serials = order.tollTagVehicleInformation.Select(v => store.ShipTollTag(u, order.accountTypeID,
+            var serials = order.tollTagVehicleInformation.Select(v => store.ShipTollTag(u,
                 v.vrn.Trim().ToUpperInvariant(), v.vehicleClassID, v.thirdPartyReference, order.deliveryAddress).serialNumber).ToList();
             store.AddTransaction(u, paidBy == "" ? 0 : price, price, "Toll tag order " + string.Join(", ", serials) + paidBy, "Tolling", reference: reference);
             return "Thank you! Your tag order has been processed: tag " + string.Join(", ", serials) + " will ship to you within 2 business days.";

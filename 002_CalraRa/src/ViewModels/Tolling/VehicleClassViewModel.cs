@@ -9,9 +9,10 @@ using Xamarin.Forms;
 namespace CalraRa.ViewModels.Tolling
 {
     /// <summary>
-    /// The vehicle class picker of a tag page: the classes offered and the one chosen.
+    /// The vehicle class picker of a tag page: the classes offered and the one chosen. It comes
+    /// with an order page's delivery address (OrderAddressViewModel), which the tag order uses.
     /// </summary>
-    public class VehicleClassViewModel : ViewModelBase
+    public class VehicleClassViewModel : OrderAddressViewModel
     {
         List<TollingVehicleTypes> vehicleClasses = new List<TollingVehicleTypes>();
         public List<TollingVehicleTypes> VehicleClasses
