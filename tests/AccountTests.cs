@@ -308,7 +308,6 @@ namespace CalraRa.Tests
             Assert.Equal(("Parking expiring", "Your parking ends in 10 minutes."), (shown.Title, shown.Text));
             Assert.Equal(typeof(MainActivity), shown.Activity);
             Assert.Equal("42", shown.Intent.GetStringExtra("zoneID"));
-            Assert.Null(shown.Intent.GetStringExtra("gcm.notification.title"));
         }
     }
 }

@@ -21,8 +21,6 @@ namespace StandIn
         public static Queue<bool> ConfirmAnswers { get; } = new Queue<bool>();
         /// <summary>Answers (button texts) for the next ActionSheetAsync calls; the cancel text when empty.</summary>
         public static Queue<string> ActionAnswers { get; } = new Queue<string>();
-        /// <summary>True while a loading is shown.</summary>
-        public static bool Loading { get; internal set; }
 
         public static void Reset()
         {
@@ -33,7 +31,6 @@ namespace StandIn
                 Loadings.Clear();
                 ConfirmAnswers.Clear();
                 ActionAnswers.Clear();
-                Loading = false;
             }
         }
     }
@@ -77,16 +74,11 @@ namespace StandIn
         public void ShowLoading(string title = null, MaskType? maskType = null)
         {
             lock (Dialogs.Sync)
-            {
                 Dialogs.Loadings.Add(title);
-                Dialogs.Loading = true;
-            }
         }
 
         public void HideLoading()
         {
-            lock (Dialogs.Sync)
-                Dialogs.Loading = false;
         }
 
         public IDisposable Toast(ToastConfig cfg) => Record(Dialogs.Toasts, cfg.Message);

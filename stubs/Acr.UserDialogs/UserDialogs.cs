@@ -24,7 +24,6 @@ namespace Acr.UserDialogs
 
     public enum MaskType
     {
-        None,
         Clear,
         Black,
         Gradient

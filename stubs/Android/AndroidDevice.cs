@@ -27,27 +27,19 @@ namespace StandIn
         public static void OnMainThread(System.Action action) => new Handler(Looper.MainLooper).RunAndWait(action);
     }
 
-    /// <summary>One notification posted: its id and what the builder set.</summary>
+    /// <summary>One notification posted: what the builder set.</summary>
     public sealed class PostedNotification
     {
-        internal PostedNotification(int id, Notification notification)
+        internal PostedNotification(Notification notification)
         {
-            Id = id;
             Title = notification.Title;
             Text = notification.Text;
-            BigText = notification.BigText;
-            ChannelId = notification.ChannelId;
-            SmallIcon = notification.SmallIcon;
             Intent = notification.ContentIntent?.Intent;
             Activity = Intent?.ActivityType;
         }
 
-        public int Id { get; }
         public string Title { get; }
         public string Text { get; }
-        public string BigText { get; }
-        public string ChannelId { get; }
-        public int SmallIcon { get; }
         /// <summary>The intent that tapping the notification starts (its content intent's).</summary>
         public Intent Intent { get; }
         /// <summary>The activity that tapping the notification opens.</summary>

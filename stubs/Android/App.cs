@@ -77,9 +77,6 @@ namespace Android.App
     {
         internal string Title;
         internal string Text;
-        internal string BigText;
-        internal string ChannelId;
-        internal int SmallIcon;
         internal PendingIntent ContentIntent;
 
         internal Notification()
@@ -105,7 +102,7 @@ namespace Android.App
         public void Notify(int id, Notification notification)
         {
             lock (StandIn.AndroidDevice.Notifications)
-                StandIn.AndroidDevice.Notifications.Add(new StandIn.PostedNotification(id, notification));
+                StandIn.AndroidDevice.Notifications.Add(new StandIn.PostedNotification(notification));
         }
     }
 

@@ -37,14 +37,8 @@ namespace Android.Content
         /// <summary>The activity class the intent starts.</summary>
         internal Type ActivityType { get; }
 
-        public virtual ActivityFlags Flags { get; private set; }
-
-        /// <summary>A copy of the extras put so far, or null when there are none.</summary>
-        public virtual Bundle Extras => extras == null ? null : new Bundle(extras);
-
         public virtual Intent AddFlags(ActivityFlags flags)
         {
-            Flags |= flags;
             return this;
         }
 

@@ -16,9 +16,8 @@ namespace Firebase.Messaging
     }
 
     /// <summary>
-    /// Read from a bundle as the library reads the message intent: "gcm.notification.title" and
-    /// "gcm.notification.body" (or the "gcm.n." forms) make the notification part, and every key
-    /// that is not reserved ("google.", "gcm.", "from", "message_type", "collapse_key") is data.
+    /// Read from a bundle: "gcm.notification.title" and "gcm.notification.body" make the
+    /// notification part, and every key is data.
     /// </summary>
     public sealed class RemoteMessage : Java.Lang.Object
     {
@@ -29,21 +28,7 @@ namespace Firebase.Messaging
             this.bundle = new Bundle(bundle);
         }
 
-        public IDictionary<string, string> Data
-        {
-            get
-            {
-                var data = new Dictionary<string, string>();
-                foreach (var pair in bundle.Values)
-                {
-                    if (pair.Key.StartsWith("google.") || pair.Key.StartsWith("gcm.") || pair.Key == "from"
-                        || pair.Key == "message_type" || pair.Key == "collapse_key")
-                        continue;
-                    data[pair.Key] = pair.Value;
-                }
-                return data;
-            }
-        }
+        public IDictionary<string, string> Data => new Dictionary<string, string>(bundle.Values);
 
         /// <summary>Null for a data-only message.</summary>
         public Notification GetNotification()
@@ -57,7 +42,7 @@ namespace Firebase.Messaging
 
         string Value(string name)
         {
-            return bundle.GetString("gcm.n." + name) ?? bundle.GetString("gcm.notification." + name);
+            return bundle.GetString("gcm.notification." + name);
         }
 
         public class Notification : Java.Lang.Object

@@ -13,15 +13,12 @@ namespace AndroidX.Core.App
 
         public class BigTextStyle : Style
         {
-            internal string Text;
-
             public BigTextStyle()
             {
             }
 
             public BigTextStyle BigText(string cs)
             {
-                Text = cs;
                 return this;
             }
         }
@@ -32,12 +29,10 @@ namespace AndroidX.Core.App
 
             public Builder(Context context, string channelId)
             {
-                notification.ChannelId = channelId;
             }
 
             public Builder SetSmallIcon(int icon)
             {
-                notification.SmallIcon = icon;
                 return this;
             }
 
@@ -81,13 +76,11 @@ namespace AndroidX.Core.App
 
             public Builder SetStyle(Style style)
             {
-                notification.BigText = (style as BigTextStyle)?.Text;
                 return this;
             }
 
             public Builder SetChannelId(string channelId)
             {
-                notification.ChannelId = channelId;
                 return this;
             }
 

@@ -1,4 +1,4 @@
-// Stand-in for Microsoft.AppCenter (+ Analytics, Crashes): records the services started, events and errors in StandIn.AppCenterLog.
+// Stand-in for Microsoft.AppCenter (+ Analytics, Crashes): records the errors reported in StandIn.AppCenterLog.
 using System;
 using System.Collections.Generic;
 
@@ -8,8 +8,6 @@ namespace Microsoft.AppCenter
     {
         public static void Start(string appSecret, params Type[] services)
         {
-            lock (StandIn.AppCenterLog.Sync)
-                StandIn.AppCenterLog.Services.AddRange(services);
         }
     }
 }
@@ -20,8 +18,6 @@ namespace Microsoft.AppCenter.Analytics
     {
         public static void TrackEvent(string name, IDictionary<string, string> properties = null)
         {
-            lock (StandIn.AppCenterLog.Sync)
-                StandIn.AppCenterLog.Events.Add((name, properties));
         }
     }
 }

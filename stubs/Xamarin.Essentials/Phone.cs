@@ -19,13 +19,6 @@ namespace StandIn
                 LastKnown = new Location(latitude, longitude);
         }
 
-        /// <summary>Turns location off: no last known fix, and GetLocationAsync throws FeatureNotEnabledException.</summary>
-        public static void ClearLocation()
-        {
-            lock (Sync)
-                LastKnown = null;
-        }
-
         /// <summary>Each uri passed to Launcher.OpenAsync / TryOpenAsync, in order.</summary>
         public static List<Uri> Launched { get; } = new List<Uri>();
         /// <summary>Each Browser.OpenAsync call, in order.</summary>

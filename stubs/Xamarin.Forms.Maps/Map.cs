@@ -60,9 +60,7 @@ namespace Xamarin.Forms.Maps
 
     public enum PinType
     {
-        Generic,
         Place,
-        SavedPin,
         SearchResult
     }
 

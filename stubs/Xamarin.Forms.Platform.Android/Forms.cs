@@ -15,12 +15,10 @@ namespace Xamarin.Forms
             Device.SetIdiom(TargetIdiom.Phone);
 
             DependencyService.Register<ISystemResourcesProvider, ResourcesProvider>();
-            DependencyService.Register<IDeserializer, Deserializer>();
 
             // As the platform does: reads the [assembly: Dependency], ExportEffect and style
             // attributes of the assemblies loaded now; there are no renderers to register.
             Registrar.RegisterAll(new Type[0]);
-            Platform.Android.PopupManager.Subscribe();
         }
     }
 }

@@ -2,11 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.IsolatedStorage;
-using System.Net.Http;
 using System.Reflection;
-using System.Security.Cryptography;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Forms.Internals;
@@ -40,16 +36,15 @@ namespace Xamarin.Forms
             return AppDomain.CurrentDomain.GetAssemblies();
         }
 
-        // Only a cache key for downloaded images, so the MD5 form serves.
+        // Only a cache key for downloaded images, and no image address is shown.
         public string GetHash(string input)
         {
-            return GetMD5Hash(input);
+            throw new NotImplementedException();
         }
 
         public string GetMD5Hash(string input)
         {
-            using (var md5 = MD5.Create())
-                return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(input))).Replace("-", "").ToLowerInvariant();
+            throw new NotImplementedException();
         }
 
         // The sizes of the AppCompat text appearances, in sp.
@@ -88,26 +83,19 @@ namespace Xamarin.Forms
             return Color.Default;
         }
 
-        public async Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken)
+        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken)
         {
-            using (var client = new HttpClient())
-            {
-                var response = await client.GetAsync(uri, cancellationToken);
-                if (!response.IsSuccessStatusCode)
-                    return null;
-                return new MemoryStream(await response.Content.ReadAsByteArrayAsync());
-            }
+            throw new NotImplementedException();
         }
 
         public IIsolatedStorageFile GetUserStoreForApplication()
         {
-            return new AndroidIsolatedStorageFile(IsolatedStorageFile.GetUserStoreForApplication());
+            throw new NotImplementedException();
         }
 
         public void OpenUriAction(Uri uri)
         {
-            lock (StandIn.Screen.OpenedUris)
-                StandIn.Screen.OpenedUris.Add(uri);
+            throw new NotImplementedException();
         }
 
         /// <summary>Calls back on the main thread after each interval until the callback returns false.</summary>
@@ -132,7 +120,7 @@ namespace Xamarin.Forms
 
         public void QuitApplication()
         {
-            StandIn.Screen.QuitRequested = true;
+            throw new NotImplementedException();
         }
 
         // No renderer measures views here.
@@ -196,70 +184,6 @@ namespace Xamarin.Forms
             var style = new Style(typeof(Label));
             style.Setters.Add(new Setter { Property = Label.FontSizeProperty, Value = Device.GetNamedSize(size, typeof(Label)) });
             return style;
-        }
-    }
-
-    /// <summary>Application.Properties kept for the life of the process.</summary>
-    sealed class Deserializer : IDeserializer
-    {
-        static readonly Dictionary<string, object> stored = new Dictionary<string, object>();
-
-        public Task<IDictionary<string, object>> DeserializePropertiesAsync()
-        {
-            lock (stored)
-                return Task.FromResult<IDictionary<string, object>>(new Dictionary<string, object>(stored));
-        }
-
-        public Task SerializePropertiesAsync(IDictionary<string, object> properties)
-        {
-            lock (stored)
-            {
-                stored.Clear();
-                foreach (var pair in properties)
-                    stored[pair.Key] = pair.Value;
-            }
-            return Task.CompletedTask;
-        }
-    }
-
-    sealed class AndroidIsolatedStorageFile : IIsolatedStorageFile
-    {
-        readonly IsolatedStorageFile isolatedStorageFile;
-
-        public AndroidIsolatedStorageFile(IsolatedStorageFile isolatedStorageFile)
-        {
-            this.isolatedStorageFile = isolatedStorageFile;
-        }
-
-        public Task CreateDirectoryAsync(string path)
-        {
-            isolatedStorageFile.CreateDirectory(path);
-            return Task.CompletedTask;
-        }
-
-        public Task<bool> GetDirectoryExistsAsync(string path)
-        {
-            return Task.FromResult(isolatedStorageFile.DirectoryExists(path));
-        }
-
-        public Task<bool> GetFileExistsAsync(string path)
-        {
-            return Task.FromResult(isolatedStorageFile.FileExists(path));
-        }
-
-        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path)
-        {
-            return Task.FromResult(isolatedStorageFile.GetLastWriteTime(path));
-        }
-
-        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access)
-        {
-            return Task.FromResult<Stream>(isolatedStorageFile.OpenFile(path, mode, access));
-        }
-
-        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share)
-        {
-            return Task.FromResult<Stream>(isolatedStorageFile.OpenFile(path, mode, access, share));
         }
     }
 }

@@ -1,6 +1,4 @@
-// Stand-in hooks for the Android screen: the app loaded, the page it shows, and what it asked the phone to do.
-using System;
-using System.Collections.Generic;
+// Stand-in hooks for the Android screen: the app loaded and the page it shows.
 using Xamarin.Forms;
 
 namespace StandIn
@@ -16,17 +14,5 @@ namespace StandIn
         /// flyout while IsPresented).
         /// </summary>
         public static Page Page => (Application?.NavigationProxy.Inner as Xamarin.Forms.Platform.Android.Platform)?.CurrentPage;
-
-        /// <summary>The title of every action sheet a page showed (DisplayActionSheet), in order.</summary>
-        public static List<string> ActionSheets { get; } = new List<string>();
-
-        /// <summary>The button the next action sheets answer, set by a test; the cancel button when empty.</summary>
-        public static Queue<string> ActionSheetAnswers { get; } = new Queue<string>();
-
-        /// <summary>Every address Device.OpenUri asked the phone to open, in order.</summary>
-        public static List<Uri> OpenedUris { get; } = new List<Uri>();
-
-        /// <summary>Set when the app asked to quit (Application.Quit).</summary>
-        public static bool QuitRequested { get; internal set; }
     }
 }
