@@ -91,8 +91,7 @@ namespace Xamarin.Forms.Platform.Android
                             if (page is FlyoutPage || page is IPageContainer<Page>)
                                 if (watched.Add(page))
                                     page.PropertyChanged += ContainerChanged;
-                            // A page on the screen has its renderer: what it held back for the
-                            // platform (DisplayActionSheet) now goes out.
+                            // A page on the screen has its renderer, as on a phone.
                             page.IsPlatformEnabled = true;
                             page.SendAppearing();
                         }
