@@ -1,11 +1,12 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using CalraRa.Shared.Models.Payment;
+using Xamarin.Forms;
 
 namespace CalraRa.Helpers
 {
     /// <summary>
-    /// The card options that the payment pages offer.
+    /// The card and phone payment options that the payment pages offer.
     /// </summary>
     public static class PaymentOptions
     {
@@ -25,6 +26,18 @@ namespace CalraRa.Helpers
 
             items.Add(new CustomPaymentOption { title = "New Card", subtitle = newCardSubtitle, paymentTypeID = 3, image = "card", type = CustomPaymentOptionType.NewCard });
             return storedCardID;
+        }
+
+        /// <summary>
+        /// Adds the phone's own payment, Google Pay on Android or Apple Pay on iOS, subtitled
+        /// "{verb} using ...".
+        /// </summary>
+        public static void AddPhonePayOption(List<CustomPaymentOption> items, string verb)
+        {
+            if (Device.RuntimePlatform == Device.Android)
+                items.Add(new CustomPaymentOption { title = "Google Pay", subtitle = verb + " using Google Pay", paymentTypeID = 4, image = "googlepay", type = CustomPaymentOptionType.GooglePay });
+            else if (Device.RuntimePlatform == Device.iOS)
+                items.Add(new CustomPaymentOption { title = "Apple Pay", subtitle = verb + " using Apple Pay", paymentTypeID = 5, image = "applepay", type = CustomPaymentOptionType.ApplePay });
         }
     }
 }

@@ -68,10 +68,7 @@ namespace CalraRa.ViewModels
 
                 storedCardID = await PaymentOptions.AddCardOptions(items, "Topup with a new card");
 
-                if (Device.RuntimePlatform == Device.Android)
-                    items.Add(new CustomPaymentOption { title = "Google Pay", subtitle = "Topup using Google Pay", paymentTypeID = 4, image = "googlepay", type = CustomPaymentOptionType.GooglePay });
-                else if (Device.RuntimePlatform == Device.iOS)
-                    items.Add(new CustomPaymentOption { title = "Apple Pay", subtitle = "Topup using Apple Pay", paymentTypeID = 5, image = "applepay", type = CustomPaymentOptionType.ApplePay });
+                PaymentOptions.AddPhonePayOption(items, "Topup");
 
                 CustomPaymentOptionsCollection.ReplaceRange(items);
             }

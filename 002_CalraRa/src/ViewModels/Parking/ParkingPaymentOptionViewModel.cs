@@ -78,10 +78,7 @@ namespace CalraRa.ViewModels.Parking
 
                 storedCardID = await PaymentOptions.AddCardOptions(items, "Pay once with a new card");
 
-                if (Device.RuntimePlatform == Device.Android)
-                    items.Add(new CustomPaymentOption { title = "Google Pay", subtitle = "Pay using Google Pay", paymentTypeID = 4, image = "googlepay", type = CustomPaymentOptionType.GooglePay });
-                else if (Device.RuntimePlatform == Device.iOS)
-                    items.Add(new CustomPaymentOption { title = "Apple Pay", subtitle = "Pay using Apple Pay", paymentTypeID = 5, image = "applepay", type = CustomPaymentOptionType.ApplePay });
+                PaymentOptions.AddPhonePayOption(items, "Pay");
 
                 CustomPaymentOptionsCollection.ReplaceRange(items);
             }
