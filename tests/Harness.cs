@@ -78,7 +78,7 @@ namespace CalraRa.Tests
 
         public static Page Page => StandIn.Screen.Page;
 
-        /// <summary>A new phone: empty preferences and dialogs, provisioned, the app started.</summary>
+        /// <summary>A new phone: empty preferences, dialogs and crash reports, provisioned, the app started.</summary>
         public static Page Start(bool keepPreferences = false)
         {
             Settle();
@@ -91,6 +91,7 @@ namespace CalraRa.Tests
             if (!keepPreferences)
                 StandIn.Phone.Reset();
             StandIn.Dialogs.Reset();
+            StandIn.AppCenterLog.Errors.Clear();
             StandIn.AndroidDevice.Notifications.Clear();
             Example.Phone.Provision(api.Value);
             return Example.Phone.Start();

@@ -241,13 +241,21 @@ namespace CalraRa.Tests
             var email = UserWith(1m);
             var vm = FromMap(101);
             Tap(vm.NextPageCommand);
-            Pay(Choose(1, 1.60m));
-            Assert.Equal("Your balance of €1.00 is too low for this parking (€1.60). Please top up or pay by card.", Alert());
+            var wallet = Choose(1, 1.60m);
+            // With no network the primary vehicle can't be added: the payment stops, and the next tap adds it.
+            var address = Settings.APIAddress;
+            Settings.APIAddress = "http://127.0.0.1:9/PRTAPI/";
+            Pay(wallet);
+            Assert.StartsWith("An error has occurred", Alert());
+            Until(() => wallet.PayCommand.CanExecute(null), "the payment's end");
+            Settings.APIAddress = address;
+            Pay(wallet);
+            Assert.Equal("Your balance of €1.00 is too low for this parking (€1.60). Please top up or pay by card.", Alert(1));
             // Google Pay answers unpaid unless the test's own call pays it.
             PageOf<ParkVehiclePage2>().Navigation.PopAsync();
             var two = Choose(4, 1.90m);
             Pay(two);
-            Assert.Equal("Google Pay is not available on this device.", Alert(1));
+            Assert.Equal("Google Pay is not available on this device.", Alert(2));
             Assert.Empty(Sessions(email));
             StandIn.GooglePay.PaymentToken = "token-1";
             Pay(two);

@@ -16,9 +16,13 @@ namespace CalraRa.Helpers
             return amount.ToString("c", currentCulture);
         }
 
+        /// <summary>
+        /// A numeric string (invariant culture, as the converters read values) is formatted as
+        /// the decimal overload does; other text comes back unchanged.
+        /// </summary>
         public static string OutputToCurrency(string amount)
         {
-            return amount.ToString(currentCulture);
+            return decimal.TryParse(amount, NumberStyles.Number, CultureInfo.InvariantCulture, out var value) ? OutputToCurrency(value) : amount;
         }
     }
 }

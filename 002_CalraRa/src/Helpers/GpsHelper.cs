@@ -54,14 +54,14 @@ namespace CalraRa.Helpers
             }
             catch (Exception)
             {
-                
+                ShowTimedPopupError("Could not find GPS location");
             }
 
             return location;
         }
 
         /// <summary>
-        /// Any exception other than FeatureNotEnabledException returns null without a popup.
+        /// Any exception returns null after a popup.
         /// </summary>
         public async Task<Location> GetCurrentLocation()
         {
@@ -84,7 +84,7 @@ namespace CalraRa.Helpers
             }
             catch (Exception)
             {
-                
+                ShowTimedPopupError("Could not find GPS location");
             }
 
             return location;

@@ -44,13 +44,14 @@ namespace CalraRa.Models
         }
 
         /// <summary>
-        /// Copy constructor; thirdPartyReference is not copied and stays null.
+        /// Copy constructor.
         /// </summary>
         public TollTagDetails(TollTagDetails tollDetails)
         {
             this.serialNumber = tollDetails.serialNumber;
             this.vehicleClassID = tollDetails.vehicleClassID;
             this.vrn = tollDetails.vrn;
+            this.thirdPartyReference = tollDetails.thirdPartyReference;
         }
 
 

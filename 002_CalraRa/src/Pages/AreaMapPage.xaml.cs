@@ -125,7 +125,7 @@ namespace CalraRa.Pages
         async void tbMapType_Clicked(object sender, EventArgs e)
         {
             var action = await DisplayActionSheet("Choose Map Type", "Cancel", null, new string[] { "Hybrid", "Satellite", "Street" });
-            // A null action leaves the map type unchanged.
+            // Cancel or a null action leaves the map type unchanged.
             if(action != null)
             {
                 if (action.ToLower().Equals("hybrid"))
@@ -136,7 +136,7 @@ namespace CalraRa.Pages
                 {
                     map.MapType = MapType.Satellite;
                 }
-                else
+                else if (action.ToLower().Equals("street"))
                 {
                     map.MapType = MapType.Street;
                 }

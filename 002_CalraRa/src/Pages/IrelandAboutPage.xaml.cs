@@ -28,8 +28,9 @@ namespace CalraRa.Pages
             var position = new Position(vm.Latitude, vm.Longitude);
             var pin = new Pin { Type = PinType.Place, Position = position, Label = "CalraRa HQ", Address = vm.Address1 };
 
-            // OnAppearing runs each time the page is shown, so this adds another pin on every
-            // return to the page.
+            // OnAppearing runs each time the page is shown, so the pin of the last appearance is
+            // cleared first.
+            MyMap.Pins.Clear();
             MyMap.Pins.Add(pin);
             // Centres the map on the office with a 0.2-mile radius.
             MyMap.MoveToRegion(MapSpan.FromCenterAndRadius(position, Distance.FromMiles(0.2)));

@@ -63,6 +63,8 @@ namespace CalraRa.Pages
                         Label = vm.Zone.zone.zoneName
                     };
                     map.MoveToRegion(MapSpan.FromCenterAndRadius(pinPosition, Distance.FromMiles(0.03)));
+                    // The page appears again after a pushed page; the earlier pin is cleared first.
+                    map.Pins.Clear();
                     map.Pins.Add(centerPin);
                 });
             }

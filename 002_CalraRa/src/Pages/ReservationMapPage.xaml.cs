@@ -93,7 +93,7 @@ namespace CalraRa.Pages
                 {
                     map.MapType = MapType.Satellite;
                 }
-                else
+                else if (source.ToLower().Equals("street"))
                 {
                     map.MapType = MapType.Street;
                 }

@@ -265,8 +265,8 @@ namespace CalraRa.Pages
                     "Hybrid", "Satellite", "Street"
             });
 
-            // A null action is treated as dismissing the sheet without a choice, so the map type
-            // stays as it is.
+            // Cancel or a null action dismisses the sheet without a choice, so the map type stays
+            // as it is.
             if (action != null)
             {
                 if (action.ToLower().Equals("hybrid"))
@@ -277,7 +277,7 @@ namespace CalraRa.Pages
                 {
                     map.MapType = MapType.Satellite;
                 }
-                else {
+                else if (action.ToLower().Equals("street")) {
                     map.MapType = MapType.Street;
                 }
             }

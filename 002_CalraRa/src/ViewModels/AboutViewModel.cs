@@ -9,7 +9,7 @@ namespace CalraRa.ViewModels
 {
     public class AboutViewModel : ViewModelBase
     {
-        const string openTime = "09.00";
+        const string openTime = "09:00";
         const string closeTime = "17:00";
 
         public string Monday => $"{openTime} - {closeTime}";

@@ -70,8 +70,7 @@ namespace CalraRa.ViewModels
             var responseModel = new AppClosureNotificationResponse();
             try {
 
-                // IsBusy is set but never cleared in this method, so a caller relying on it stays
-                // busy after the fetch.
+                // IsBusy is set for the fetch and cleared when it ends.
                 IsBusy = true;
 
                 responseModel = await RestService.Shared.Announcements_GetAppClosureContent();
@@ -80,6 +79,8 @@ namespace CalraRa.ViewModels
                 // On failure the empty default response is returned, so callers must expect null
                 // status and details.
                 return responseModel;
+            } finally {
+                IsBusy = false;
             }
             return responseModel;
         }

@@ -76,6 +76,7 @@ namespace CalraRa.ViewModels
             }
             catch (System.Exception ex)
             {
+                UserDialogs.Instance.HideLoading();
                 CrashError(ex);
                 return false;
             }

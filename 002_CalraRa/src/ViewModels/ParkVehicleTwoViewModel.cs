@@ -107,9 +107,15 @@ namespace CalraRa.ViewModels
             //Need to add vehicle as a friend if friendID = -1
             if (friendID == -1)
             {
-                // This must run before payment, because ReturnParkRequestClass sends friendID. The
-                // returned id is stored as is, without a success check.
+                // This must run before payment, because ReturnParkRequestClass sends friendID. A
+                // refusal that still gives the id (a registration already held) goes on; without an
+                // id the payment stops and friendID stays -1, so the next tap adds it again.
                 var id = await AddVehicleAsFriend();
+                if (id == 0)
+                {
+                    CanPay(true);
+                    return;
+                }
                 friendID = id;
             }
 
@@ -398,6 +404,9 @@ namespace CalraRa.ViewModels
             };
 
             var response = await RestService.Shared.AdditionalVehicle_Add(request);
+            // No id means the vehicle was not added; the server's reason is shown.
+            if (response.friendID == 0)
+                UserDialogs.Instance.Alert(response.status.response);
             return response.friendID;
         }
 

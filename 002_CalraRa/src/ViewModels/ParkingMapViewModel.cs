@@ -108,9 +108,9 @@ namespace CalraRa.ViewModels
             {
                 return null;
             }
+            IsBusy = true;
             GpsHelper gpsHelper = new GpsHelper();
             var location = await gpsHelper.GetLastKnownOrCurrentLocation();
-            // IsBusy is cleared here even though this method never set it.
             IsBusy = false;
             return location;
         }

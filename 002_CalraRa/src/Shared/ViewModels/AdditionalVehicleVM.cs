@@ -349,13 +349,17 @@ namespace CalraRa.Shared.ViewModels
                 IsBusy = true;
 
                 var apiResponse = await RestService.Shared.AdditionalVehicle_Parked_List();
-                // The list is replaced only on a successful, non-empty response. Otherwise it
-                // keeps whatever it held before.
+                // The list is replaced on a successful response, and emptied when it has no
+                // vehicles. Otherwise it keeps whatever it held before.
                 if(apiResponse.status.success)
                 {
                     if(apiResponse.parkedFriends.Count > 0)
                     {
                         parkedVehicleList.ReplaceRange(apiResponse.parkedFriends);
+                    }
+                    else
+                    {
+                        parkedVehicleList.Clear();
                     }
                 }
 

@@ -107,7 +107,7 @@ namespace CalraRa.ViewModels.Reservation
             }
             catch (Exception)
             {
-               
+                ShowTimedPopupError("Could not find GPS location");
             }
             finally
             {
