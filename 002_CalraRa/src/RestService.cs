@@ -254,7 +254,7 @@ namespace CalraRa
         /// <returns>New Subscriber JWT Token Response Model</returns>
         public ManagementUserTokenResponse Customer_Reissue_Token(ReIssueTokenRequest model)
         {
-            var config = new ManagementUserTokenResponse();
+            var result = new ManagementUserTokenResponse();
 
             try
             {
@@ -265,21 +265,21 @@ namespace CalraRa
                     var httpResult = client.PostAsync("Subscriber/Token/ReIssue", this.JsonString(model)).Result;
                     if (httpResult.IsSuccessStatusCode)
                     {
-                        config = JsonConvert.DeserializeObject<ManagementUserTokenResponse>(httpResult.Content.ReadAsStringAsync().Result);
+                        result = JsonConvert.DeserializeObject<ManagementUserTokenResponse>(httpResult.Content.ReadAsStringAsync().Result);
                     }
                     else
                     {
-                        config.status = FailedToConnectRCResponse(httpResult.StatusCode);
+                        result.status = FailedToConnectRCResponse(httpResult.StatusCode);
                     }
                 }
             }
 
             catch (Exception ex)
             {
-                config.status = ExceptionFailureResponse(ex);
+                result.status = ExceptionFailureResponse(ex);
             }
 
-            return config;
+            return result;
         }
 
         /// <summary>

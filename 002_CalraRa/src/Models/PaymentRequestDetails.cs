@@ -10,10 +10,10 @@ namespace CalraRa.Models
         /// </summary>
         public PaymentRequestDetails() { }
 
-        public PaymentRequestDetails(decimal amount, ReturnURI a)
+        public PaymentRequestDetails(decimal amount, ReturnURI returnURIs)
         {
             this.amount = amount;
-            returnURIs = a;
+            this.returnURIs = returnURIs;
         }
     }
 }

@@ -78,11 +78,11 @@ namespace CalraRa.Pages
         {
             // An area passes if either coordinate string is non-empty; ValidateLatLng then decides
             // whether the pair is usable.
-            var pins = vm.coordinates.Where(x => !String.IsNullOrEmpty(x.areaCoordinates.coordinates.latitude) || !String.IsNullOrEmpty(x.areaCoordinates.coordinates.longitude));
+            var areasWithCoordinates = vm.coordinates.Where(x => !String.IsNullOrEmpty(x.areaCoordinates.coordinates.latitude) || !String.IsNullOrEmpty(x.areaCoordinates.coordinates.longitude));
 
-            foreach(AreaCoordinatesMerchant pin in pins)
+            foreach(AreaCoordinatesMerchant area in areasWithCoordinates)
             {
-                var position = LocationHelper.ValidateLatLng(pin.areaCoordinates.coordinates.latitude, pin.areaCoordinates.coordinates.longitude);
+                var position = LocationHelper.ValidateLatLng(area.areaCoordinates.coordinates.latitude, area.areaCoordinates.coordinates.longitude);
                 // A zero latitude or longitude is treated as invalid and gets no pin.
                 if(position.Latitude != 0 && position.Longitude != 0)
                 {
@@ -90,8 +90,8 @@ namespace CalraRa.Pages
                     {
                         Position = position,
                         Type = PinType.Place,
-                        Label = pin.areaCoordinates.area.areaName,
-                        Address = pin.areaCoordinates.area.areaID.ToString()
+                        Label = area.areaCoordinates.area.areaName,
+                        Address = area.areaCoordinates.area.areaID.ToString()
                     };
 
                     mapPin.MarkerClicked += Pin_MarkerClicked;

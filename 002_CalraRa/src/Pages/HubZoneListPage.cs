@@ -24,15 +24,15 @@ namespace CalraRa.Pages
 
         async void OnCollectionViewSelectionChanged( object sender, SelectionChangedEventArgs e )
         {
-            var merchant = e.CurrentSelection.FirstOrDefault() as HubZone;
+            var zone = e.CurrentSelection.FirstOrDefault() as HubZone;
 
-            if ( merchant == null )
+            if ( zone == null )
             {
                 return;
             }
 
             (sender as CollectionView).SelectedItem = null;
-            await vm.NavigateZoneDetailPage( merchant );
+            await vm.NavigateZoneDetailPage( zone );
         }
 
         private void searchBar_TextChanged( object sender, TextChangedEventArgs e )

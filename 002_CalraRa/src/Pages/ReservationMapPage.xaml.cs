@@ -56,44 +56,44 @@ namespace CalraRa.Pages
         {
             // An area is kept if either coordinate is non-empty; ValidateLatLng then makes the
             // final check.
-            var coordinate = vm.coordinates.Where(x => !string.IsNullOrEmpty(x.areaCoordinates.coordinates.latitude) || !string.IsNullOrEmpty(x.areaCoordinates.coordinates.longitude)).ToList();
-            foreach (var item in coordinate)
+            var areasWithCoordinates = vm.coordinates.Where(x => !string.IsNullOrEmpty(x.areaCoordinates.coordinates.latitude) || !string.IsNullOrEmpty(x.areaCoordinates.coordinates.longitude)).ToList();
+            foreach (var item in areasWithCoordinates)
             {
-                var coordinate2Position = LocationHelper.ValidateLatLng(item.areaCoordinates.coordinates.latitude, item.areaCoordinates.coordinates.longitude);
+                var position = LocationHelper.ValidateLatLng(item.areaCoordinates.coordinates.latitude, item.areaCoordinates.coordinates.longitude);
 
                 // A zero latitude or longitude counts as a position that could not be used, so no
                 // pin is added.
-                if(coordinate2Position.Latitude != 0 && coordinate2Position.Longitude!=0)
+                if(position.Latitude != 0 && position.Longitude!=0)
                 {
-                    var PinVar = new Pin
+                    var pin = new Pin
                     {
-                        Position = coordinate2Position,
+                        Position = position,
                         Type = PinType.Place,
                         Label = item.areaCoordinates.area.areaName,
                         Address = "Tap here to pre-book"
                     };
 
-                    PinVar.MarkerClicked += Pin_Clicked;
-                    map.Pins.Add(PinVar);
+                    pin.MarkerClicked += Pin_Clicked;
+                    map.Pins.Add(pin);
                 }
             }
         }
 
         async void tbMapType_Clicked(object sender, EventArgs e)
         {
-            var source = await UserDialogs.Instance.ActionSheetAsync("Choose Map Type", "Cancel", null, null, new string[] { "Hybrid", "Satellite", "Street" });
+            var action = await UserDialogs.Instance.ActionSheetAsync("Choose Map Type", "Cancel", null, null, new string[] { "Hybrid", "Satellite", "Street" });
 
-            if(source!=null)
+            if(action!=null)
             {
-                if (source.ToLower().Equals("hybrid"))
+                if (action.ToLower().Equals("hybrid"))
                 {
                     map.MapType = MapType.Hybrid;
                 }
-                else if (source.ToLower().Equals("satellite"))
+                else if (action.ToLower().Equals("satellite"))
                 {
                     map.MapType = MapType.Satellite;
                 }
-                else if (source.ToLower().Equals("street"))
+                else if (action.ToLower().Equals("street"))
                 {
                     map.MapType = MapType.Street;
                 }

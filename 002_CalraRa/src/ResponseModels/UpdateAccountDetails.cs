@@ -19,9 +19,9 @@ namespace CalraRa.ResponseModels
         /// <summary>
         /// Leaves userReference null; set it before sending.
         /// </summary>
-        public UpdateAccountDetails(ContactDetails _d)
+        public UpdateAccountDetails(ContactDetails _contactDetails)
         {
-            contactDetails = _d;
+            contactDetails = _contactDetails;
         }
 
     }

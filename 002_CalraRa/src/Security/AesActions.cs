@@ -14,7 +14,7 @@ namespace CalraRa.Helpers
                 throw new ArgumentNullException("Key");
             if (IV == null || IV.Length == 0)
                 throw new ArgumentNullException("IV");
-            byte[] array;
+            byte[] encrypted;
             using (AesCryptoServiceProvider aesCryptoServiceProvider = new AesCryptoServiceProvider())
             {
                 aesCryptoServiceProvider.Key = Key;
@@ -28,11 +28,11 @@ namespace CalraRa.Helpers
                     {
                         using (StreamWriter streamWriter = new StreamWriter(cryptoStream))
                             streamWriter.Write(plainText);
-                        array = memoryStream.ToArray();
+                        encrypted = memoryStream.ToArray();
                     }
                 }
             }
-            return array;
+            return encrypted;
         }
 
         public static string DecryptStringFromBytes_Aes(byte[] cipherText, byte[] Key, byte[] IV)
@@ -43,7 +43,7 @@ namespace CalraRa.Helpers
                 throw new ArgumentNullException("Key");
             if (IV == null || IV.Length == 0)
                 throw new ArgumentNullException("IV");
-            string str = null;
+            string plainText = null;
             using (AesCryptoServiceProvider aesCryptoServiceProvider = new AesCryptoServiceProvider())
             {
                 aesCryptoServiceProvider.Key = Key;
@@ -56,11 +56,11 @@ namespace CalraRa.Helpers
                     using (CryptoStream cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read))
                     {
                         using (StreamReader streamReader = new StreamReader(cryptoStream))
-                            str = streamReader.ReadToEnd();
+                            plainText = streamReader.ReadToEnd();
                     }
                 }
             }
-            return str;
+            return plainText;
         }
     }
 }

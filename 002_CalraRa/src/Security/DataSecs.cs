@@ -22,7 +22,7 @@ namespace CalraRa.Helpers
 
         public static string EncryptString(string text, SecureString encryptionPassword)
         {
-            string empty = string.Empty;
+            string encrypted = string.Empty;
             try
             {
                 byte[] buffer = null;
@@ -37,18 +37,18 @@ namespace CalraRa.Helpers
                     cryptoServiceProvider.Padding = PaddingMode.PKCS7;
                     buffer = AesActions.EncryptStringToBytes_Aes(text, cryptoServiceProvider.Key, cryptoServiceProvider.IV);
                 }
-                empty = buffer == null ? string.Empty : Convert.ToBase64String(buffer);
+                encrypted = buffer == null ? string.Empty : Convert.ToBase64String(buffer);
             }
             catch (Exception ex)
             {
                 string message = ex.Message;
             }
-            return empty;
+            return encrypted;
         }
 
         public static string DecryptString(string text, SecureString encryptionPassword)
         {
-            string empty = string.Empty;
+            string decrypted = string.Empty;
             try
             {
                 byte[] cipherText = Convert.FromBase64String(text);
@@ -59,14 +59,14 @@ namespace CalraRa.Helpers
                     Rfc2898DeriveBytes rfC2898DeriveBytes = new Rfc2898DeriveBytes(DataSecs.ToInsecureString(encryptionPassword), DataSecs.salt, iterations);
                     cryptoServiceProvider.Key = rfC2898DeriveBytes.GetBytes(cryptoServiceProvider.KeySize / 8);
                     cryptoServiceProvider.IV = rfC2898DeriveBytes.GetBytes(cryptoServiceProvider.BlockSize / 8);
-                    empty = AesActions.DecryptStringFromBytes_Aes(cipherText, cryptoServiceProvider.Key, cryptoServiceProvider.IV);
+                    decrypted = AesActions.DecryptStringFromBytes_Aes(cipherText, cryptoServiceProvider.Key, cryptoServiceProvider.IV);
                 }
             }
             catch (Exception ex)
             {
                 string message = ex.Message;
             }
-            return empty ?? "";
+            return decrypted ?? "";
         }
 
         public static SecureString ToSecureString(string input)
@@ -80,11 +80,11 @@ namespace CalraRa.Helpers
 
         public static string ToInsecureString(SecureString input)
         {
-            string empty = string.Empty;
+            string plainText = string.Empty;
             IntPtr ptr = Marshal.SecureStringToBSTR(input);
             try
             {
-                empty = Marshal.PtrToStringBSTR(ptr);
+                plainText = Marshal.PtrToStringBSTR(ptr);
             }
             catch (Exception ex)
             {
@@ -94,7 +94,7 @@ namespace CalraRa.Helpers
             {
                 Marshal.ZeroFreeBSTR(ptr);
             }
-            return empty;
+            return plainText;
         }
     }
 }

@@ -278,15 +278,13 @@ namespace CalraRa.ViewModels
             try
             {
                 UserDialogs.Instance.ShowLoading();
-                // The local details shadows the AreaDetails field; here it holds reservation data
-                // sent with the payment request.
-                ReservationDetails details = new ReservationDetails(string.Empty, true, acceptsMarketing, confirmedReservationID, contactDetails);
+                ReservationDetails reservationDetails = new ReservationDetails(string.Empty, true, acceptsMarketing, confirmedReservationID, contactDetails);
                 ReturnURI pageReturnDetails = new ReturnURI()
                 {
                     successURI = "https://payment/reservationbooking_success"
                 };
                 ReservationPaymentNewCardRequest request = new ReservationPaymentNewCardRequest(Settings.UserAuthenticationToken, VehicleRegistration,
-                                                            details, pageReturnDetails);
+                                                            reservationDetails, pageReturnDetails);
                 var response = await RestService.Shared.Reservation_Payment_NewCard(request);
                 if (response.status.success)
                 {
@@ -343,9 +341,9 @@ namespace CalraRa.ViewModels
             try
             {
                 UserDialogs.Instance.ShowLoading("Please wait..Processing Payment");
-                ReservationDetails details = new ReservationDetails(string.Empty, true, acceptsMarketing, confirmedReservationID, contactDetails);
+                ReservationDetails reservationDetails = new ReservationDetails(string.Empty, true, acceptsMarketing, confirmedReservationID, contactDetails);
                 ReservationPaymentStoredCardRequest req = new ReservationPaymentStoredCardRequest(Settings.UserAuthenticationToken, VehicleRegistration,
-                                                                                                    storedCard.storedCardID, details);
+                                                                                                    storedCard.storedCardID, reservationDetails);
                 var response = await RestService.Shared.Reservation_Payment_StoredCard(req);
                 // This response exposes success and response directly, unlike the new-card
                 // response which nests them under status.
@@ -400,7 +398,7 @@ namespace CalraRa.ViewModels
             try
             {
                 UserDialogs.Instance.ShowLoading("Please wait..Processing Payment");
-                ReservationDetails details = new ReservationDetails()
+                ReservationDetails reservationDetails = new ReservationDetails()
                 {
                     acceptsAreaTermsAndConditions = true,
                     acceptsMarketing = acceptsMarketing,
@@ -410,7 +408,7 @@ namespace CalraRa.ViewModels
                 };
                 var req = new ReservationPaymentStoredCreditRequest()
                 {
-                    reservationDetails = details,
+                    reservationDetails = reservationDetails,
                     userReference = Settings.UserAuthenticationToken,
                     vrn = VehicleRegistration,
                 };

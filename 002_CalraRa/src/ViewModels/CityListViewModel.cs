@@ -84,7 +84,7 @@ namespace CalraRa.ViewModels
         {
             IsBusy = true;
             List<CustomCityTwo> masterList = new List<CustomCityTwo>();
-            CustomCityTwo customObject = new CustomCityTwo();
+            CustomCityTwo cityEntry = new CustomCityTwo();
 
             ParkingCitiesResponse cityResponse = await GetParkingCitiesForCountry();
             // Merchants are only fetched when the city request succeeds, so a failed city call
@@ -93,43 +93,43 @@ namespace CalraRa.ViewModels
             {
                 foreach (City item in cityResponse.cities)
                 {
-                    customObject = new CustomCityTwo();
-                    customObject.isHubZone = false;
-                    customObject.isCalraRaZone = true;
-                    customObject.city.city = item.city;
-                    customObject.city.cityID = item.cityID;
-                    masterList.Add(customObject);
+                    cityEntry = new CustomCityTwo();
+                    cityEntry.isHubZone = false;
+                    cityEntry.isCalraRaZone = true;
+                    cityEntry.city.city = item.city;
+                    cityEntry.city.cityID = item.cityID;
+                    masterList.Add(cityEntry);
                 }
                 HubMerchantListResponse hubMerchantListResponse = await GetMerchantsListAll();
                 if(hubMerchantListResponse.status.success)
                 {
                     // Set true when a merchant name matches a city already in the list.
-                    bool temp = false;
+                    bool cityMatched = false;
                     foreach (HubMerchant item in hubMerchantListResponse.merchants)
                     {
-                        customObject = new CustomCityTwo();
-                        customObject.isHubZone = true;
-                        customObject.isCalraRaZone = false;
-                        customObject.hubCity.city = item.merchantName;
-                        customObject.hubCity.cityID = item.merchantID;
-                        temp = false;
+                        cityEntry = new CustomCityTwo();
+                        cityEntry.isHubZone = true;
+                        cityEntry.isCalraRaZone = false;
+                        cityEntry.hubCity.city = item.merchantName;
+                        cityEntry.hubCity.cityID = item.merchantID;
+                        cityMatched = false;
                         foreach(CustomCityTwo cityTwo in masterList)
                         {
                             // Names match ignoring case and surrounding spaces, for example "
                             // Dublin" and "dublin".
-                            if(cityTwo.city.city.ToLowerInvariant().Trim() == customObject.hubCity.city.ToLowerInvariant().Trim())
+                            if(cityTwo.city.city.ToLowerInvariant().Trim() == cityEntry.hubCity.city.ToLowerInvariant().Trim())
                             {
-                                temp = true;
+                                cityMatched = true;
                                 break;
                             }
                         }
-                        if(!temp)
+                        if(!cityMatched)
                         {
                             // A merchant with no matching city becomes its own entry with its name
                             // copied into city.city, so later merchants are compared against it
                             // too.
-                            customObject.city.city = customObject.hubCity.city;
-                            masterList.Add(customObject);
+                            cityEntry.city.city = cityEntry.hubCity.city;
+                            masterList.Add(cityEntry);
                         }
                         else
                         {
@@ -139,10 +139,10 @@ namespace CalraRa.ViewModels
 
                             foreach (CustomCityTwo cityTwo in masterList)
                             {
-                                if (cityTwo.city.city.ToLowerInvariant().Trim() == customObject.hubCity.city.ToLowerInvariant().Trim())
+                                if (cityTwo.city.city.ToLowerInvariant().Trim() == cityEntry.hubCity.city.ToLowerInvariant().Trim())
                                 {
-                                    cityTwo.hubCity = customObject.hubCity;
-                                    cityTwo.isHubZone = customObject.isHubZone;
+                                    cityTwo.hubCity = cityEntry.hubCity;
+                                    cityTwo.isHubZone = cityEntry.isHubZone;
                                     tempList.Add(cityTwo);
                                 }
                                 else

@@ -65,14 +65,14 @@ namespace CalraRa.ViewModels
             {
                 IsBusy = true;
 
-                var l = await RestService.Shared.Zone_Details_Zone(hubZone.zoneID);
-                if (l.status.success && l.zoneDetails.Count > 0)
+                var response = await RestService.Shared.Zone_Details_Zone(hubZone.zoneID);
+                if (response.status.success && response.zoneDetails.Count > 0)
                 {
-                    ZoneDetail = l.zoneDetails[0];
+                    ZoneDetail = response.zoneDetails[0];
                 }
                 else
                 {
-                    UserDialogs.Instance.Alert(l.status.response);
+                    UserDialogs.Instance.Alert(response.status.response);
                 }
 
                 RegistrationViewModel vm = new RegistrationViewModel(Navigation);

@@ -52,13 +52,13 @@ namespace CalraRa.ViewModels
         /// </summary>
         public async Task<HubMerchantListResponse> GetMerchantsListAll()
         {
-            var l = new HubMerchantListResponse();
+            var response = new HubMerchantListResponse();
             try
             {
                 IsBusy = true;
 
-                l = await RestService.Shared.Merchant_List_All();
-                MerchantsCollection.ReplaceRange(l.merchants);
+                response = await RestService.Shared.Merchant_List_All();
+                MerchantsCollection.ReplaceRange(response.merchants);
             }
             catch (Exception e)
             {
@@ -69,7 +69,7 @@ namespace CalraRa.ViewModels
                 IsBusy = false;
             }
 
-            return l;
+            return response;
         }
 
         /// <summary>
@@ -92,19 +92,19 @@ namespace CalraRa.ViewModels
                 // Requires selectedHubStoredCreditInfo and its hubMerchant to be set before the
                 // command runs; a null there throws and is routed to CrashError instead of loading
                 // zones.
-                var l = await RestService.Shared.Zone_List_MerchantID(selectedHubStoredCreditInfo.hubMerchant.merchantID);
-                if (l.status.success)
+                var response = await RestService.Shared.Zone_List_MerchantID(selectedHubStoredCreditInfo.hubMerchant.merchantID);
+                if (response.status.success)
                 {
                     // An empty zone list leaves the previous merchant's zones on screen, because
                     // ReplaceRange is only called when at least one zone came back.
-                    if (l.zones.Count > 0)
+                    if (response.zones.Count > 0)
                     {
-                        ZonesCollection.ReplaceRange(l.zones);
+                        ZonesCollection.ReplaceRange(response.zones);
                     }
                 }
                 else
                 {
-                    UserDialogs.Instance.Alert(l.status.response);
+                    UserDialogs.Instance.Alert(response.status.response);
                 }
             }
             catch (Exception e)
@@ -124,17 +124,17 @@ namespace CalraRa.ViewModels
                 IsBusy = true;
 
                 // Depends on selectedHubStoredCreditInfo.hubZone being set by the caller first.
-                var l = await RestService.Shared.Zone_Details_Zone(selectedHubStoredCreditInfo.hubZone.zoneID); // zoneID
-                if (l.status.success)
+                var response = await RestService.Shared.Zone_Details_Zone(selectedHubStoredCreditInfo.hubZone.zoneID); // zoneID
+                if (response.status.success)
                 {
-                    if (l.zoneDetails.Count > 0)
+                    if (response.zoneDetails.Count > 0)
                     {
-                        ZoneDetail = l.zoneDetails[0];
+                        ZoneDetail = response.zoneDetails[0];
                     }
                 }
                 else
                 {
-                    UserDialogs.Instance.Alert(l.status.response);
+                    UserDialogs.Instance.Alert(response.status.response);
                 }
             }
             catch (Exception e)
@@ -154,21 +154,21 @@ namespace CalraRa.ViewModels
         /// </summary>
         public async Task<HubParkingPriceResponse> GetParkingEventPrice(int zoneID, decimal duration)
         {
-            var l = new HubParkingPriceResponse();
+            var response = new HubParkingPriceResponse();
             try
             {
-                var r = new HubParkingPriceRequest {  duration= duration, zoneID = zoneID };
-                l = await RestService.Shared.Parking_Event_Price(r);
-                if (!l.status.success)
+                var request = new HubParkingPriceRequest {  duration= duration, zoneID = zoneID };
+                response = await RestService.Shared.Parking_Event_Price(request);
+                if (!response.status.success)
                 {
-                    UserDialogs.Instance.Alert(l.status.response);
+                    UserDialogs.Instance.Alert(response.status.response);
                 }
             }
             catch (Exception e)
             {
                 CrashError(e);
             }
-            return l;
+            return response;
         }
 
         /// <summary>
@@ -177,21 +177,21 @@ namespace CalraRa.ViewModels
         /// </summary>
         public async Task<HubTransactionResponse> GetTransactions()
         {
-            var l = new HubTransactionResponse();
+            var response = new HubTransactionResponse();
             try
             {
-                var r = new HubTransactionRequest();
-                l = await RestService.Shared.Hub_Transaction(r);
-                if (!l.status.success)
+                var request = new HubTransactionRequest();
+                response = await RestService.Shared.Hub_Transaction(request);
+                if (!response.status.success)
                 {
-                    UserDialogs.Instance.Alert(l.status.response);
+                    UserDialogs.Instance.Alert(response.status.response);
                 }
             }
             catch (Exception e)
             {
                 CrashError(e);
             }
-            return l;
+            return response;
         }
     }
 }

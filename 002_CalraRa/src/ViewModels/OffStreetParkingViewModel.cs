@@ -127,12 +127,12 @@ namespace CalraRa.ViewModels
                         customView.tollTag = item;
                         // Matched by serial number; with duplicate serials only the first access
                         // tag counts, and a tag with no match is "Not Added".
-                        AccessTag temp = accessTagsListResponse.list.Where(x => x.tag.tagDetails.serialNumber.Equals(item.tagDetails.serialNumber)).FirstOrDefault();
-                        if (temp != null)
+                        AccessTag matchedAccessTag = accessTagsListResponse.list.Where(x => x.tag.tagDetails.serialNumber.Equals(item.tagDetails.serialNumber)).FirstOrDefault();
+                        if (matchedAccessTag != null)
                         {
                             customView.isAccessTag = true;
-                            customView.accessTagActive = temp.active;
-                            if (temp.active)
+                            customView.accessTagActive = matchedAccessTag.active;
+                            if (matchedAccessTag.active)
                             {
                                 customView.statusText = "Active";
                             }

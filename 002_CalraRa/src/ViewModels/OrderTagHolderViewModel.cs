@@ -95,19 +95,19 @@ namespace CalraRa.ViewModels
             {
                 IsBusy = true;
 
-                var items = await RestService.Shared.Tolling_GetOrderItems();
-                if (!items.status.success)
+                var itemsResponse = await RestService.Shared.Tolling_GetOrderItems();
+                if (!itemsResponse.status.success)
                 {
-                    UserDialogs.Instance.Alert(items.status.response);
+                    UserDialogs.Instance.Alert(itemsResponse.status.response);
                     return;
                 }
-                OrderItems = items.items;
+                OrderItems = itemsResponse.items;
 
-                var tags = await RestService.Shared.Tolling_GetUserTollTags();
-                if (tags.status.success)
-                    TagsList = tags.tags;
+                var tagsResponse = await RestService.Shared.Tolling_GetUserTollTags();
+                if (tagsResponse.status.success)
+                    TagsList = tagsResponse.tags;
                 else
-                    UserDialogs.Instance.Alert(tags.status.response);
+                    UserDialogs.Instance.Alert(tagsResponse.status.response);
             }
             catch (Exception ex)
             {

@@ -65,9 +65,9 @@ namespace CalraRa.ViewModels
 
                 List<CustomPaymentOption> items = new List<CustomPaymentOption>();
 
-                var balance = await RestService.Shared.Customer_GetCustomerBalance();
-                if (balance.status.success)
-                    items.Add(new CustomPaymentOption { title = "Wallet", subtitle = $"Pay using funds from wallet ({CurrencyFormatter.OutputToCurrency(balance.balance.balance)})", paymentTypeID = 1, image = "wallet", type = CustomPaymentOptionType.StoredCredit });
+                var balanceResponse = await RestService.Shared.Customer_GetCustomerBalance();
+                if (balanceResponse.status.success)
+                    items.Add(new CustomPaymentOption { title = "Wallet", subtitle = $"Pay using funds from wallet ({CurrencyFormatter.OutputToCurrency(balanceResponse.balance.balance)})", paymentTypeID = 1, image = "wallet", type = CustomPaymentOptionType.StoredCredit });
 
                 storedCardID = await PaymentOptions.AddCardOptions(items, "Pay once with a new card");
 

@@ -274,7 +274,7 @@ namespace CalraRa.ViewModels
 
             // price.ToString() follows the current culture, so 2.50m becomes "2,50" where the
             // decimal separator is a comma.
-            var pagm = new ApplePayGooglePaySetting()
+            var setting = new ApplePayGooglePaySetting()
             {
                 terminalID = "YOUR_TERMINAL_ID",
                 merchantIdentifier = "YOUR_MERCHANT_IDENTIFIER",
@@ -282,7 +282,7 @@ namespace CalraRa.ViewModels
                 totalPrice = price.ToString(),
                 currencyCode = "EUR"
             };
-            _payService.Payment(pagm);
+            _payService.Payment(setting);
         }
 
         private async Task PaySuccess(string paymentToken)

@@ -110,14 +110,14 @@ namespace CalraRa.ViewModels
                 // push.
                 UserDialogs.Instance.ShowLoading("Re-directing to secure payment", MaskType.Clear);
 
-                var responseUri = new ReturnURI
+                var returnURIs = new ReturnURI
                 {
                     successURI = "https://payment/newcardadded",
                 };
 
                 var request = new StoreNewCardRequest
                 {
-                    returnURIs = responseUri
+                    returnURIs = returnURIs
                 };
                 var response = await RestService.Shared.Payment_StoreNewCard(request);
                 if (response.status.success)

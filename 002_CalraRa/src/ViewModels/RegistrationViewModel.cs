@@ -89,10 +89,10 @@ namespace CalraRa.ViewModels
             var vdh = new VehicleDetailsHelper();
 
             //* First time screen display for registration, dont show dialog if res true&confirmed *//
-            var vdiResp = await vdh.VehicleDetails_IsConfirmed(vehicleRegistration);
+            var vehicleDetailsConfirmed = await vdh.VehicleDetails_IsConfirmed(vehicleRegistration);
             // If the check itself fails, the dialog is skipped and the update still goes ahead.
             // Declining the dialog stops the update.
-            if (vdiResp.status.success && !vdiResp.isAlreadyConfirmed)
+            if (vehicleDetailsConfirmed.status.success && !vehicleDetailsConfirmed.isAlreadyConfirmed)
             {
                 //Show dialog
                 if (!await vdh.DidConfirmVehicleDetails(vehicleRegistration)) return;

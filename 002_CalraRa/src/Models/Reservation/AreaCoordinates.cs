@@ -17,10 +17,10 @@ namespace CalraRa.Models.Reservation
         /// <summary>
         /// Keeps the passed references as they are, including null.
         /// </summary>
-        public AreaCoordinates(Area _a, Coordinates _c)
+        public AreaCoordinates(Area _area, Coordinates _coordinates)
         {
-            area = _a;
-            coordinates = _c;
+            area = _area;
+            coordinates = _coordinates;
         }
     }
 }

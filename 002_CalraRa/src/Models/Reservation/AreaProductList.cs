@@ -18,9 +18,9 @@ namespace CalraRa.Models.Reservation
         /// Keeps the caller's list rather than copying it, so later changes to that list show up
         /// here.
         /// </summary>
-        public AreaProductList(List<Area> area)
+        public AreaProductList(List<Area> _areas)
         {
-            areas = area;
+            areas = _areas;
         }
     }
 }

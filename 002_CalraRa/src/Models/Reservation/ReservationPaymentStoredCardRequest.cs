@@ -21,12 +21,12 @@ namespace CalraRa.Models.Reservation
         /// <summary>
         /// Stores the arguments as given; a null reservationDetails stays null.
         /// </summary>
-        public ReservationPaymentStoredCardRequest(string _userReference, string _vrn, int _storedCardID, ReservationDetails _det)
+        public ReservationPaymentStoredCardRequest(string _userReference, string _vrn, int _storedCardID, ReservationDetails _reservationDetails)
         {
             userReference = _userReference;
             vrn = _vrn;
             storedCardID = _storedCardID;
-            reservationDetails = _det;
+            reservationDetails = _reservationDetails;
         }
     }
 }

@@ -245,12 +245,12 @@ namespace CalraRa.Shared.ViewModels
             {
                 IsBusy = true;
 
-                var vehicleUpdate = new RemoveVehicleRequest
+                var removeRequest = new RemoveVehicleRequest
                 {
                     friendID = additionalVehicle.friendID
                 };
 
-                var res = await RestService.Shared.AdditionalVehicle_Remove(vehicleUpdate);
+                var res = await RestService.Shared.AdditionalVehicle_Remove(removeRequest);
                 if (res.success)
                 {
                     await Navigation.PopAsync();

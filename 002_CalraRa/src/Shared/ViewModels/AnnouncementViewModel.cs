@@ -136,12 +136,12 @@ namespace CalraRa.Shared.ViewModels
 
         public async Task AnnoucementOpened(int recordID)
         {
-            var obj = new AnnouncementOpened
+            var openedRequest = new AnnouncementOpened
             {
                 recordID = recordID
             };
 
-            var apiResponse = await RestService.Shared.Announcements_Opened(obj);
+            var apiResponse = await RestService.Shared.Announcements_Opened(openedRequest);
             var status = apiResponse.success;
 
         }

@@ -57,14 +57,14 @@ namespace CalraRa.ViewModels.Reservation
                 IsBusy = true;
                 //Request
                 List<int> providerIds = new List<int>() { 156 };
-                foreach (var ID in providerIds)
+                foreach (var providerID in providerIds)
                 {
-                    var result = await RestService.Shared.Reservation_GetAreaCoordinatesForProvider(ID);
+                    var result = await RestService.Shared.Reservation_GetAreaCoordinatesForProvider(providerID);
                     // Results are appended without clearing, so calling this twice lists each area
                     // twice.
                     foreach (var coords in result.areaCoordinates)
                     {
-                        coordinates.Add(new AreaCoordinatesMerchant(coords,ID));
+                        coordinates.Add(new AreaCoordinatesMerchant(coords,providerID));
                     }
                 }
             }

@@ -20,10 +20,10 @@ namespace CalraRa.Models.Reservation.ReservationResponse
         /// <summary>
         /// Keeps both references as passed, with no null check.
         /// </summary>
-        public AreaCoordinatesResponse(RCResponse _status, List<AreaCoordinates> _list)
+        public AreaCoordinatesResponse(RCResponse _status, List<AreaCoordinates> _areaCoordinates)
         {
             status = _status;
-            areaCoordinates = _list;
+            areaCoordinates = _areaCoordinates;
         }
     }
 }

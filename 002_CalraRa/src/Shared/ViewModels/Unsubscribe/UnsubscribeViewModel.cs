@@ -33,10 +33,9 @@ namespace CalraRa.Shared.ViewModels.Unsubscribe
         // fields
         private bool agreeTerms;
         /// <summary>
-        /// Backs UnsubscribeAccount, the opt-in that isValid requires to be true. It does not
-        /// record a completed unsubscribe.
+        /// Backs UnsubscribeAccount, the opt-in that isValid requires to be true.
         /// </summary>
-        private bool accountUnsubscribed;
+        private bool unsubscribeAccount;
         private string email = "";
         private string confirmEmail = "";
 
@@ -59,8 +58,8 @@ namespace CalraRa.Shared.ViewModels.Unsubscribe
 
         public bool UnsubscribeAccount
         {
-            get { return accountUnsubscribed; }
-            set { SetProperty(ref accountUnsubscribed, value); }
+            get { return unsubscribeAccount; }
+            set { SetProperty(ref unsubscribeAccount, value); }
         }
 
         // Methods
@@ -168,7 +167,7 @@ namespace CalraRa.Shared.ViewModels.Unsubscribe
                 ShowTimedPopupError("You must agree to the terms and conditions of service in order to unsubscribe / deregister!");
                 return false;
             }
-            if (!accountUnsubscribed)
+            if (!unsubscribeAccount)
             {
                 ShowTimedPopupError("In order to proceed you must select the option to 'unsubscribe / deregister' above!");
                 return false;
