@@ -2961,7 +2961,7 @@ namespace CalraRa
 
         #endregion
 
-        #region GOOGLE_MAPS
+        #region HUB_PARKING
         #region MERCHANT
         public async Task<HubMerchantListResponse> Merchant_List_All()
         {

@@ -7,8 +7,8 @@ namespace CalraRa.Cells
     {
         public MenuItemCell()
         {
-            // Each menu cell builds its own new GroupHeaderView2 as its entire content.
-            View = new GroupHeaderView2();
+            // Each menu cell builds its own new MenuItemView as its entire content.
+            View = new MenuItemView();
         }
     }
 }

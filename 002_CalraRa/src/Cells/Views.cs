@@ -19,9 +19,9 @@ namespace CalraRa.Cells
     /// <summary>
     /// A side-menu row: the entry's icon (a Font Awesome glyph) and title.
     /// </summary>
-    public class GroupHeaderView2 : ContentView
+    public class MenuItemView : ContentView
     {
-        public GroupHeaderView2()
+        public MenuItemView()
         {
             var icon = new Label { FontFamily = "FA-S", WidthRequest = 30 };
             icon.SetBinding(Label.TextProperty, "Icon");

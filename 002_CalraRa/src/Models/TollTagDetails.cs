@@ -16,7 +16,7 @@ namespace CalraRa.Models
         /// Display text such as "ABC123 - XY12", shown only locally and kept out of JSON.
         /// </summary>
         [JsonIgnore]
-        public string customStr
+        public string displayText
         {
             get
             {

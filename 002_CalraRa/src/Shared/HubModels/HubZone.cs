@@ -11,14 +11,14 @@ namespace CalraRa.Shared.HubModels
             zoneID = 0;
             zoneName = "";
             // locationPointList starts empty rather than null, so callers can iterate it directly.
-            locationPointList = new List<HubLocationPointList>();
+            locationPointList = new List<HubLocationPoint>();
             type = new HubZoneType();
         }
 
         public HubMerchant merchant { get; set; }
         public int zoneID { get; set; }
         public string zoneName { get; set; }
-        public List<HubLocationPointList> locationPointList { get; set; }
+        public List<HubLocationPoint> locationPointList { get; set; }
         public HubZoneType type { get; set; }
     }
 }

@@ -1,11 +1,11 @@
 namespace CalraRa.Shared.HubModels
 {
-    public class HubLocationPointList
+    public class HubLocationPoint
     {
         /// <summary>
         /// Holds one point with its index and coordinates, all defaulting to zero.
         /// </summary>
-        public HubLocationPointList()
+        public HubLocationPoint()
         {
             index = 0;
             latitude = 0.00;
