@@ -1356,11 +1356,9 @@ namespace CalraRa
 
         public async Task<RCResponse> Topup_GooglePayApplePay(CalraRa.Shared.Models.GooglePayApplePay.Request.TopupAccountGoogleApplePaymentRequest model)
         {
-            var result = new RCResponse();
-
             // Unlike the other methods, a failed token check returns the check's own status, so
             // the caller sees why it failed.
-            result = await CheckAuthenticationTokensAreValid();
+            var result = await CheckAuthenticationTokensAreValid();
             if (!result.success)
                 return result;
 

@@ -24,9 +24,8 @@ namespace CalraRa.Pages
         {
             base.OnAppearing();
 
-            var count = vm.AreasList.Count;
             // Loads only when the list is empty, so returning from booking keeps the current list.
-            if (count == 0)
+            if (vm.AreasList.Count == 0)
             {
                 vm.GetAreasCommand.Execute(false);
             }

@@ -61,7 +61,6 @@ namespace CalraRa.Pages
 
         private async void slider_DragCompleted(object sender, System.EventArgs e)
         {
-            Slider slider = this.slider;
             if (slider != null)
             {
                 // Price is fetched only when dragging ends, not on every value change; the value

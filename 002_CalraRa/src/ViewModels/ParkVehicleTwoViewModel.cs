@@ -150,8 +150,7 @@ namespace CalraRa.ViewModels
             try
             {
                 UserDialogs.Instance.ShowLoading("Processing Payment", MaskType.Gradient);
-                var request = new ParkAdditionalVehicleRequest();
-                request = ReturnParkRequestClass();
+                var request = ReturnParkRequestClass();
 
                 // On both success and failure, the server's response text is what the user sees.
                 var response = await RestService.Shared.AdditionalVehicle_Park_StoredCredit(request);
@@ -430,8 +429,7 @@ namespace CalraRa.ViewModels
         async Task<ParkingStatusResponse> GetParkingStatus()
         {
             var psvm = new ViewModels.Parking.ParkingStatusViewModel();
-            var result = await psvm.GetParkingStatus();
-            return result;
+            return await psvm.GetParkingStatus();
         }
     }
 }
