@@ -21,10 +21,10 @@ namespace CalraRa.Helpers
             if (cards.status.success && cards.storedCards.Count > 0)
             {
                 storedCardID = cards.storedCards[0].storedCardID;
-                items.Add(new CustomPaymentOption { title = "Stored Card", subtitle = cards.storedCards[0].cardMask, paymentTypeID = 2, image = "card", type = CustomPaymentOptionType.StoredCard });
+                items.Add(new CustomPaymentOption { title = "Stored Card", subtitle = cards.storedCards[0].cardMask, paymentTypeID = (int)CustomPaymentOptionType.StoredCard, image = "card", type = CustomPaymentOptionType.StoredCard });
             }
 
-            items.Add(new CustomPaymentOption { title = "New Card", subtitle = newCardSubtitle, paymentTypeID = 3, image = "card", type = CustomPaymentOptionType.NewCard });
+            items.Add(new CustomPaymentOption { title = "New Card", subtitle = newCardSubtitle, paymentTypeID = (int)CustomPaymentOptionType.NewCard, image = "card", type = CustomPaymentOptionType.NewCard });
             return storedCardID;
         }
 
@@ -35,9 +35,9 @@ namespace CalraRa.Helpers
         public static void AddPhonePayOption(List<CustomPaymentOption> items, string verb)
         {
             if (Device.RuntimePlatform == Device.Android)
-                items.Add(new CustomPaymentOption { title = "Google Pay", subtitle = verb + " using Google Pay", paymentTypeID = 4, image = "googlepay", type = CustomPaymentOptionType.GooglePay });
+                items.Add(new CustomPaymentOption { title = "Google Pay", subtitle = verb + " using Google Pay", paymentTypeID = (int)CustomPaymentOptionType.GooglePay, image = "googlepay", type = CustomPaymentOptionType.GooglePay });
             else if (Device.RuntimePlatform == Device.iOS)
-                items.Add(new CustomPaymentOption { title = "Apple Pay", subtitle = verb + " using Apple Pay", paymentTypeID = 5, image = "applepay", type = CustomPaymentOptionType.ApplePay });
+                items.Add(new CustomPaymentOption { title = "Apple Pay", subtitle = verb + " using Apple Pay", paymentTypeID = (int)CustomPaymentOptionType.ApplePay, image = "applepay", type = CustomPaymentOptionType.ApplePay });
         }
     }
 }

@@ -1,4 +1,5 @@
 using CalraRa.Models;
+using CalraRa.Shared.Models.Payment;
 using CalraRa.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -10,7 +11,7 @@ namespace CalraRa.Pages
     {
         ParkVehicleTwoViewModel vm;
 
-        public ParkVehiclePage2(ZoneExtendedDetails zone, string durationName, string durationValue, string vrn, bool sms, string mobileNumber, decimal price, int friendID,int paymentTypeID = 1, int storedCardID = 0)
+        public ParkVehiclePage2(ZoneExtendedDetails zone, string durationName, string durationValue, string vrn, bool sms, string mobileNumber, decimal price, int friendID,int paymentTypeID = (int)CustomPaymentOptionType.StoredCredit, int storedCardID = 0)
         {
             InitializeComponent();
             vm = new ParkVehicleTwoViewModel(this.Navigation);

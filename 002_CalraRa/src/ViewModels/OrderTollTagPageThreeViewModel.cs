@@ -67,7 +67,7 @@ namespace CalraRa.ViewModels
 
                 var balanceResponse = await RestService.Shared.Customer_GetCustomerBalance();
                 if (balanceResponse.status.success)
-                    items.Add(new CustomPaymentOption { title = "Wallet", subtitle = $"Pay using funds from wallet ({CurrencyFormatter.OutputToCurrency(balanceResponse.balance.balance)})", paymentTypeID = 1, image = "wallet", type = CustomPaymentOptionType.StoredCredit });
+                    items.Add(new CustomPaymentOption { title = "Wallet", subtitle = $"Pay using funds from wallet ({CurrencyFormatter.OutputToCurrency(balanceResponse.balance.balance)})", paymentTypeID = (int)CustomPaymentOptionType.StoredCredit, image = "wallet", type = CustomPaymentOptionType.StoredCredit });
 
                 storedCardID = await PaymentOptions.AddCardOptions(items, "Pay once with a new card");
 

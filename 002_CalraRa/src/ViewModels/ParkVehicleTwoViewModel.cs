@@ -11,6 +11,7 @@ using CalraRa.Models.Parking.Request;
 using CalraRa.Pages;
 using CalraRa.RequestModels;
 using CalraRa.ResponseModels;
+using CalraRa.Shared.Models.Payment;
 using CalraRa.Shared.Models.VehicleManagement;
 using CalraRa.Shared.Models.VehicleManagement.Request;
 using Xamarin.Forms;
@@ -122,22 +123,22 @@ namespace CalraRa.ViewModels
             // Ids outside 1 to 5 do nothing and the button is simply re-enabled.
             switch (paymentTypeID)
             {
-                case 1:
+                case (int)CustomPaymentOptionType.StoredCredit:
                     await Pay_StoredCredit();
                     break;
-                case 2:
+                case (int)CustomPaymentOptionType.StoredCard:
                     await Pay_StoredCard();
                     break;
-                case 3:
+                case (int)CustomPaymentOptionType.NewCard:
                     await Pay_NewCard();
                     break;
-                case 4:
+                case (int)CustomPaymentOptionType.GooglePay:
                     // This does not wait for the result, which arrives later through
                     // MessagingCenter. The button is therefore re-enabled as soon as the payment
                     // sheet is started.
                     ProcessGooglePayApplePay();
                     break;
-                case 5:
+                case (int)CustomPaymentOptionType.ApplePay:
                     ProcessGooglePayApplePay();
                     break;
             }
@@ -220,7 +221,7 @@ namespace CalraRa.ViewModels
                 var returnURIs = new ReturnURI();
                 // New-card payments finish on the gateway page. This call only starts them and
                 // returns the redirect URI.
-                returnURIs.successURI = "https://payment/parking_success";
+                returnURIs.successURI = Settings.parkNewCardReturnUri;
 
                 var request = new ParkAdditionalVehicleNewCardRequest();
                 request.returnURIs = returnURIs;
@@ -331,7 +332,7 @@ namespace CalraRa.ViewModels
                     var message = "";
                     // Only Android gets the Google Pay wording. Every other platform gets the
                     // Apple Pay wording.
-                    if (Device.RuntimePlatform == "Android")
+                    if (Device.RuntimePlatform == Device.Android)
                         message = string.Format($"Payment with Google Pay was successful.\nCheck your email for your receipt.");
                     else
                         message = string.Format($"Payment with Apple Pay was successful.\nCheck your email for your receipt.");
@@ -373,19 +374,19 @@ namespace CalraRa.ViewModels
             // Ids outside 1 to 5 leave paymentType unchanged.
             switch (paymentTypeID)
             {
-                case 1:
+                case (int)CustomPaymentOptionType.StoredCredit:
                     paymentType = "Wallet";
                     break;
-                case 2:
+                case (int)CustomPaymentOptionType.StoredCard:
                     paymentType = "One off stored card payment.";
                     break;
-                case 3:
+                case (int)CustomPaymentOptionType.NewCard:
                     paymentType = "One off new card payment.";
                     break;
-                case 4:
+                case (int)CustomPaymentOptionType.GooglePay:
                     paymentType = "Google Pay";
                     break;
-                case 5:
+                case (int)CustomPaymentOptionType.ApplePay:
                     paymentType = "Apple Pay";
                     break;
                 default:

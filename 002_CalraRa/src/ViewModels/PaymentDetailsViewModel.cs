@@ -112,7 +112,7 @@ namespace CalraRa.ViewModels
 
                 var returnURIs = new ReturnURI
                 {
-                    successURI = "https://payment/newcardadded",
+                    successURI = Settings.addCardReturnUri,
                 };
 
                 var request = new StoreNewCardRequest

@@ -76,8 +76,7 @@ namespace CalraRa.ViewModels.Hub
             paymentOption = new CustomPaymentOption();
             paymentOption.title = "Wallet";
             paymentOption.subtitle = "Pay using funds from wallet";
-            // Payment type 1 marks the wallet option.
-            paymentOption.paymentTypeID = 1;
+            paymentOption.paymentTypeID = (int)CustomPaymentOptionType.StoredCredit;
             paymentOption.image = "wallet";
             items.Add(paymentOption);
 

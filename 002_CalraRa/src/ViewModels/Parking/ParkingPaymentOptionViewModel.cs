@@ -73,7 +73,7 @@ namespace CalraRa.ViewModels.Parking
 
                 if (zone.paymentOptions.accountCredit)
                 {
-                    items.Add(new CustomPaymentOption { title = "Wallet", subtitle = "Pay using funds from wallet", paymentTypeID = 1, image = "wallet", type = CustomPaymentOptionType.StoredCredit });
+                    items.Add(new CustomPaymentOption { title = "Wallet", subtitle = "Pay using funds from wallet", paymentTypeID = (int)CustomPaymentOptionType.StoredCredit, image = "wallet", type = CustomPaymentOptionType.StoredCredit });
                 }
 
                 storedCardID = await PaymentOptions.AddCardOptions(items, "Pay once with a new card");
