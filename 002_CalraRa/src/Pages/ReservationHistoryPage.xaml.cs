@@ -58,15 +58,15 @@ namespace CalraRa.Pages
 
         void ListViewTapped(object sender, ItemTappedEventArgs e)
         {
-            var l = sender as ListView;
+            var listView = sender as ListView;
 
-            if (l == null)
+            if (listView == null)
             {
                 return;
             }
 
             // Deselecting on tap keeps a row from staying highlighted after navigation.
-            l.SelectedItem = null;
+            listView.SelectedItem = null;
         }
     }
 }
